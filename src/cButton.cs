@@ -23,6 +23,11 @@ namespace PlanetDelta {
         public const int STATE_BUTTON_OFF = 0;
         public const int STATE_BUTTON_OVER = 1;
         public const int STATE_BUTTON_SELECTED = 2;
+        /// <summary>
+        /// The image count passed as numDisplay with a selected texture.
+        /// </summary>
+        public const int CB_INC = 2;
+        public const int CB_ACTIVATED = STATE_BUTTON_SELECTED;
         public const float BUTTON_PLAY_POSX = 548;
         public const float BUTTON_PLAY_POSY = 644;
         public const float BUTTON_OPTIONS_POSX = 973;

@@ -80,10 +80,10 @@ namespace PlanetDelta
             if (cont > 2050){
                 // Reset before leaving so the next visit starts the scroll from the bottom again.
                 InitCont();
-                return cmMenu.CMM_BASE_MENU;
+                return cMainMenu.CMM_STATE_MAIN_MENU;
             }
 
-            return cmMenu.CMM_BASE_CREDITS;
+            return cMainMenu.CMM_STATE_CREDITS;
         }
 
         // controla el render de la pantalla de créditos

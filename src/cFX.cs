@@ -174,7 +174,7 @@ namespace PlanetDelta
                     //Explosion
                     mType = FX_BOMBA;
                     return true;
-                case Ball.REAL_COMBO:
+                case cBall.RAINBOW:
                     mFX.AddImage("Texture/Ani_Combo", false, false);
                     mFX.SetScale(scaleX, scaleY);
                     mFX.SetPos(Matrix[cellX][cellY].GetX() + 26f / cStaticVars.graphics.PreferredBackBufferWidth, Matrix[cellX][cellY].GetY() - 36f / cStaticVars.graphics.PreferredBackBufferHeight);
@@ -188,7 +188,7 @@ namespace PlanetDelta
                     //Explosion
                     mType = FX_COMBO;
                     return true;
-                case Ball.REAL_GAS:
+                case cBall.GAS:
                     mFX.AddImage("Texture/Ani_Gas", false, false);
                     mFX.SetScale(scaleX, scaleY);
                     mFX.SetPos(Matrix[cellX][cellY].GetX() + 29f / cStaticVars.graphics.PreferredBackBufferWidth, Matrix[cellX][cellY].GetY() - 10f / cStaticVars.graphics.PreferredBackBufferHeight);
@@ -202,7 +202,7 @@ namespace PlanetDelta
                     //Explosion
                     mType = FX_GAS;
                     return true;
-                case Ball.REAL_COLORLESS: //esfera rara
+                case cBall.COLOURLESS: //esfera rara
                     // When a bomb clears a colourless ball, the combo explosion is used, so the
                     // effect reports FX_COMBO and not FX_COLORLESS.
                     if (!bomba)
@@ -239,7 +239,7 @@ namespace PlanetDelta
                 default:
                     switch (Matrix[cellX][cellY].GetTypeBall())
                     {
-                        case Ball.BALL_ROCK:
+                        case cBall.ROMP:
                             mFX.AddImage("Texture/Ani_Bloque", false, false);
                             mFX.SetScale(scaleX, scaleY);
                             // The 180 pixel upward shift is much larger than in the other
@@ -255,7 +255,7 @@ namespace PlanetDelta
                             //Explosion
                             mType = FX_BLOQUE;
                             return true;
-                        case Ball.BALL_CHAIN:
+                        case cBall.BLOQ:
 
                             if (!bomba)
                             {  //ANIMACIONES SIN BOMBA
@@ -293,11 +293,11 @@ namespace PlanetDelta
                                 return true;
                             }
 
-                        // Gravity, bomb and white balls share the combo explosion, used when a
-                        // bomb clears the balls around it.
-                        case Ball.BALL_GRAVITY:
-                        case Ball.BALL_BOMB:
-                        case Ball.BALL_WHITE:
+                        // Plain, up and down balls share the combo explosion, used when they are
+                        // cleared in a matched group or a bomb clears the balls around it.
+                        case cBall.BALL_NORMAL:
+                        case cBall.UP:
+                        case cBall.DOWN:
                             //esta es la animacion de la bomba cuando "arrasamos" con las bolas de alrededor
                             mFX.AddImage("Texture/Ani_Combo", false, false);
                             mFX.SetScale(scaleX, scaleY);

@@ -120,7 +120,7 @@ namespace PlanetDelta
 
             // Only English and Spanish load a button or window texture. Any other language value
             // leaves both unset.
-            if (cStaticVars.staLanguage == (int)CDefinitions.ENGLISH)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonAccept.Init(0f, 0f, "PlayMG_EN", "PlayMG_EN_Selected", 2);
 
@@ -157,7 +157,7 @@ namespace PlanetDelta
                         break;
                 }
             }
-            else if (cStaticVars.staLanguage == (int)CDefinitions.SPANISH)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 buttonAccept.Init(0f, 0f, "PlayMG_ES", "PlayMG_ES_Selected", 2);
 
@@ -223,11 +223,11 @@ namespace PlanetDelta
             posWindowX = WINDOW_POSX;
             // For a language other than English or Spanish, posButtonX keeps its last value, which
             // is 0 right after Init.
-            if (cStaticVars.staLanguage == (int)CDefinitions.ENGLISH)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 posButtonX = BUTTON_PLAY_EN_POSX;
             }
-            else if(cStaticVars.staLanguage == (int)CDefinitions.SPANISH)
+            else if(cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 posButtonX = BUTTON_PLAY_ES_POSX;
             }

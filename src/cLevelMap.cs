@@ -437,13 +437,13 @@ namespace PlanetDelta
             // share scn1historico.
             switch (scenery)
             {
-                case (int)EScenery.SC_METEORITO: historicLevels = saveData.scn1historico; break;
+                case (int)EScenery.SC_METEORITO: historicLevels = PlanetDelta.saveData.scn1historico; break;
 
-                case (int)EScenery.SC_PLANETARIO_1: historicLevels = saveData.scn1historico; break;
+                case (int)EScenery.SC_PLANETARIO_1: historicLevels = PlanetDelta.saveData.scn1historico; break;
 
-                case (int)EScenery.SC_PLANETARIO_2: historicLevels = saveData.scn2historico; break;
+                case (int)EScenery.SC_PLANETARIO_2: historicLevels = PlanetDelta.saveData.scn2historico; break;
 
-                case (int)EScenery.SC_PLANETARIO_3: historicLevels = saveData.scn3historico; break;
+                case (int)EScenery.SC_PLANETARIO_3: historicLevels = PlanetDelta.saveData.scn3historico; break;
             }
 
             int nButtonsCount;
@@ -480,17 +480,17 @@ namespace PlanetDelta
 
             if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
-                if (!buttonContinue.Init(940.0f, 56.0f, "PlayMG_EN", "PlayMG_EN_Selected")) return false;
-                if (!buttonBack.Init(67.0f, 52.0f, "BackMG_EN", "BackMG_EN_Selected")) return false;
+                if (!buttonContinue.Init(940.0f, 56.0f, "PlayMG_EN", "PlayMG_EN_Selected", 2)) return false;
+                if (!buttonBack.Init(67.0f, 52.0f, "BackMG_EN", "BackMG_EN_Selected", 2)) return false;
                 // The accept button's result is not checked, unlike continue and back, so a
                 // failure here does not abort Init.
-                buttonAccept.Init(CLM_BUTTON_ACCEPT_POSX, CLM_BUTTON_ACCEPT_POSY, "AcceptOp_EN", "AcceptOpSelected_EN");
+                buttonAccept.Init(CLM_BUTTON_ACCEPT_POSX, CLM_BUTTON_ACCEPT_POSY, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
             }
             else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
-                if (!buttonContinue.Init(940.0f, 56.0f, "PlayMG_ES", "PlayMG_ES_Selected")) return false;
-                if (!buttonBack.Init(67.0f, 52.0f, "BackMG_ES", "BackMG_ES_Selected")) return false;
-                buttonAccept.Init(CLM_BUTTON_ACCEPT_POSX, CLM_BUTTON_ACCEPT_POSY, "AcceptOp_ES", "AcceptOpSelected_ES");
+                if (!buttonContinue.Init(940.0f, 56.0f, "PlayMG_ES", "PlayMG_ES_Selected", 2)) return false;
+                if (!buttonBack.Init(67.0f, 52.0f, "BackMG_ES", "BackMG_ES_Selected", 2)) return false;
+                buttonAccept.Init(CLM_BUTTON_ACCEPT_POSX, CLM_BUTTON_ACCEPT_POSY, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
             }
 
             buttonBack.SetScale(CLM_BUTTON_SCALE);

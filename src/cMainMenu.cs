@@ -21,6 +21,17 @@ namespace PlanetDelta
         public const int CMM_STATE_CREDITS = 7;
         public const int CMM_STATE_SELECT_SCENERY = 10;
         public const int CMM_STATE_GOODBYE = 5;
+        public const int CMM_STATE_SCORES = 8;
+        // Difficulties, as saveData.difficulty holds them
+        public const int CMM_DM_EASY = 0;
+        public const int CMM_DM_MEDIUM = 1;
+        public const int CMM_DM_HARD = 2;
+        /// <summary>
+        /// What the score view returns while it stays open; above 0, so Options shows its panel
+        /// again once the view returns something else.
+        /// </summary>
+        public const int CMM_BASE_ACTIVE = 1;
+        public const int CMM_BASE_SCORES = CMM_STATE_SCORES;
         public const float CMM_SPEECHBALLOON_POSX = 335.00f;
         public const float CMM_SPEECHBALLOON_POSY = 40.00f;
         public const float CMM_SPEECHBALLOON_POSXf = 280.00f;

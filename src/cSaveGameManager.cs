@@ -15,6 +15,37 @@ namespace PlanetDelta
     /// </summary>
     public class cSaveGameManager
     {
+        /// <summary>
+        /// The four volume bars, as cOptions and cEscapeMenu pass them to cSlide.Init.
+        /// </summary>
+        public enum ESlide
+        {
+            eMusic = cSlide.SLIDE_TYPE_MUSIC,
+            eFX = cSlide.SLIDE_TYPE_FX,
+            eMusicEsc = cSlide.SLIDE_TYPE_MUSIC_ESC,
+            eFXEsc = cSlide.SLIDE_TYPE_FX_ESC
+        }
+
+        /// <summary>
+        /// Game modes, as cMainMenu.gameMode numbers them.
+        /// </summary>
+        public enum EMode
+        {
+            eTutorial = cMainMenu.CMM_MODE_PRACTICE,
+            eArcade = cMainMenu.CMM_MODE_CONTINUOUS,
+            eNormal = cMainMenu.CMM_MODE_NORMAL
+        }
+
+        /// <summary>
+        /// Difficulties, as saveData.difficulty holds them.
+        /// </summary>
+        public enum EDifficulty
+        {
+            eFacil = cMainMenu.CMM_DM_EASY,
+            eMedio = cMainMenu.CMM_DM_MEDIUM,
+            eDificil = cMainMenu.CMM_DM_HARD
+        }
+
         static IAsyncResult result = null;
         public static bool gameSaveRequested = false, loadRequested = false;
 

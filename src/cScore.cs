@@ -68,7 +68,7 @@ namespace PlanetDelta
         cButton buttonLeft = new cButton(); //Izquieda
         cButton buttonRight = new cButton(); //derecha
         /// <summary>
-        /// Indexed by difficulty (cmMenu.CMM_DM_EASY/MEDIUM/HARD), so
+        /// Indexed by difficulty (cMainMenu.CMM_DM_EASY/MEDIUM/HARD), so
         /// PlanetDelta.saveData.difficulty must stay within 0..2.
         /// </summary>
         public cButton[] buttonArcade = new cButton[3]; //arcade
@@ -99,7 +99,7 @@ namespace PlanetDelta
         public int option;
 
         /// <summary>
-        /// Compared only against cmMenu.CMM_GMODE_ARCADE and cmMenu.CMM_GMODE_STORY. Any other
+        /// Compared only against cMainMenu.CMM_MODE_CONTINUOUS and cMainMenu.CMM_MODE_NORMAL. Any other
         /// value falls to the story branch in Update and RenderGameModeScore but draws no rows in
         /// Render.
         /// </summary>
@@ -143,7 +143,7 @@ namespace PlanetDelta
             buttonStory[1] = new cButton();
             buttonStory[2] = new cButton();
 
-            if (cStaticVars.staLanguage == cmMenu.CMM_LANGUAGE_ENGLISH)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texTitleScore = cStaticVars.content.Load<Texture2D>("Texture/ScoresOp_EN");
 
@@ -173,7 +173,7 @@ namespace PlanetDelta
             texScreen01 = cStaticVars.content.Load<Texture2D>("Texture/ScreenDifficulty");
             texScreen02 = cStaticVars.content.Load<Texture2D>("Texture/ScreenScores");
 
-            if (cStaticVars.staLanguage == cmMenu.CMM_LANGUAGE_ENGLISH)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonBack.Init(cScore.CS_BUTTON_BACK_POSX, cScore.CS_BUTTON_BACK_POSY, "BackOp_EN", "BackOpSelected_EN", cButton.CB_INC);
             }
@@ -187,7 +187,7 @@ namespace PlanetDelta
 
             // Only the button matching the saved difficulty is selected. That button is also the
             // target when moving up from Back, so navigation lands on what is visible.
-            if (gMode == cmMenu.CMM_GMODE_ARCADE)
+            if (gMode == cMainMenu.CMM_MODE_CONTINUOUS)
             {
                 buttonArcade[PlanetDelta.saveData.difficulty].Selected = true;
                 buttonBack.up = buttonArcade[PlanetDelta.saveData.difficulty];
@@ -199,24 +199,24 @@ namespace PlanetDelta
             }
 
             //creando links entre botones
-            buttonArcade[cmMenu.CMM_DM_EASY].down = buttonBack;
-            buttonArcade[cmMenu.CMM_DM_MEDIUM].down = buttonBack;
-            buttonArcade[cmMenu.CMM_DM_HARD].down = buttonBack;
+            buttonArcade[cMainMenu.CMM_DM_EASY].down = buttonBack;
+            buttonArcade[cMainMenu.CMM_DM_MEDIUM].down = buttonBack;
+            buttonArcade[cMainMenu.CMM_DM_HARD].down = buttonBack;
 
-            buttonStory[cmMenu.CMM_DM_EASY].down = buttonBack;
-            buttonStory[cmMenu.CMM_DM_MEDIUM].down = buttonBack;
-            buttonStory[cmMenu.CMM_DM_HARD].down = buttonBack;
+            buttonStory[cMainMenu.CMM_DM_EASY].down = buttonBack;
+            buttonStory[cMainMenu.CMM_DM_MEDIUM].down = buttonBack;
+            buttonStory[cMainMenu.CMM_DM_HARD].down = buttonBack;
 
             // Left and right both point to the other mode's button of the same difficulty. With
             // only two modes, either arrow direction toggles the mode while keeping the
             // difficulty.
-            buttonArcade[cmMenu.CMM_DM_EASY].left = buttonArcade[cmMenu.CMM_DM_EASY].right = buttonStory[cmMenu.CMM_DM_EASY];
-            buttonArcade[cmMenu.CMM_DM_MEDIUM].left = buttonArcade[cmMenu.CMM_DM_MEDIUM].right = buttonStory[cmMenu.CMM_DM_MEDIUM];
-            buttonArcade[cmMenu.CMM_DM_HARD].left = buttonArcade[cmMenu.CMM_DM_HARD].right = buttonStory[cmMenu.CMM_DM_HARD];
+            buttonArcade[cMainMenu.CMM_DM_EASY].left = buttonArcade[cMainMenu.CMM_DM_EASY].right = buttonStory[cMainMenu.CMM_DM_EASY];
+            buttonArcade[cMainMenu.CMM_DM_MEDIUM].left = buttonArcade[cMainMenu.CMM_DM_MEDIUM].right = buttonStory[cMainMenu.CMM_DM_MEDIUM];
+            buttonArcade[cMainMenu.CMM_DM_HARD].left = buttonArcade[cMainMenu.CMM_DM_HARD].right = buttonStory[cMainMenu.CMM_DM_HARD];
 
-            buttonStory[cmMenu.CMM_DM_EASY].right = buttonStory[cmMenu.CMM_DM_EASY].left = buttonArcade[cmMenu.CMM_DM_EASY];
-            buttonStory[cmMenu.CMM_DM_MEDIUM].right = buttonStory[cmMenu.CMM_DM_MEDIUM].left = buttonArcade[cmMenu.CMM_DM_MEDIUM];
-            buttonStory[cmMenu.CMM_DM_HARD].right = buttonStory[cmMenu.CMM_DM_HARD].left = buttonArcade[cmMenu.CMM_DM_HARD];
+            buttonStory[cMainMenu.CMM_DM_EASY].right = buttonStory[cMainMenu.CMM_DM_EASY].left = buttonArcade[cMainMenu.CMM_DM_EASY];
+            buttonStory[cMainMenu.CMM_DM_MEDIUM].right = buttonStory[cMainMenu.CMM_DM_MEDIUM].left = buttonArcade[cMainMenu.CMM_DM_MEDIUM];
+            buttonStory[cMainMenu.CMM_DM_HARD].right = buttonStory[cMainMenu.CMM_DM_HARD].left = buttonArcade[cMainMenu.CMM_DM_HARD];
 
 
             textScore.Init("Texture/chars");
@@ -257,18 +257,18 @@ namespace PlanetDelta
 
                 if (displayScore)
                 {
-                    return cmMenu.CMM_BASE_SCORES;
+                    return cMainMenu.CMM_BASE_SCORES;
                 }
                 else
                 {
-                    return cmMenu.CMM_BASE_MENU;
+                    return cMainMenu.CMM_STATE_MAIN_MENU;
                 }
             }
             else
             {
                 // Only the button currently shown receives input. Moving left or right passes
                 // selection to its twin in the other mode, and the checks below read that change.
-                if (gMode == cmMenu.CMM_GMODE_ARCADE)
+                if (gMode == cMainMenu.CMM_MODE_CONTINUOUS)
                     val1 = buttonArcade[PlanetDelta.saveData.difficulty].Update(controls, ref clicked);
                 else
                     val2 = buttonStory[PlanetDelta.saveData.difficulty].Update(controls, ref clicked);
@@ -277,16 +277,16 @@ namespace PlanetDelta
                 // link is re-pointed so moving up returns to the visible button.
                 if (buttonArcade[PlanetDelta.saveData.difficulty].Selected)
                 {
-                    gMode = cmMenu.CMM_GMODE_ARCADE;
+                    gMode = cMainMenu.CMM_MODE_CONTINUOUS;
                     buttonBack.up = buttonArcade[ PlanetDelta.saveData.difficulty];
                 }
                 else if (buttonStory[PlanetDelta.saveData.difficulty].Selected)
                 {
-                    gMode = cmMenu.CMM_GMODE_STORY;
+                    gMode = cMainMenu.CMM_MODE_NORMAL;
                     buttonBack.up = buttonStory[ PlanetDelta.saveData.difficulty];
                 }
             }
-            return cmMenu.CMM_BASE_ACTIVE;
+            return cMainMenu.CMM_BASE_ACTIVE;
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace PlanetDelta
         /// </summary>
         public void RenderGameModeScore()
         {
-            if (gMode == cmMenu.CMM_GMODE_ARCADE)
+            if (gMode == cMainMenu.CMM_MODE_CONTINUOUS)
             {
                 buttonArcade[PlanetDelta.saveData.difficulty].Render();
             }
@@ -342,12 +342,12 @@ namespace PlanetDelta
             // least five.
             for (int i = 0; i < 5; i++)
             {
-                if (gMode == cmMenu.CMM_GMODE_ARCADE)
+                if (gMode == cMainMenu.CMM_MODE_CONTINUOUS)
                 {
                     strScore = PlanetDelta.scoreData.arcadeScores[ PlanetDelta.saveData.difficulty ][ i ].score.ToString();
                     strName = PlanetDelta.scoreData.arcadeScores[PlanetDelta.saveData.difficulty][i].player;
                 }
-                else if (gMode == cmMenu.CMM_GMODE_STORY)
+                else if (gMode == cMainMenu.CMM_MODE_NORMAL)
                 {
                     strScore = PlanetDelta.scoreData.storyScores[ PlanetDelta.saveData.difficulty ][ i ].score.ToString();
                     strName = PlanetDelta.scoreData.storyScores[PlanetDelta.saveData.difficulty][i].player;

@@ -41,6 +41,8 @@ namespace PlanetDelta
         /// 0 selects English textures; any other value selects Spanish.
         /// </summary>
         public static int staLanguage;
+        public const int ST_LANG_EN = 0;
+        public const int ST_LANG_ES = 1;
 
         /// <summary>
         /// Call only after graphics is set and its GraphicsDevice exists.
