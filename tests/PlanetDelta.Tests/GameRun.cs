@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace PlanetDelta.Tests
+{
+    /// <summary>
+    /// Tests that start a game share one window, one SDL and the game's statics: they run one at a time.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class GameCollection
+    {
+        public const string Name = "game";
+    }
+
+    /// <summary>
+    /// A pad made with SDL2's virtual joystick, which MonoGame's GamePad.GetState reads as pad One.
+    /// </summary>
+    static class VirtualPad
+    {
+        delegate int AttachVirtual(int type, int axes, int buttons, int hats);
+        delegate IntPtr Open(int deviceIndex);
+        delegate int SetButton(IntPtr joystick, int button, byte value);
+
+        static readonly IntPtr sdl = Load();
+        static readonly AttachVirtual attach = Export<AttachVirtual>("SDL_JoystickAttachVirtual");
+        static readonly Open open = Export<Open>("SDL_JoystickOpen");
+        static readonly SetButton setButton = Export<SetButton>("SDL_JoystickSetVirtualButton");
+
+        // SDL's game controller buttons, in the order a virtual game controller maps them.
+        static readonly Dictionary<Buttons, int> index = new Dictionary<Buttons, int>
+        {
+            { Buttons.A, 0 }, { Buttons.B, 1 }, { Buttons.X, 2 }, { Buttons.Y, 3 }, { Buttons.Back, 4 },
+            { Buttons.Start, 6 }, { Buttons.DPadUp, 11 }, { Buttons.DPadDown, 12 }, { Buttons.DPadLeft, 13 },
+            { Buttons.DPadRight, 14 },
+        };
+
+        static IntPtr Load()
+        {
+            // MonoGame loads its own SDL where it ships one for this machine (x64), else the system's.
+            IntPtr handle;
+            string shipped = Path.Combine(AppContext.BaseDirectory, "runtimes", "linux-x64", "native", "libSDL2-2.0.so.0");
+            return NativeLibrary.TryLoad(shipped, out handle) ? handle : NativeLibrary.Load("libSDL2-2.0.so.0");
+        }
+
+        static T Export<T>(string name)
+        {
+            return Marshal.GetDelegateForFunctionPointer<T>(NativeLibrary.GetExport(sdl, name));
+        }
+
+        /// <summary>
+        /// Plugs a game controller in; call after the game has started SDL.
+        /// </summary>
+        public static IntPtr Attach()
+        {
+            int device = attach(1, 6, 15, 0);
+            Assert.True(device >= 0, "SDL could not attach a virtual pad");
+            return open(device);
+        }
+
+        public static void Set(IntPtr pad, Buttons button, bool down)
+        {
+            setButton(pad, index[button], (byte)(down ? 1 : 0));
+        }
+    }
+
+    /// <summary>
+    /// The real game, run by its own loop as Program runs it, with a script of pad presses and
+    /// checks that goes on one update at a time after the game's own update.
+    /// </summary>
+    class GameRun : PlanetDelta
+    {
+        IEnumerator<object> script;
+        readonly IntPtr pad;
+        public bool scriptEnded;
+
+        GameRun()
+        {
+            pad = VirtualPad.Attach();
+        }
+
+        /// <summary>
+        /// Runs the game until the script ends (then it exits) or the game exits by itself.
+        /// </summary>
+        public static GameRun Play(Func<GameRun, IEnumerable<object>> script)
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.script = script(game).GetEnumerator();
+                game.Run();
+                return game;
+            }
+        }
+
+        protected override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);
+            if (!scriptEnded && !script.MoveNext())
+            {
+                scriptEnded = true;
+                Exit();
+            }
+        }
+
+        /// <summary>
+        /// Holds the buttons down for one update, then lets them go.
+        /// </summary>
+        public IEnumerable<object> Press(params Buttons[] buttons)
+        {
+            foreach (Buttons b in buttons)
+                VirtualPad.Set(pad, b, true);
+            yield return null;
+            yield return null;
+            foreach (Buttons b in buttons)
+                VirtualPad.Set(pad, b, false);
+            yield return null;
+            yield return null;
+        }
+
+        /// <summary>
+        /// Waits, an update at a time, until the condition holds; fails after the given updates.
+        /// </summary>
+        public IEnumerable<object> Until(Func<bool> condition, int updates, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                Assert.True(i < updates, "never reached: " + what);
+                yield return null;
+            }
+        }
+
+        /// <summary>
+        /// A private field of the game or of one of its screens.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
+                type = type.BaseType;
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public cMenu Menu { get { return Field<cMenu>(this, "Menu"); } }
+        public int State { get { return Field<int>(this, "state"); } }
+
+        /// <summary>
+        /// Boots past the logo, title and loading row, and takes the pad with A: the main menu.
+        /// </summary>
+        public IEnumerable<object> ToMainMenu()
+        {
+            foreach (object o in Until(() => Field<int>(this, "intro") <= 0, 400, "the end of the logo")) yield return o;
+            Assert.Equal(cMenu.STATE_PREVIOUS_SCREEN, cMenu.stateMenu);
+            // the loading row runs one stage an update, then the title waits for A
+            foreach (object o in Until(() => Field<bool>(Menu, "waitingStart"), 100, "the press-start prompt")) yield return o;
+            for (int i = 0; i < 5 && cMenu.stateMenu != cMenu.STATE_MAIN_MENU; i++)
+                foreach (object o in Press(Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+        }
+    }
+}
