@@ -85,15 +85,35 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
-        /// Runs the game until the script ends (then it exits) or the game exits by itself.
+        /// Runs the game until the script ends (then it exits) or the game exits by itself, as a
+        /// fresh start would: a trial, default save data, and the saves in the given folder (a new
+        /// empty one when none is given).
         /// </summary>
-        public static GameRun Play(Func<GameRun, IEnumerable<object>> script)
+        public static GameRun Play(Func<GameRun, IEnumerable<object>> script, string storage = null)
         {
-            using (GameRun game = new GameRun())
+            Environment.SetEnvironmentVariable("PLANETDELTA_STORAGE", storage ?? Directory.CreateTempSubdirectory("planetdelta").FullName);
+            Microsoft.Xna.Framework.GamerServices.Guide.SimulateTrialMode = true;
+            PlanetDelta.saveData = new SaveData();
+            PlanetDelta.scoreData = new ScoreData();
+            cSaveGameManager.lockMemory = false;
+            cSaveGameManager.loadRequested = false;
+            cProfile.profileName = null;
+            GameRun game = new GameRun();
+            try
             {
                 game.script = script(game).GetEnumerator();
                 game.Run();
                 return game;
+            }
+            finally
+            {
+                game.Dispose();
+                // The window's GL context dies with SDL; MonoGame would delete it again in the
+                // next game's loop.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                ((List<IntPtr>)typeof(Microsoft.Xna.Framework.Graphics.GraphicsDevice)
+                    .GetField("_disposeContexts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
             }
         }
 
@@ -105,6 +125,24 @@ namespace PlanetDelta.Tests
                 scriptEnded = true;
                 Exit();
             }
+        }
+
+        /// <summary>
+        /// The volume an XACT category of cMusicManager ("musicCat", "soundCat") plays at.
+        /// </summary>
+        public static float Volume(string category)
+        {
+            object cat = typeof(cMusicManager).GetField(category, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            return Field<float[]>(cat, "_volume")[0];
+        }
+
+        /// <summary>
+        /// Presses the buttons one after the other.
+        /// </summary>
+        public IEnumerable<object> Presses(params Buttons[] buttons)
+        {
+            foreach (Buttons b in buttons)
+                foreach (object o in Press(b)) yield return o;
         }
 
         /// <summary>
@@ -146,6 +184,7 @@ namespace PlanetDelta.Tests
         }
 
         public cMenu Menu { get { return Field<cMenu>(this, "Menu"); } }
+        public cMainMenu MainMenu { get { return Menu.MainMenu; } }
         public int State { get { return Field<int>(this, "state"); } }
 
         /// <summary>
