@@ -183,6 +183,11 @@ namespace PlanetDelta.Tests
             return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
+        public static T StaticField<T>(Type type, string name)
+        {
+            return (T)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+        }
+
         public cMenu Menu { get { return Field<cMenu>(this, "Menu"); } }
         public cMainMenu MainMenu { get { return Menu.MainMenu; } }
         public int State { get { return Field<int>(this, "state"); } }
