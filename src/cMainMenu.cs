@@ -685,10 +685,10 @@ namespace PlanetDelta
 
                 buttonNo.Selected = true;
                 buttonYes.Selected = false;
-                SetContinue();
-                // Story mode is 2. SetContinue ran just before this assignment, so its lives check
-                // used the previous gameMode.
+                // Story mode is 2, set before SetContinue so that its lives check uses story
+                // lives.
                 gameMode = 2;
+                SetContinue();
                 buttonNew.Selected = true;
                 buttonContinue.Selected = false;
             }

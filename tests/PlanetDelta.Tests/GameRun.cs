@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -110,6 +111,9 @@ namespace PlanetDelta.Tests
                 game.Dispose();
                 // The window's GL context dies with SDL; MonoGame would delete it again in the
                 // next game's loop.
+                // MonoGame shuts OpenAL down with the game but keeps it marked as started.
+                FieldInfo sound = typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic);
+                sound.SetValue(null, Enum.ToObject(sound.FieldType, 0));
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 ((List<IntPtr>)typeof(Microsoft.Xna.Framework.Graphics.GraphicsDevice)
@@ -173,6 +177,18 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
+        /// A new save folder holding the signed-in profile's save, as the game writes it.
+        /// </summary>
+        public static string StorageWith(SaveData save)
+        {
+            string folder = Directory.CreateTempSubdirectory("planetdelta").FullName;
+            Directory.CreateDirectory(Path.Combine(folder, "Planet Delta"));
+            using (FileStream stream = File.Create(Path.Combine(folder, "Planet Delta", Environment.UserName + ".sav")))
+                new XmlSerializer(typeof(SaveData)).Serialize(stream, save);
+            return folder;
+        }
+
+        /// <summary>
         /// A private field of the game or of one of its screens.
         /// </summary>
         public static T Field<T>(object owner, string name)
@@ -190,6 +206,7 @@ namespace PlanetDelta.Tests
 
         public cMenu Menu { get { return Field<cMenu>(this, "Menu"); } }
         public cMainMenu MainMenu { get { return Menu.MainMenu; } }
+        public cGamePlay GamePlay { get { return Field<cGamePlay>(this, "gamePlay"); } }
         public int State { get { return Field<int>(this, "state"); } }
 
         /// <summary>

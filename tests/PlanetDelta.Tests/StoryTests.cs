@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace PlanetDelta.Tests
+{
+    /// <summary>
+    /// Into a level: the modes, the world map, the level map and the comics, played with a pad.
+    /// </summary>
+    [Collection(GameCollection.Name)]
+    public class StoryTests
+    {
+        [Fact]
+        public void NewStoryStartsSceneZeroWithTheFirstComicAndTheDifficultysLives()
+        {
+            GameRun.Play(g => NewStory(g));
+        }
+
+        static IEnumerable<object> NewStory(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Story, A: New or Continue; New, A: the world map.
+            foreach (object o in g.Presses(Buttons.A, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
+            cGamePlay play = g.GamePlay;
+            Assert.Equal(0, play.Scene);
+            Assert.Equal(0, play.Level);
+            Assert.Equal(cGamePlay.STATE_FIRST_INTRO, GameRun.Field<int>(play, "stateInGame"));
+            Assert.Equal(7, GameRun.Field<cAlien>(play, "mAlien").getLifes());
+            Assert.Equal("comic_intro", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+
+            // A skips the comic: the level is on.
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(cGamePlay.STATE_INGAME, GameRun.Field<int>(play, "stateInGame"));
+        }
+    
+        static SaveData StoryProgress()
+        {
+            SaveData save = new SaveData();
+            for (int i = 0; i < 9; i++)
+                save.scn0story[i] = true;
+            save.scn1story[0] = true;
+            save.scn1story[1] = true;
+            save.lifes = 4;
+            save.score = 5000;
+            return save;
+        }
+
+        [Fact]
+        public void ContinueStoryOpensTheCurrentSceneryAndItsBranch()
+        {
+            GameRun.Play(g => ContinueStory(g), GameRun.StorageWith(StoryProgress()));
+        }
+
+        static IEnumerable<object> ContinueStory(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            // Story, A; Down: Continue, A: the world map at the current scenery.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            Assert.Equal(1, g.Menu.SceneryMap.scenery);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
+            // B goes back to the world map.
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
+
+            // The branch after level 1 offers levels 2 and 3: Right picks 3, A plays it.
+            foreach (object o in g.Presses(Buttons.DPadRight, Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            cGamePlay play = g.GamePlay;
+            Assert.Equal(1, play.Scene);
+            Assert.Equal(3, play.Level);
+            cAlien alien = GameRun.Field<cAlien>(play, "mAlien");
+            Assert.Equal(4, alien.getLifes());
+            Assert.Equal(5000, alien.getPuntuacion());
+        }
+
+        [Fact]
+        public void ContinueIsNotOfferedWithNoLivesLeft()
+        {
+            SaveData save = StoryProgress();
+            save.lifes = 0;
+            GameRun.Play(g => NoContinue(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> NoContinue(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            // Story, A; Down goes from New straight to Back.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+        }
+
+        [Fact]
+        public void NewStoryOverProgressAsksFirstAndYesWipesIt()
+        {
+            GameRun.Play(g => LostProgress(g), GameRun.StorageWith(StoryProgress()));
+        }
+
+        static IEnumerable<object> LostProgress(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            // Story, A; New, A: the lost-progress question, on No. No keeps the progress.
+            foreach (object o in g.Presses(Buttons.A, Buttons.A)) yield return o;
+            Assert.True(GameRun.Field<bool>(g.MainMenu, "displayLost"));
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.False(GameRun.Field<bool>(g.MainMenu, "displayLost"));
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            Assert.True(PlanetDelta.saveData.scn1story[0]);
+
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.True(GameRun.Field<bool>(g.MainMenu, "displayLost"));
+            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            Assert.False(PlanetDelta.saveData.scn0story[0]);
+            Assert.False(PlanetDelta.saveData.scn1story[0]);
+            Assert.Equal(0, PlanetDelta.saveData.lifes);
+        }
+    }
+}
