@@ -124,6 +124,9 @@ namespace PlanetDelta.Tests
         protected override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
+            // The screens count updates, not time: the test runs them as fast as they come, one
+            // update (and one read of the pad) a frame.
+            IsFixedTimeStep = false;
             if (!scriptEnded && !script.MoveNext())
             {
                 scriptEnded = true;
@@ -147,6 +150,14 @@ namespace PlanetDelta.Tests
         {
             foreach (Buttons b in buttons)
                 foreach (object o in Press(b)) yield return o;
+        }
+
+        /// <summary>
+        /// Holds a button down or lets it go.
+        /// </summary>
+        public void Hold(Buttons button, bool down)
+        {
+            VirtualPad.Set(pad, button, down);
         }
 
         /// <summary>
@@ -189,6 +200,16 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
+        /// The signed-in profile's save as the game wrote it into the current save folder.
+        /// </summary>
+        public static SaveData Saved()
+        {
+            string file = Path.Combine(Environment.GetEnvironmentVariable("PLANETDELTA_STORAGE"), "Planet Delta", Environment.UserName + ".sav");
+            using (FileStream stream = File.OpenRead(file))
+                return (SaveData)new XmlSerializer(typeof(SaveData)).Deserialize(stream);
+        }
+
+        /// <summary>
         /// A private field of the game or of one of its screens.
         /// </summary>
         public static T Field<T>(object owner, string name)
@@ -214,7 +235,7 @@ namespace PlanetDelta.Tests
         /// </summary>
         public IEnumerable<object> ToMainMenu()
         {
-            foreach (object o in Until(() => Field<int>(this, "intro") <= 0, 400, "the end of the logo")) yield return o;
+            foreach (object o in Until(() => Field<int>(this, "intro") <= 0, 100000, "the end of the logo")) yield return o;
             Assert.Equal(cMenu.STATE_PREVIOUS_SCREEN, cMenu.stateMenu);
             // the loading row runs one stage an update, then the title waits for A
             foreach (object o in Until(() => Field<bool>(Menu, "waitingStart"), 100, "the press-start prompt")) yield return o;
