@@ -236,6 +236,7 @@ namespace PlanetDelta
                         {
                             state = STATE_MENU;
                             cMenu.stateMenu = 0;
+                            cMusicManager.playMusic("menu");
                         }
                         else if (buttonStates1.X_firstPressed())
                         {
@@ -243,6 +244,7 @@ namespace PlanetDelta
 
                             state = STATE_MENU;
                             cMenu.stateMenu = 0;
+                            cMusicManager.playMusic("menu");
                         }
                         break;
                     case CM_STATE_GOODBYE:

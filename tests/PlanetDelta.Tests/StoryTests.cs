@@ -123,5 +123,33 @@ namespace PlanetDelta.Tests
             Assert.False(PlanetDelta.saveData.scn1story[0]);
             Assert.Equal(0, PlanetDelta.saveData.lifes);
         }
+    
+        [Fact]
+        public void TheTrialStopsAtTheEndOfDemoAfterSceneOneLevelTwo()
+        {
+            GameRun.Play(g => TrialEnd(g), GameRun.StorageWith(StoryProgress()));
+        }
+
+        static IEnumerable<object> TrialEnd(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Continue, the world map at scenery 1, Left: level 2 of the branch.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.DPadLeft, Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            Assert.Equal(2, g.GamePlay.Level);
+            foreach (object o in Player.ClearLevel(g)) yield return o;
+            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+
+            Assert.Equal(PlanetDelta.STATE_END_DEMO, g.State);
+            Assert.False(PlanetDelta.saveData.scn1story[0]);
+            Assert.Contains(PlanetDelta.scoreData.storyScores[cMainMenu.CMM_DM_EASY], e => e.player == cProfile.profileName);
+            // B: the menu, with its music.
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            Assert.Equal("menu", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+        }
     }
 }
