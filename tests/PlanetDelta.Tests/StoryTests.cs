@@ -151,5 +151,147 @@ namespace PlanetDelta.Tests
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
             Assert.Equal("menu", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
         }
+    
+        /// <summary>
+        /// Clears the level being played and closes the summary with A.
+        /// </summary>
+        static IEnumerable<object> ClearAndClose(GameRun g)
+        {
+            cHelpGamePlay help = GameRun.Field<cHelpGamePlay>(g.GamePlay, "HelpGamePlay");
+            if (help.GetDisplayLevel())
+                foreach (object o in g.Press(Buttons.A)) yield return o;
+            foreach (object o in Player.ClearLevel(g)) yield return o;
+            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+        }
+
+        static int StateInGame(GameRun g)
+        {
+            return GameRun.Field<int>(g.GamePlay, "stateInGame");
+        }
+
+        [Fact]
+        public void ArcadeRunsTheLevelsInItsOrder()
+        {
+            GameRun.Play(g => Arcade(g));
+        }
+
+        static IEnumerable<object> Arcade(GameRun g)
+        {
+            Guide.SimulateTrialMode = false;
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Down: Arcade, A; New, A; the world map, A; A skips the comic.
+            foreach (object o in g.Presses(Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
+            Assert.Equal(cMainMenu.CMM_MODE_CONTINUOUS, g.GamePlay.gameMode);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(0, g.GamePlay.Level);
+            foreach (object o in ClearAndClose(g)) yield return o;
+            Assert.Equal(1, g.GamePlay.Level);
+            Assert.True(PlanetDelta.saveData.scn0arcade[0]);
+            Assert.False(PlanetDelta.saveData.scn0story[0]);
+            Assert.Equal(7, PlanetDelta.saveData.lifesArcade);
+        }
+
+        [Fact]
+        public void PracticePlaysPassedLevelsWithNoLivesAndNoScore()
+        {
+            SaveData save = new SaveData();
+            for (int i = 0; i < 9; i++)
+                save.scn0historico[i] = true;
+            save.scn1historico[0] = true;
+            save.score = 5000;
+            save.lifes = 4;
+            GameRun.Play(g => Practice(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> Practice(GameRun g)
+        {
+            Guide.SimulateTrialMode = false;
+            foreach (object o in g.ToMainMenu()) yield return o;
+            // Up: Practice, A: the world map of sceneries 1 to 3, at scenery 1.
+            foreach (object o in g.Presses(Buttons.DPadUp, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
+            Assert.Equal(1, g.Menu.SceneryMap.scenery);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            Assert.Equal(cMainMenu.CMM_MODE_PRACTICE, g.GamePlay.gameMode);
+            Assert.Equal(1, g.GamePlay.Scene);
+            Assert.Equal(0, g.GamePlay.Level);
+            cAlien alien = GameRun.Field<cAlien>(g.GamePlay, "mAlien");
+            Assert.Equal(0, alien.getLifes());
+            Assert.Equal(0, alien.getPuntuacion());
+        }
+
+        [Fact]
+        public void MeteorLevelEightLeadsToTheSecondComicWhichEndsByItself()
+        {
+            SaveData save = new SaveData();
+            for (int i = 0; i < 8; i++)
+                save.scn0story[i] = true;
+            save.lifes = 3;
+            GameRun.Play(g => SecondComic(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> SecondComic(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Continue, the world map: meteor level 8.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
+            Assert.Equal(8, g.GamePlay.Level);
+            foreach (object o in ClearAndClose(g)) yield return o;
+            Assert.Equal(cGamePlay.STATE_SECOND_INTRO, StateInGame(g));
+            Assert.Equal("Comic_estrellados", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+            // No button: the comic ends after its time, and the map of scenery 1 follows.
+            foreach (object o in g.Until(() => g.State != PlanetDelta.STATE_GAMEPLAY, cGamePlay.TIMER_INTRO + 50, "the end of the comic")) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            // Back on the map of the meteor, all passed; B: the world map, now at scenery 1.
+            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
+            Assert.Equal(1, g.Menu.SceneryMap.scenery);
+            Assert.True(PlanetDelta.saveData.scn0story[8]);
+        }
+
+        [Fact]
+        public void TheEndingComicLeadsToTheGoodbyeScreenThenTheMenu()
+        {
+            SaveData save = new SaveData();
+            for (int i = 0; i < 9; i++)
+                save.scn0story[i] = save.scn1story[i] = save.scn2story[i] = save.scn3story[i] = true;
+            save.scn1story[9] = save.scn2story[9] = true;
+            save.lifes = 3;
+            GameRun.Play(g => Ending(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> Ending(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Continue, the world map at scenery 3, A: its one open level, the last.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A)) yield return o;
+            Assert.Equal(3, g.Menu.SceneryMap.scenery);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            Assert.Equal(3, g.GamePlay.Scene);
+            Assert.Equal(11, g.GamePlay.Level);
+            foreach (object o in ClearAndClose(g)) yield return o;
+            Assert.Equal(cGamePlay.STATE_ENDING, StateInGame(g));
+            Assert.Equal("comic_fin", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+            Assert.False(PlanetDelta.saveData.scn3story[0]);
+
+            // Start skips the ending: the goodbye screen, then A: the menu.
+            foreach (object o in g.Press(Buttons.Start)) yield return o;
+            Assert.Equal(PlanetDelta.CM_STATE_GOODBYE, g.State);
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            Assert.Equal("menu", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+        }
     }
 }
