@@ -1452,7 +1452,7 @@ namespace PlanetDelta
                                 }
                             }
 
-                            if ((i < 14) && (this.EmptyBall(j, i + 2, false)))
+                            if ((i < 13) && (this.EmptyBall(j, i + 2, false)))
                             {
                                 if (ok2)
                                 {

@@ -241,7 +241,8 @@ namespace PlanetDelta
         public void SaveProgress(int lvl, int scn, bool isPassed, int gameMode, int score, int lifes, bool checkRecord)
         {
             #region Guardar progreso
-            // Nothing is marked when the level was not passed. A record can still be saved below.
+            // Nothing is marked when the level was not passed, and only the lives are kept. A
+            // record can still be saved below.
             if (isPassed)
             {
                 // gameMode 1 writes arcade progress. Every other value writes story progress, but
@@ -298,6 +299,15 @@ namespace PlanetDelta
                     PlanetDelta.saveData.lifes = lifes;
                     PlanetDelta.saveData.score = score;
                 }
+            }
+            else if (gameMode == 1)
+            {
+                // A lost life is kept too: Retry reloads the lives from here.
+                PlanetDelta.saveData.lifesArcade = lifes;
+            }
+            else
+            {
+                PlanetDelta.saveData.lifes = lifes;
             }
             #endregion
             #region Guardar récord

@@ -52,5 +52,91 @@ namespace PlanetDelta.Tests
             Assert.True(saved.scn0story[0]);
             Assert.Equal(score, saved.score);
         }
+    
+        [Fact]
+        public void RetryAfterLosingALifeCostsOneLife()
+        {
+            GameRun.Play(g => Retry(g));
+        }
+
+        static IEnumerable<object> Retry(GameRun g)
+        {
+            foreach (object o in IntoFirstLevel(g)) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            Player.Load(g, "test_wall.lvl");
+            foreach (object o in Player.Overflow(g)) yield return o;
+            cSummaryMark summary = GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark");
+            foreach (object o in g.Until(() => summary.GetDisplayWindow(), 600, "the failed window")) yield return o;
+            Assert.Equal(6, g.GamePlay.GetLife());
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.NotEqual(cBallsManager.STATE_GAME_OVER, Player.Balls(g).GetState());
+            Assert.Equal(0, g.GamePlay.Level);
+            Assert.Equal(6, GameRun.Field<cAlien>(g.GamePlay, "mAlien").getLifes());
+        }
+
+        [Fact]
+        public void TheFailedWindowsMenuLeavesAndTheLastLifeEndsInTheGameOverScreen()
+        {
+            SaveData save = new SaveData();
+            save.scn0story[0] = true;
+            save.lifes = 2;
+            save.score = 3000;
+            GameRun.Play(g => GameOver(g), GameRun.StorageWith(save));
+        }
+
+        /// <summary>
+        /// Continue Story from the main menu into its meteor level, and lose it.
+        /// </summary>
+        static IEnumerable<object> ContinueAndLose(GameRun g)
+        {
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
+            foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            Player.Load(g, "test_wall.lvl");
+            foreach (object o in Player.Overflow(g)) yield return o;
+            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 600, "the failed window")) yield return o;
+        }
+
+        static IEnumerable<object> GameOver(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            foreach (object o in ContinueAndLose(g)) yield return o;
+            Assert.Equal(1, g.GamePlay.GetLife());
+            // Left: Menu, A: the main menu.
+            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            Assert.Equal(1, PlanetDelta.saveData.lifes);
+
+            // The last life: A on the failed window gives the game-over screen with the score.
+            foreach (object o in ContinueAndLose(g)) yield return o;
+            Assert.Equal(0, g.GamePlay.GetLife());
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.CM_STATE_GAME_OVER, g.State);
+            Assert.Equal(3000, g.GamePlay.GetMark());
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            Assert.False(PlanetDelta.saveData.scn0story[0]);
+        }
+
+        [Fact]
+        public void AGasBallRisesFromTheTopRowWithoutLeavingTheBoard()
+        {
+            GameRun.Play(g => Gas(g));
+        }
+
+        static IEnumerable<object> Gas(GameRun g)
+        {
+            foreach (object o in IntoFirstLevel(g)) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            Player.Load(g, "test_gas.lvl");
+            foreach (object o in g.Until(() => Player.Ready(g), 400, "the board to settle")) yield return o;
+            // It rose to the top row, which holds no ball.
+            cBall[][] m = GameRun.Field<cBall[][]>(Player.Balls(g), "matrix");
+            Assert.Null(m[0][13]);
+            Assert.Null(m[0][14]);
+        }
     }
 }

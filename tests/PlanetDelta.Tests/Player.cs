@@ -64,21 +64,48 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
-        /// The power that makes the largest group for the colour, and that group's size.
+        /// The power that makes the largest group for the colour (or the smallest, to clear
+        /// nothing), and that group's size.
         /// </summary>
-        public static int[] BestShot(cBall[][] m, int colour)
+        public static int[] BestShot(cBall[][] m, int colour, bool largest = true)
         {
-            int[] best = { 0, 0 };
+            int[] best = { 0, largest ? 0 : 99 };
             for (int power = 0; power < 12; power++)
             {
                 int row = LandingRow(m, power);
                 if (row < 0)
                     continue;
                 int size = Group(m, power / 2, row, colour);
-                if (size > best[1])
+                if (largest ? size > best[1] : size < best[1])
                     best = new[] { power, size };
             }
             return best;
+        }
+
+        /// <summary>
+        /// Puts a test level on the board, as the game loads a level.
+        /// </summary>
+        public static void Load(GameRun g, string level)
+        {
+            Balls(g).Init(GameRun.Field<cFoso>(g.GamePlay, "Foso"), GameRun.Field<cAlien>(g.GamePlay, "mAlien"));
+            Balls(g).loadLevel("Levels/" + level, g.GamePlay.Scene, -1, true);
+        }
+
+        /// <summary>
+        /// Fires where nothing clears until the pit overflows and the alien dies.
+        /// </summary>
+        public static IEnumerable<object> Overflow(GameRun g)
+        {
+            cBallsManager balls = Balls(g);
+            for (int shot = 0; balls.GetState() != cBallsManager.STATE_GAME_OVER; shot++)
+            {
+                Assert.True(shot < 40, "the pit did not overflow in 40 shots");
+                foreach (object o in g.Until(() => Ready(g) || balls.GetState() == cBallsManager.STATE_GAME_OVER, 400, "a ready launcher")) yield return o;
+                if (balls.GetState() == cBallsManager.STATE_GAME_OVER)
+                    yield break;
+                int[] shotAt = BestShot(GameRun.Field<cBall[][]>(balls, "matrix"), balls.initBall1.GetBaseColor(false), false);
+                foreach (object o in Fire(g, shotAt[0])) yield return o;
+            }
         }
 
         /// <summary>
@@ -90,6 +117,14 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
+        /// The level is cleared or lost.
+        /// </summary>
+        public static bool Over(GameRun g)
+        {
+            return Balls(g).GetState() == cBallsManager.STATE_LEVEL_COMPLETED || Balls(g).GetState() == cBallsManager.STATE_GAME_OVER;
+        }
+
+        /// <summary>
         /// Waits until the launcher is ready, then fires one ball with the given power.
         /// </summary>
         public static IEnumerable<object> Fire(GameRun g, int power)
@@ -98,7 +133,12 @@ namespace PlanetDelta.Tests
             g.Hold(Buttons.A, true);
             // The bar fills once the alien has taken the press; the shot takes the power the bar
             // shows when the launcher reads the release.
-            foreach (object o in g.Until(() => GameRun.Field<int>(Launcher(g), "mState") == cLauncher.LAUNCHER_STATE_PULSE, 200, "the alien at the button")) yield return o;
+            foreach (object o in g.Until(() => GameRun.Field<int>(Launcher(g), "mState") == cLauncher.LAUNCHER_STATE_PULSE || Over(g), 200, "the alien at the button")) yield return o;
+            if (Over(g))
+            {
+                g.Hold(Buttons.A, false);
+                yield break;
+            }
             foreach (object o in g.Until(() => GameRun.Field<float>(Launcher(g), "Power") >= power, 200, "the power")) yield return o;
             g.Hold(Buttons.A, false);
             foreach (object o in g.Until(() => GameRun.Field<int>(Launcher(g), "mState") != cLauncher.LAUNCHER_STATE_PULSE, 100, "the shot")) yield return o;
