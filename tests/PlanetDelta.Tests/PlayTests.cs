@@ -138,5 +138,92 @@ namespace PlanetDelta.Tests
             Assert.Null(m[0][13]);
             Assert.Null(m[0][14]);
         }
+    
+        [Fact]
+        public void TheHelpWindowClosesOnAThenBSwapsAndXAndYBuyOnceWithThePoints()
+        {
+            SaveData save = new SaveData();
+            save.scn0story[0] = true;
+            save.lifes = 3;
+            save.score = 45000;
+            GameRun.Play(g => Buy(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> Buy(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A)) yield return o;
+            Assert.Equal(1, g.GamePlay.Level);
+            cHelpGamePlay help = GameRun.Field<cHelpGamePlay>(g.GamePlay, "HelpGamePlay");
+            Assert.True(help.GetDisplayLevel());
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.False(help.GetDisplayLevel());
+
+            cBallsManager balls = Player.Balls(g);
+            cAlien alien = GameRun.Field<cAlien>(g.GamePlay, "mAlien");
+            Assert.Equal(15, GameRun.Field<int>(balls, "Temblor")); // shots before the pit rises, on easy
+            foreach (object o in g.Until(() => Player.Ready(g), 400, "a ready launcher")) yield return o;
+
+            // X: a rainbow ball comes next, for 10,000; Y waits while it is there.
+            foreach (object o in g.Press(Buttons.X)) yield return o;
+            Assert.Equal(cBall.RAINBOW, balls.initBall2.GetColor());
+            Assert.Equal(35000, alien.getPuntuacion());
+            foreach (object o in g.Press(Buttons.Y)) yield return o;
+            Assert.Equal(35000, alien.getPuntuacion());
+
+            // B swaps the two balls; then Y: a bomb comes next, for 25,000.
+            int first = balls.initBall1.GetColor();
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            foreach (object o in g.Until(() => Player.Ready(g), 400, "the swap")) yield return o;
+            Assert.Equal(cBall.RAINBOW, balls.initBall1.GetColor());
+            Assert.Equal(first, balls.initBall2.GetColor());
+            foreach (object o in g.Press(Buttons.Y)) yield return o;
+            Assert.Equal(cBall.EXP_BOMB, balls.initBall2.GetColor());
+            Assert.Equal(10000, alien.getPuntuacion());
+
+            // Once a level each: after a shot, X buys nothing though the points are there.
+            foreach (object o in Player.Fire(g, 0)) yield return o;
+            foreach (object o in g.Until(() => Player.Ready(g), 600, "the board to settle")) yield return o;
+            int points = alien.getPuntuacion();
+            Assert.True(points >= 10000);
+            foreach (object o in g.Press(Buttons.X)) yield return o;
+            Assert.Equal(points, alien.getPuntuacion());
+            Assert.NotEqual(cBall.RAINBOW, balls.initBall2.GetColor());
+        }
+
+        [Fact]
+        public void PauseSetsTheVolumeResumesAndSavesAndItsExitLeavesForTheMenu()
+        {
+            GameRun.Play(g => Pause(g));
+        }
+
+        static IEnumerable<object> Pause(GameRun g)
+        {
+            foreach (object o in IntoFirstLevel(g)) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            foreach (object o in g.Press(Buttons.Start)) yield return o;
+            Assert.True(cEscapeMenu.GetActiveEsc());
+            // Up, Up: Music; Left: one step down, heard at once.
+            foreach (object o in g.Presses(Buttons.DPadUp, Buttons.DPadUp, Buttons.DPadLeft)) yield return o;
+            Assert.Equal(2, PlanetDelta.saveData.musicLevel);
+            Assert.Equal(0.4f, GameRun.Volume("musicCat"), 3);
+            // B resumes and saves.
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            Assert.False(cEscapeMenu.GetActiveEsc());
+            Assert.Equal(2, GameRun.Saved().musicLevel);
+
+            // Start, A on Back resumes too.
+            foreach (object o in g.Presses(Buttons.Start, Buttons.A)) yield return o;
+            Assert.False(cEscapeMenu.GetActiveEsc());
+            Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
+
+            // Start, Left: Exit, A: are you sure (on No), Left: Yes, A: the main menu.
+            foreach (object o in g.Presses(Buttons.Start, Buttons.DPadLeft, Buttons.A)) yield return o;
+            Assert.True(GameRun.Field<cEscapeMenu>(g.GamePlay, "EscapeMenu").GetStateEsc());
+            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A)) yield return o;
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+        }
     }
 }

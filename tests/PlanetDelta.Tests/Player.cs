@@ -109,11 +109,12 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
-        /// The balls are still and the power bar is empty: A starts a shot.
+        /// The balls are still, the next ball is dealt and the power bar is empty: A starts a shot.
         /// </summary>
         public static bool Ready(GameRun g)
         {
-            return Balls(g).GetState() == cBallsManager.STATE_IDLE && GameRun.Field<float>(Launcher(g), "Power") <= 0;
+            return Balls(g).GetState() == cBallsManager.STATE_IDLE && !GameRun.Field<bool>(Balls(g), "NeedBall")
+                && GameRun.Field<float>(Launcher(g), "Power") <= 0;
         }
 
         /// <summary>

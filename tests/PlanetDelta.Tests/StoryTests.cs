@@ -127,7 +127,9 @@ namespace PlanetDelta.Tests
         [Fact]
         public void TheTrialStopsAtTheEndOfDemoAfterSceneOneLevelTwo()
         {
-            GameRun.Play(g => TrialEnd(g), GameRun.StorageWith(StoryProgress()));
+            SaveData save = StoryProgress();
+            save.score = 50000; // enough for the high scores
+            GameRun.Play(g => TrialEnd(g), GameRun.StorageWith(save));
         }
 
         static IEnumerable<object> TrialEnd(GameRun g)
