@@ -54,7 +54,7 @@ namespace PlanetDelta.Tests
         }
     
         [Fact]
-        public void RetryAfterLosingALifeCostsOneLife()
+        public void ThePitRisesAndOverflowsAndRetryCostsOneLife()
         {
             GameRun.Play(g => Retry(g));
         }
@@ -63,7 +63,21 @@ namespace PlanetDelta.Tests
         {
             foreach (object o in IntoFirstLevel(g)) yield return o;
             foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            // The pit rises after 10 shots that clear nothing, 15 on easy.
+            cBallsManager balls = Player.Balls(g);
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_MEDIUM;
             Player.Load(g, "test_wall.lvl");
+            Assert.Equal(10, GameRun.Field<int>(balls, "Temblor"));
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            Player.Load(g, "test_wall.lvl");
+            for (int shot = 0; shot < 15; shot++)
+                foreach (object o in Player.Miss(g)) yield return o;
+            foreach (object o in g.Until(() => Player.Ready(g), 600, "the board to settle")) yield return o;
+            Assert.Equal(0, GameRun.Field<int>(balls, "altura"));
+            foreach (object o in Player.Miss(g)) yield return o;
+            foreach (object o in g.Until(() => Player.Ready(g) || Player.Over(g), 600, "the pit to rise")) yield return o;
+            Assert.Equal(1, GameRun.Field<int>(balls, "altura"));
+
             foreach (object o in Player.Overflow(g)) yield return o;
             cSummaryMark summary = GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark");
             foreach (object o in g.Until(() => summary.GetDisplayWindow(), 600, "the failed window")) yield return o;

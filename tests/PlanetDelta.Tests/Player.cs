@@ -92,19 +92,27 @@ namespace PlanetDelta.Tests
         }
 
         /// <summary>
+        /// Fires one ball where it clears nothing.
+        /// </summary>
+        public static IEnumerable<object> Miss(GameRun g)
+        {
+            cBallsManager balls = Balls(g);
+            foreach (object o in g.Until(() => Ready(g) || Over(g), 400, "a ready launcher")) yield return o;
+            if (Over(g))
+                yield break;
+            int[] shot = BestShot(GameRun.Field<cBall[][]>(balls, "matrix"), balls.initBall1.GetBaseColor(false), false);
+            foreach (object o in Fire(g, shot[0])) yield return o;
+        }
+
+        /// <summary>
         /// Fires where nothing clears until the pit overflows and the alien dies.
         /// </summary>
         public static IEnumerable<object> Overflow(GameRun g)
         {
-            cBallsManager balls = Balls(g);
-            for (int shot = 0; balls.GetState() != cBallsManager.STATE_GAME_OVER; shot++)
+            for (int shot = 0; Balls(g).GetState() != cBallsManager.STATE_GAME_OVER; shot++)
             {
                 Assert.True(shot < 40, "the pit did not overflow in 40 shots");
-                foreach (object o in g.Until(() => Ready(g) || balls.GetState() == cBallsManager.STATE_GAME_OVER, 400, "a ready launcher")) yield return o;
-                if (balls.GetState() == cBallsManager.STATE_GAME_OVER)
-                    yield break;
-                int[] shotAt = BestShot(GameRun.Field<cBall[][]>(balls, "matrix"), balls.initBall1.GetBaseColor(false), false);
-                foreach (object o in Fire(g, shotAt[0])) yield return o;
+                foreach (object o in Miss(g)) yield return o;
             }
         }
 
