@@ -77,12 +77,16 @@ namespace PlanetDelta.Tests
     class GameRun : PlanetDelta
     {
         IEnumerator<object> script;
-        readonly IntPtr pad;
+        readonly IntPtr[] pads;
+        /// <summary>
+        /// The pad that Press and Hold use: 0 is pad One, 1 pad Two.
+        /// </summary>
+        public int pad = 0;
         public bool scriptEnded;
 
         GameRun()
         {
-            pad = VirtualPad.Attach();
+            pads = new IntPtr[] { VirtualPad.Attach(), VirtualPad.Attach() };
         }
 
         /// <summary>
@@ -99,6 +103,8 @@ namespace PlanetDelta.Tests
             cSaveGameManager.lockMemory = false;
             cSaveGameManager.loadRequested = false;
             cProfile.profileName = null;
+            cMenu.stateMenu = cMenu.STATE_PREVIOUS_SCREEN;
+            PlanetDelta.playerIndex = PlayerIndex.One;
             GameRun game = new GameRun();
             try
             {
@@ -157,7 +163,7 @@ namespace PlanetDelta.Tests
         /// </summary>
         public void Hold(Buttons button, bool down)
         {
-            VirtualPad.Set(pad, button, down);
+            VirtualPad.Set(pads[pad], button, down);
         }
 
         /// <summary>
@@ -166,11 +172,11 @@ namespace PlanetDelta.Tests
         public IEnumerable<object> Press(params Buttons[] buttons)
         {
             foreach (Buttons b in buttons)
-                VirtualPad.Set(pad, b, true);
+                VirtualPad.Set(pads[pad], b, true);
             yield return null;
             yield return null;
             foreach (Buttons b in buttons)
-                VirtualPad.Set(pad, b, false);
+                VirtualPad.Set(pads[pad], b, false);
             yield return null;
             yield return null;
         }
