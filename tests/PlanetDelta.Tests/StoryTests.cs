@@ -183,8 +183,11 @@ namespace PlanetDelta.Tests
             Guide.SimulateTrialMode = false;
             foreach (object o in g.ToMainMenu()) yield return o;
             PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
-            // Down: Arcade, A; New, A; the world map, A; A skips the comic.
-            foreach (object o in g.Presses(Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.A)) yield return o;
+            // Practice stays disabled until meteor level 8 is cleared: Up, A opens nothing.
+            foreach (object o in g.Presses(Buttons.DPadUp, Buttons.A)) yield return o;
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            // Down: Story, Down: Arcade, A; New, A; the world map, A; A skips the comic.
+            foreach (object o in g.Presses(Buttons.DPadDown, Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.A)) yield return o;
             Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
             Assert.Equal(cMainMenu.CMM_MODE_CONTINUOUS, g.GamePlay.gameMode);
             foreach (object o in g.Press(Buttons.A)) yield return o;
