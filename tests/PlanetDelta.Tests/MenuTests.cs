@@ -50,7 +50,7 @@ namespace PlanetDelta.Tests
             Assert.False(g.MainMenu.GetActiveWindow(1));
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
         }
-    
+
         [Fact]
         public void HighScoresShowStoryOrArcadeAndBReturnsToOptions()
         {

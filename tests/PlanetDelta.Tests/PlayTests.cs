@@ -52,7 +52,7 @@ namespace PlanetDelta.Tests
             Assert.True(saved.scn0story[0]);
             Assert.Equal(score, saved.score);
         }
-    
+
         [Fact]
         public void ThePitRisesAndOverflowsAndRetryCostsOneLife()
         {
@@ -152,7 +152,7 @@ namespace PlanetDelta.Tests
             Assert.Null(m[0][13]);
             Assert.Null(m[0][14]);
         }
-    
+
         [Fact]
         public void TheHelpWindowClosesOnAThenBSwapsAndXAndYBuyOnceWithThePoints()
         {

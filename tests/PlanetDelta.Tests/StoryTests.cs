@@ -37,7 +37,7 @@ namespace PlanetDelta.Tests
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(cGamePlay.STATE_INGAME, GameRun.Field<int>(play, "stateInGame"));
         }
-    
+
         static SaveData StoryProgress()
         {
             SaveData save = new SaveData();
@@ -123,7 +123,7 @@ namespace PlanetDelta.Tests
             Assert.False(PlanetDelta.saveData.scn1story[0]);
             Assert.Equal(0, PlanetDelta.saveData.lifes);
         }
-    
+
         [Fact]
         public void TheTrialStopsAtTheEndOfDemoAfterSceneOneLevelTwo()
         {
@@ -153,7 +153,7 @@ namespace PlanetDelta.Tests
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
             Assert.Equal("menu", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
         }
-    
+
         /// <summary>
         /// Clears the level being played and closes the summary with A.
         /// </summary>
