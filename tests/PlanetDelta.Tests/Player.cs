@@ -160,8 +160,8 @@ namespace PlanetDelta.Tests
         public static IEnumerable<object> Shoot(GameRun g)
         {
             cBallsManager balls = Balls(g);
-            foreach (object o in g.Until(() => Ready(g) || balls.GetState() == cBallsManager.STATE_LEVEL_COMPLETED, 400, "a ready launcher")) yield return o;
-            if (balls.GetState() == cBallsManager.STATE_LEVEL_COMPLETED)
+            foreach (object o in g.Until(() => Ready(g) || Over(g), 400, "a ready launcher")) yield return o;
+            if (Over(g))
                 yield break;
             cBall[][] m = GameRun.Field<cBall[][]>(balls, "matrix");
             int[] now = BestShot(m, balls.initBall1.GetBaseColor(false));
@@ -186,6 +186,18 @@ namespace PlanetDelta.Tests
                 Assert.NotEqual(cBallsManager.STATE_GAME_OVER, balls.GetState());
                 foreach (object o in Shoot(g)) yield return o;
             }
+        }
+
+        /// <summary>
+        /// Closes the help window if it is up, clears the level and closes the summary with A.
+        /// </summary>
+        public static IEnumerable<object> ClearAndClose(GameRun g)
+        {
+            if (GameRun.Field<cHelpGamePlay>(g.GamePlay, "HelpGamePlay").GetDisplayLevel())
+                foreach (object o in g.Press(Buttons.A)) yield return o;
+            foreach (object o in ClearLevel(g)) yield return o;
+            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
+            foreach (object o in g.Press(Buttons.A)) yield return o;
         }
     }
 }

@@ -29,11 +29,9 @@ namespace PlanetDelta.Tests
             // Options: Down, Down: Difficulty; Left: Easy; B closes and saves.
             foreach (object o in g.Presses(Buttons.DPadRight, Buttons.A, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadLeft, Buttons.B)) yield return o;
             Assert.Equal(cMainMenu.CMM_DM_EASY, PlanetDelta.saveData.difficulty);
-            // Story, New, the world map, the comic, the help window: clear the first level.
-            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A, Buttons.A, Buttons.A, Buttons.A, Buttons.A)) yield return o;
-            foreach (object o in Player.ClearLevel(g)) yield return o;
-            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
-            foreach (object o in g.Press(Buttons.A)) yield return o;
+            // Story, New, the world map, the comic: clear the first level.
+            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A, Buttons.A, Buttons.A, Buttons.A)) yield return o;
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
             Assert.True(PlanetDelta.saveData.scn0story[0]);
         }
 

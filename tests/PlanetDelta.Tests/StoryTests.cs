@@ -140,9 +140,7 @@ namespace PlanetDelta.Tests
             foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.DPadLeft, Buttons.A)) yield return o;
             foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
             Assert.Equal(2, g.GamePlay.Level);
-            foreach (object o in Player.ClearLevel(g)) yield return o;
-            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
-            foreach (object o in g.Press(Buttons.A)) yield return o;
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
 
             Assert.Equal(PlanetDelta.STATE_END_DEMO, g.State);
             Assert.False(PlanetDelta.saveData.scn1story[0]);
@@ -152,19 +150,6 @@ namespace PlanetDelta.Tests
             Assert.Equal(PlanetDelta.STATE_MENU, g.State);
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
             Assert.Equal("menu", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
-        }
-
-        /// <summary>
-        /// Clears the level being played and closes the summary with A.
-        /// </summary>
-        static IEnumerable<object> ClearAndClose(GameRun g)
-        {
-            cHelpGamePlay help = GameRun.Field<cHelpGamePlay>(g.GamePlay, "HelpGamePlay");
-            if (help.GetDisplayLevel())
-                foreach (object o in g.Press(Buttons.A)) yield return o;
-            foreach (object o in Player.ClearLevel(g)) yield return o;
-            foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 200, "the summary")) yield return o;
-            foreach (object o in g.Press(Buttons.A)) yield return o;
         }
 
         static int StateInGame(GameRun g)
@@ -192,7 +177,7 @@ namespace PlanetDelta.Tests
             Assert.Equal(cMainMenu.CMM_MODE_CONTINUOUS, g.GamePlay.gameMode);
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(0, g.GamePlay.Level);
-            foreach (object o in ClearAndClose(g)) yield return o;
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
             Assert.Equal(1, g.GamePlay.Level);
             Assert.True(PlanetDelta.saveData.scn0arcade[0]);
             Assert.False(PlanetDelta.saveData.scn0story[0]);
@@ -249,7 +234,7 @@ namespace PlanetDelta.Tests
             foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A)) yield return o;
             Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
             Assert.Equal(8, g.GamePlay.Level);
-            foreach (object o in ClearAndClose(g)) yield return o;
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
             Assert.Equal(cGamePlay.STATE_SECOND_INTRO, StateInGame(g));
             Assert.Equal("Comic_estrellados", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
             // No button: the comic ends after its time, and the map of scenery 1 follows.
@@ -285,7 +270,7 @@ namespace PlanetDelta.Tests
             foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
             Assert.Equal(3, g.GamePlay.Scene);
             Assert.Equal(11, g.GamePlay.Level);
-            foreach (object o in ClearAndClose(g)) yield return o;
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
             Assert.Equal(cGamePlay.STATE_ENDING, StateInGame(g));
             Assert.Equal("comic_fin", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
             Assert.False(PlanetDelta.saveData.scn3story[0]);
