@@ -150,7 +150,8 @@ namespace PlanetDelta.Tests
             }
             foreach (object o in g.Until(() => GameRun.Field<float>(Launcher(g), "Power") >= power, 200, "the power")) yield return o;
             g.Hold(Buttons.A, false);
-            foreach (object o in g.Until(() => GameRun.Field<int>(Launcher(g), "mState") != cLauncher.LAUNCHER_STATE_PULSE, 100, "the shot")) yield return o;
+            // The balls take the shot a frame after the launcher reads the release.
+            foreach (object o in g.Until(() => GameRun.Field<int>(Launcher(g), "mState") > cLauncher.LAUNCHER_STATE_RELEASE, 100, "the shot")) yield return o;
         }
 
         /// <summary>
