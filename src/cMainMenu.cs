@@ -1055,6 +1055,7 @@ namespace PlanetDelta
                                 SetControlMainMenu(false);
                                 buttonNo.Selected = true;
                                 buttonYes.Selected = false;
+                                return CMM_STATE_MAIN_MENU;
                             }
                         }
                     }

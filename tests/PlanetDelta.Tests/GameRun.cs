@@ -83,6 +83,11 @@ namespace PlanetDelta.Tests
         /// </summary>
         public int pad = 0;
         public bool scriptEnded;
+        /// <summary>
+        /// The last step the script set before it went on; a script that ends when the game quits
+        /// sets it before the step that quits, and its test asserts it after Play.
+        /// </summary>
+        public string step;
 
         GameRun()
         {

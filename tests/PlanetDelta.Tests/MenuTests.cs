@@ -110,6 +110,7 @@ namespace PlanetDelta.Tests
             try
             {
                 GameRun game = GameRun.Play(g => Trial(g));
+                Assert.Equal("A on the end-of-demo screen", game.step);
                 Assert.False(game.scriptEnded, "A on the end-of-demo screen quits");
             }
             finally
@@ -148,6 +149,7 @@ namespace PlanetDelta.Tests
 
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(PlanetDelta.STATE_END_DEMO, g.State);
+            g.step = "A on the end-of-demo screen";
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Fail("A on the end-of-demo screen did not quit");
         }
@@ -156,6 +158,7 @@ namespace PlanetDelta.Tests
         public void ExitInTheFullGameAsksYesOrNo()
         {
             GameRun game = GameRun.Play(g => Exit(g));
+            Assert.Equal("Yes", game.step);
             Assert.False(game.scriptEnded, "Yes quits");
         }
 
@@ -163,15 +166,27 @@ namespace PlanetDelta.Tests
         {
             Guide.SimulateTrialMode = false;
             foreach (object o in g.ToMainMenu()) yield return o;
-            // Story, Right: Options, Down: Exit, A: the confirm, on No.
+            // Story, Right: Options, Down: Exit, A: the confirm over the menu, on No.
             foreach (object o in g.Presses(Buttons.DPadRight, Buttons.DPadDown, Buttons.A)) yield return o;
             Assert.True(g.MainMenu.GetDisplayExitWindow());
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+            g.step = "No";
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.False(g.MainMenu.GetDisplayExitWindow());
             Assert.Equal(PlanetDelta.STATE_MENU, g.State);
 
+            // B closes it too.
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.True(g.MainMenu.GetDisplayExitWindow());
+            foreach (object o in g.Press(Buttons.B)) yield return o;
+            Assert.False(g.MainMenu.GetDisplayExitWindow());
+            Assert.Equal(PlanetDelta.STATE_MENU, g.State);
+            Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
+
+            foreach (object o in g.Press(Buttons.A)) yield return o;
+            Assert.True(g.MainMenu.GetDisplayExitWindow());
+            g.step = "Yes";
             foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A)) yield return o;
             Assert.Fail("Yes did not quit");
         }
