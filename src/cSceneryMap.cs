@@ -1206,16 +1206,10 @@ namespace PlanetDelta{
 		}
 		
 		/// <summary>
-		/// Called on return from gameplay. Unless a scene button is active, scenery moves to the
-		/// highest selectable scene and its path alpha is reset so it fades in again. The player
-		/// starts on the scene before it.
+		/// Called on return from gameplay, after Init has picked the scenery. Its path alpha is
+		/// reset so it fades in again. The player starts on the scene before it.
 		/// </summary>
 		public void ActFromGamePlay() {
-			for(int i = 0; i < 4; i++) {
-				if(IsSelectable(i) && !selectedOption) {
-					scenery = i;
-				}
-			}
 			alphaPathsScn[scenery] = 0;
 			
 			int prevScenery;

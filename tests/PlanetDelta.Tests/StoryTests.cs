@@ -83,6 +83,39 @@ namespace PlanetDelta.Tests
         }
 
         [Fact]
+        public void ClearedLevelsOfASceneryReturnToItsLevelMapAtTheBranch()
+        {
+            SaveData save = new SaveData();
+            for (int i = 0; i < 9; i++)
+                save.scn0story[i] = true;
+            save.lifes = 4;
+            GameRun.Play(g => SceneryOneLevels(g), GameRun.StorageWith(save));
+        }
+
+        static IEnumerable<object> SceneryOneLevels(GameRun g)
+        {
+            foreach (object o in g.ToMainMenu()) yield return o;
+            PlanetDelta.saveData.difficulty = cMainMenu.CMM_DM_EASY;
+            // Continue, the world map at scenery 1, A: its level map, A: level 0.
+            foreach (object o in g.Presses(Buttons.A, Buttons.DPadDown, Buttons.A, Buttons.A, Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            Assert.Equal(1, g.GamePlay.Scene);
+            Assert.Equal(0, g.GamePlay.Level);
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
+            // Level 1 follows in the game; once it is cleared, the level map of scenery 1.
+            Assert.Equal(1, g.GamePlay.Level);
+            foreach (object o in Player.ClearAndClose(g)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_MENU, 200, "the map")) yield return o;
+            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
+            Assert.Equal(1, g.Menu.SceneryMap.scenery);
+            // At the branch, Left picks level 2, A plays it.
+            foreach (object o in g.Presses(Buttons.DPadLeft, Buttons.A)) yield return o;
+            foreach (object o in g.Until(() => g.State == PlanetDelta.STATE_GAMEPLAY, 200, "the level")) yield return o;
+            Assert.Equal(1, g.GamePlay.Scene);
+            Assert.Equal(2, g.GamePlay.Level);
+        }
+
+        [Fact]
         public void ContinueIsNotOfferedWithNoLivesLeft()
         {
             SaveData save = StoryProgress();
@@ -240,9 +273,7 @@ namespace PlanetDelta.Tests
             // No button: the comic ends after its time, and the map of scenery 1 follows.
             foreach (object o in g.Until(() => g.State != PlanetDelta.STATE_GAMEPLAY, cGamePlay.TIMER_INTRO + 50, "the end of the comic")) yield return o;
             Assert.Equal(PlanetDelta.STATE_MENU, g.State);
-            // Back on the map of the meteor, all passed; B: the world map, now at scenery 1.
-            Assert.Equal(cMenu.STATE_SELECT_LEVEL, cMenu.stateMenu);
-            foreach (object o in g.Press(Buttons.B)) yield return o;
+            // The meteor is finished: the world map, at scenery 1.
             Assert.Equal(cMenu.STATE_SELECT_SCENERY, cMenu.stateMenu);
             Assert.Equal(1, g.Menu.SceneryMap.scenery);
             Assert.True(PlanetDelta.saveData.scn0story[8]);
