@@ -156,18 +156,20 @@ namespace PlanetDelta
         public void Destroy()
         {
             textures.Clear();
+            Images = 0;
+            ImageAct = 0;
         }
 
         public bool MouseOver(int x, int y)
         {
-            // Uses the full texture size, not the frame size, and Pos as a pixel position. Throws
-            // if no image has been added.
+            // Uses the frame size of an animated sprite, else the full texture size, and Pos as a
+            // pixel position. Throws if no image has been added.
             float width = textures[(int)(ImageAct)].Width;
             float height = textures[(int)(ImageAct)].Height;
             if (Animated)
             {
                 i++;
-                if ((x > Pos.X) && (x < (Pos.X + (clipX * width * Scale.X))) && (y > Pos.Y) && (y < (Pos.Y + (clipY * height * Scale.Y))))
+                if ((x > Pos.X) && (x < (Pos.X + (clipX * Scale.X))) && (y > Pos.Y) && (y < (Pos.Y + (clipY * Scale.Y))))
                 {
                     return true;
                 }
@@ -355,9 +357,7 @@ namespace PlanetDelta
 
         public bool SetFrame(uint X, uint Y)
         {
-            // Y is accepted only from Yf to Y0, the opposite order from the X check. An animation
-            // whose Y0 is less than Yf rejects every frame.
-            if ((X > AnimsX) || (Y > AnimsY) || (X > animSizes[AnimAct].GetXf()) || (X < animSizes[AnimAct].GetX0()) || (Y < animSizes[AnimAct].GetYf()) || (Y > animSizes[AnimAct].GetY0()))
+            if ((X > AnimsX) || (Y > AnimsY) || (X > animSizes[AnimAct].GetXf()) || (X < animSizes[AnimAct].GetX0()) || (Y < animSizes[AnimAct].GetY0()) || (Y > animSizes[AnimAct].GetYf()))
             {
                 return false;
             }

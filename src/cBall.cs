@@ -929,6 +929,9 @@ namespace PlanetDelta
         public void SetColor(int Color)
         {
             mColor = Color;
+            // The layers of the old colour are released, and LoadTexture builds the new ones.
+            Dispose();
+            TextBall = new ADImage();
             LoadTexture();
         }
 

@@ -146,27 +146,29 @@ namespace PlanetDelta
         {
             float finalValue;
 
+            // Over a gap wider than π the way round through 0 is shorter, so the result is taken
+            // one turn on; an amount of 0.5 gives the midpoint of the shorter path.
             if(a > b){
-                finalValue = interpolationValue * a - (1 - interpolationValue) * b;
+                finalValue = a - b;
 
                 if (finalValue > Pi)
                 {
-                    finalValue = finalValue / 2 + b + Pi;
+                    finalValue = finalValue * (1 - interpolationValue) + b + interpolationValue * TwoPi;
                 }
                 else
                 {
-                    finalValue = finalValue / 2 + b;
+                    finalValue = finalValue * (1 - interpolationValue) + b;
                 }
             }else{
                 finalValue = b - a;
 
                 if (finalValue > Pi)
                 {
-                    finalValue = finalValue / 2 + a + Pi;
+                    finalValue = finalValue * interpolationValue + a + (1 - interpolationValue) * TwoPi;
                 }
                 else
                 {
-                    finalValue = finalValue / 2 + a;
+                    finalValue = finalValue * interpolationValue + a;
                 }
             }
 

@@ -276,12 +276,7 @@ namespace PlanetDelta
                             { //ANIMACIONES QUE SE USARAN SI TENEMOS LA BOMBA
                                 mFX.AddImage("Texture/Ani_Combo", false, false);
                                 mFX.SetScale(scaleX, scaleY);
-                                // This position multiplies the ball fraction by the buffer size,
-                                // giving pixels, unlike every other branch. offsetX and offsetY
-                                // are always 0 here. For example, on a 1280 wide buffer the X term
-                                // adds 1280 × 0.025 − 20 = 12.
-                                mFX.SetPos((float)(Matrix[cellX][cellY].GetX() * (offsetX + cStaticVars.graphics.PreferredBackBufferWidth) - 48.5f) + (((float)offsetX + (float)cStaticVars.graphics.PreferredBackBufferWidth) * OFFSET_MULT_X - OFFSET_REST_X),  //Coordenada X
-                                        (float)(Matrix[cellX][cellY].GetY() * (offsetY + cStaticVars.graphics.PreferredBackBufferHeight) - 54) + (((float)offsetY + (float)cStaticVars.graphics.PreferredBackBufferHeight) * OFFSET_MULT_Y - OFFSET_REST_Y));   //Coordenada Y
+                                mFX.SetPos(Matrix[cellX][cellY].GetX() + 26f / cStaticVars.graphics.PreferredBackBufferWidth, Matrix[cellX][cellY].GetY() - 36f / cStaticVars.graphics.PreferredBackBufferHeight);
                                 mFX.SetPos(mFX.GetPos() + new Vector2(OX, OY));
 
                                 mFX.SetScale(2.0f, 2.0f);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -177,6 +178,7 @@ namespace PlanetDelta.Tests
             cBallsManager balls = Player.Balls(g);
             cAlien alien = GameRun.Field<cAlien>(g.GamePlay, "mAlien");
             Assert.Equal(15, GameRun.Field<int>(balls, "Temblor")); // shots before the pit rises, on easy
+            Player.Load(g, "test_chain.lvl");
             foreach (object o in g.Until(() => Player.Ready(g), 400, "a ready launcher")) yield return o;
 
             // X: a rainbow ball comes next, for 10,000; Y waits while it is there.
@@ -204,6 +206,16 @@ namespace PlanetDelta.Tests
             foreach (object o in g.Press(Buttons.X)) yield return o;
             Assert.Equal(points, alien.getPuntuacion());
             Assert.NotEqual(cBall.RAINBOW, balls.initBall2.GetColor());
+
+            // The bomb lands beside the chained ball at (5, 2), whose blast is drawn on the screen.
+            Assert.Equal(cBall.EXP_BOMB, balls.initBall1.GetColor());
+            foreach (object o in Player.Fire(g, 10)) yield return o;
+            List<cFX> blasts = GameRun.Field<List<cFX>>(GameRun.Field<cFXManager>(balls, "mFXManager"), "listFX");
+            System.Predicate<cFX> chained = f => f.getBomba() && f.getCellX() == 5 && f.getCellY() == 2;
+            foreach (object o in g.Until(() => blasts.Exists(chained), 600, "the chained ball's blast")) yield return o;
+            Vector2 at = GameRun.Field<ADImage>(blasts.Find(chained), "mFX").GetPos();
+            Assert.InRange(at.X, 0f, 1f);
+            Assert.InRange(at.Y, 0f, 1f);
         }
 
         [Fact]
