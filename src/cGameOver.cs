@@ -73,12 +73,13 @@ namespace PlanetDelta
             timer++;
             // update buttons
             int option;
-            // Option 2 from the menu button leaves at once, and unlike the timeout or A/Start path
-            // it does not reset progress.
+            // Option 2 from the menu button leaves at once, and resets progress as the timeout or
+            // A/Start path does.
             option = buttonMenu.Update(controls);
 
             if (option == 2)
             {
+                cProgress.ResetProgress(gameMode);
                 return CGO_STATE_MENU;
             }
 
@@ -86,7 +87,7 @@ namespace PlanetDelta
             if ((timer > CGO_TIMER_SCREEN) || controls.A_firstPressed() || controls.Start_firstPressed())
             {
                 timer = 0;
-                // Progress for this mode is reset only when leaving by timeout, A or Start.
+                // Progress for this mode is reset when leaving by timeout, A or Start.
                 cProgress.ResetProgress(gameMode);
                 return CGO_STATE_MENU;
             }

@@ -395,6 +395,7 @@ namespace PlanetDelta
             // 105 calls.
             if (gameMode == (int)ECampaign.CAMP_HISTORIC_MODE)
             {
+                cteTimerDisplay = 0;
                 for (int i = 0; i < nScreen; ++i)
                 {
                     if (IsLvlSelected(i))

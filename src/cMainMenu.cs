@@ -869,6 +869,11 @@ namespace PlanetDelta
                     buttonRes = buttonNew.Update(controls, ref changeOption);
                     if (buttonRes == 2)
                     {
+                        // The exit window moves the same Yes and No buttons.
+                        buttonYes.posX = CMM_LOST_YES_POSX;
+                        buttonYes.posY = CMM_LOST_YES_POSY;
+                        buttonNo.posX = CMM_LOST_NO_POSX;
+                        buttonNo.posY = CMM_LOST_NO_POSY;
                         //Lost Progress Msg, Continue game or not
                         if (gameMode > 0)
                         {
@@ -934,9 +939,9 @@ namespace PlanetDelta
         private void UpdateStar()
         {
             timerStar++;
-            // timerStar only equals 100 on the first pass, because a respawn resets it to 0 and it
-            // counts up again while the star is visible.
-            if (timerStar == 100.00f)
+            // The star first shows at 100 while it waits at its start height. A respawned star
+            // is already flying by then, so its direction holds.
+            if (timerStar == 100.00f && posYstar == CMM_POSY_STAR_INI)
             {
                 displayStar = true;
                 direction = cCalc.randomNatural(0, 100);
@@ -1055,6 +1060,11 @@ namespace PlanetDelta
                                 SetControlMainMenu(false);
                                 buttonNo.Selected = true;
                                 buttonYes.Selected = false;
+                                // The lost-progress window moves the same Yes and No buttons.
+                                buttonYes.posX = CMM_BUTTON_YES_POSX;
+                                buttonYes.posY = CMM_BUTTON_YES_POSY;
+                                buttonNo.posX = CMM_BUTTON_NO_POSX;
+                                buttonNo.posY = CMM_BUTTON_NO_POSY;
                                 return CMM_STATE_MAIN_MENU;
                             }
                         }

@@ -328,6 +328,8 @@ namespace PlanetDelta
             vTranslate.X = 872 * (cStaticVars.graphics.PreferredBackBufferWidth / CSC_SCREEN_WIDTH);
             vTranslate.Y = 332 * (cStaticVars.graphics.PreferredBackBufferHeight / CSC_SCREEN_HEIGHT);
 
+            cStaticVars.spriteBatch.Draw(texScreen02, vTranslate, null, Color.White, 0.0f, Vector2.Zero, vScale, SpriteEffects.None, 0.0f);
+
             // Buttons are drawn after the panel textures so they appear on top of them.
             buttonBack.Render();
             buttonLeft.Render();
@@ -383,6 +385,11 @@ namespace PlanetDelta
             // Datos Score
             cInfoScore[] InfoScoreStoryOrdered = new cInfoScore[3];
             cInfoScore[] InfoScoreArcadeOrdered = new cInfoScore[3];
+            for (i = 0; i < 3; i++)
+            {
+                InfoScoreStoryOrdered[i] = new cInfoScore();
+                InfoScoreArcadeOrdered[i] = new cInfoScore();
+            }
 
             // inicializa
             for (i = 0; i < 5; i++)

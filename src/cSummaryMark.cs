@@ -199,7 +199,7 @@ namespace PlanetDelta
                 {
                     buttonAccept.Init(CSM_ACCEPT_BUTTON_POSX, CSM_ACCEPT_BUTTON_POSY, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
                     buttonRentry.Init(CSM_BUTTON_RENTRY_ES_POSX, CSM_BUTTON_RENTRY_ES_POSY, "RentryOp_ES", "RentryOpSelected_ES", 2);
-                    buttonAcceptFailed.Init(CSM_BUTTON_RENTRY_POSX - 16.0f, CSM_BUTTON_RENTRY_POSY - 1.0f, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
+                    buttonAcceptFailed.Init(CSM_BUTTON_RENTRY_POSX - 16.0f, CSM_BUTTON_RENTRY_POSY - 1.0f, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
                 }
             // The menu button uses the same images for both languages.
             buttonMenu.Init(CSM_BUTTON_MENU_POSX, CSM_BUTTON_MENU_POSY, "MenuOp_EN", "MenuOpSelected_EN", 2);
