@@ -65,8 +65,10 @@ namespace PlanetDelta
                 return;
             
             currentSong = songName;
-            // GetCue returns a fresh cue each time; the previous music cue is not stopped here, so
-            // switching songs relies on stopMusic or on the old cue ending.
+            // GetCue returns a fresh cue each time, so the previous music cue is stopped and
+            // released first.
+            music.Stop(AudioStopOptions.Immediate);
+            music.Dispose();
             music = soundBank.GetCue(songName);
             music.Play();
         }
@@ -101,10 +103,10 @@ namespace PlanetDelta
             }
             else
             {
-                // This stops a newly fetched cue, not one started by playSound, so a sound already
-                // playing under this name keeps going.
-                sound = soundBank.GetCue(soundName);
-                sound.Stop(AudioStopOptions.Immediate);
+                // playSound keeps only its last cue, so a sound is stopped when it was the last one
+                // played.
+                if (sound != null && sound.Name == soundName)
+                    sound.Stop(AudioStopOptions.Immediate);
             }
 
         }

@@ -118,14 +118,16 @@ namespace PlanetDelta
 
             if(!loadRequested)
             {
-                // Unlike the save path, loadRequested is only cleared at the end of a successful
-                // doLoadGame, so an early return there blocks further loads.
+                // loadRequested is cleared when a load ends, read or not, so a later call can load
+                // again.
                 loadRequested = true;
 
                 if (result == null)
                 {
                     if (!Guide.IsVisible)
                         Guide.BeginShowStorageDeviceSelector(new AsyncCallback(AsyncCallbackLoad), null);
+                    else
+                        loadRequested = false;
                 }
                 else
                 {
@@ -134,7 +136,10 @@ namespace PlanetDelta
                         doLoadGame(device);
                     }
                     else
+                    {
                         savingOrLoading = false;
+                        loadRequested = false;
+                    }
                 }   
             }
         }
@@ -252,7 +257,12 @@ namespace PlanetDelta
             {
                 stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
                 serializer = new XmlSerializer(typeof(ScoreData));
-                PlanetDelta.scoreData = (ScoreData)serializer.Deserialize(stream);
+                // Scores that cannot be read leave the current scoreData in place.
+                try
+                {
+                    PlanetDelta.scoreData = (ScoreData)serializer.Deserialize(stream);
+                }
+                catch (InvalidOperationException) { }
                 stream.Close();
             }
 
@@ -268,20 +278,27 @@ namespace PlanetDelta
             {
                 container.Dispose();
                 savingOrLoading = false;
+                loadRequested = false;
                 return;
             }
 
-            // With no save file for this gamertag, the current saveData defaults stay in place.
+            // With no save file for this gamertag, or one that cannot be read, the current
+            // saveData defaults stay in place.
             if (!File.Exists(filename))
             {
                 container.Dispose();
                 savingOrLoading = false;
+                loadRequested = false;
                 return;
             }
 
             stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
             serializer = new XmlSerializer(typeof(SaveData));
-            PlanetDelta.saveData = (SaveData)serializer.Deserialize(stream);
+            try
+            {
+                PlanetDelta.saveData = (SaveData)serializer.Deserialize(stream);
+            }
+            catch (InvalidOperationException) { }
             stream.Close();
 
             container.Dispose();

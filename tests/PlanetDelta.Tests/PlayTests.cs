@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -34,6 +35,15 @@ namespace PlanetDelta.Tests
         {
             foreach (object o in IntoFirstLevel(g)) yield return o;
             foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
+            // The launcher's hum, heard while A is held, stops as the ball flies.
+            foreach (object o in g.Until(() => Player.Ready(g), 400, "a ready launcher")) yield return o;
+            g.Hold(Buttons.A, true);
+            Cue hum = null;
+            foreach (object o in g.Until(() => (hum = GameRun.StaticField<Cue>(typeof(cMusicManager), "sound")).Name == "pulsador", 200, "the hum")) yield return o;
+            Assert.False(hum.IsStopped);
+            g.Hold(Buttons.A, false);
+            foreach (object o in g.Until(() => GameRun.Field<int>(Player.Launcher(g), "mState") > cLauncher.LAUNCHER_STATE_RELEASE, 100, "the shot")) yield return o;
+            Assert.True(hum.IsStopped);
             foreach (object o in Player.ClearLevel(g)) yield return o;
             cSummaryMark summary = GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark");
             foreach (object o in g.Until(() => summary.GetDisplayWindow(), 200, "the summary")) yield return o;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -32,10 +33,14 @@ namespace PlanetDelta.Tests
             Assert.Equal(cGamePlay.STATE_FIRST_INTRO, GameRun.Field<int>(play, "stateInGame"));
             Assert.Equal(7, GameRun.Field<cAlien>(play, "mAlien").getLifes());
             Assert.Equal("comic_intro", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+            Cue comic = GameRun.StaticField<Cue>(typeof(cMusicManager), "music");
+            Assert.False(comic.IsStopped);
 
-            // A skips the comic: the level is on.
+            // A skips the comic: the level is on, and its music takes the comic's place.
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(cGamePlay.STATE_INGAME, GameRun.Field<int>(play, "stateInGame"));
+            Assert.Equal("Meteor_loop1", GameRun.StaticField<string>(typeof(cMusicManager), "currentSong"));
+            Assert.True(comic.IsStopped);
         }
 
         static SaveData StoryProgress()
