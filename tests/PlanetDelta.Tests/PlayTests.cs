@@ -118,6 +118,7 @@ namespace PlanetDelta.Tests
             Assert.Equal(PlanetDelta.STATE_GAMEPLAY, g.State);
             foreach (object o in g.Press(Buttons.A)) yield return o; // the help window
             Player.Load(g, "test_wall.lvl");
+            Assert.Equal(3000, GameRun.Field<cAlien>(g.GamePlay, "mAlien").getPuntuacion()); // the saved score
             foreach (object o in Player.Overflow(g)) yield return o;
             foreach (object o in g.Until(() => GameRun.Field<cSummaryMark>(g.GamePlay, "SummaryMark").GetDisplayWindow(), 600, "the failed window")) yield return o;
         }
@@ -134,12 +135,14 @@ namespace PlanetDelta.Tests
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
             Assert.Equal(1, PlanetDelta.saveData.lifes);
 
-            // The last life: A on the failed window gives the game-over screen with the score.
+            // The last life: A on the failed window gives the game-over screen with the score, the
+            // saved one plus any group a missed shot cleared by chance.
             foreach (object o in ContinueAndLose(g)) yield return o;
             Assert.Equal(0, g.GamePlay.GetLife());
+            int score = GameRun.Field<cAlien>(g.GamePlay, "mAlien").getPuntuacion();
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(PlanetDelta.CM_STATE_GAME_OVER, g.State);
-            Assert.Equal(3000, g.GamePlay.GetMark());
+            Assert.Equal(score, g.GamePlay.GetMark());
             foreach (object o in g.Press(Buttons.A)) yield return o;
             Assert.Equal(PlanetDelta.STATE_MENU, g.State);
             Assert.Equal(cMenu.STATE_MAIN_MENU, cMenu.stateMenu);
