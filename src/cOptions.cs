@@ -118,7 +118,7 @@ namespace PlanetDelta
             this.Score.LoadScore(2);
             this.texLayout = cStaticVars.content.Load<Texture2D>("Texture/WindowOptions");
             this.texScreenMusic = cStaticVars.content.Load<Texture2D>("Texture/ScreenMusic");
-            this.buttonScreenDifficulty.Init(872f, 570f, "ScreenDifficulty");
+            this.buttonScreenDifficulty.Init(OP_SCREEN_DIFFICULTY_POSX, OP_SCREEN_DIFFICULTY_POSY, "ScreenDifficulty");
             this.texScreenLanguage = cStaticVars.content.Load<Texture2D>("Texture/ScreenLanguage");
             this.buttonLevelDifficulty[0] = new cButton();
             this.buttonLevelDifficulty[1] = new cButton();
@@ -137,12 +137,12 @@ namespace PlanetDelta
                 this.texDifficultyWindow[0] = cStaticVars.content.Load<Texture2D>("Texture/easyWindowProps_EN");
                 this.texDifficultyWindow[1] = cStaticVars.content.Load<Texture2D>("Texture/mediumWindowProps_EN");
                 this.texDifficultyWindow[2] = cStaticVars.content.Load<Texture2D>("Texture/hardWindowProps_EN");
-                this.buttonLevelDifficulty[0].Init(892f, 570f, "Easy_EN", "Easy_Selected_EN", 2);
-                this.buttonLevelDifficulty[1].Init(892f, 570f, "Medium_EN", "Medium_Selected_EN", 2);
-                this.buttonLevelDifficulty[2].Init(892f, 570f, "Hard_EN", "Hard_Selected_EN", 2);
-                this.buttonScores.Init(872f, 459f, "ScoresOp_EN", "ScoresOpSelected_EN", 2);
-                this.buttonAccept.Init(1003f, 397f, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
-                this.buttonYesNo[0].Init(895f, 497f, "YesOp_EN", "YesOpSelected_EN", 2);
+                this.buttonLevelDifficulty[0].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Easy_EN", "Easy_Selected_EN", 2);
+                this.buttonLevelDifficulty[1].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Medium_EN", "Medium_Selected_EN", 2);
+                this.buttonLevelDifficulty[2].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Hard_EN", "Hard_Selected_EN", 2);
+                this.buttonScores.Init(OP_BUTTON_SCORES_POSX, OP_BUTTON_SCORES_POSY, "ScoresOp_EN", "ScoresOpSelected_EN", 2);
+                this.buttonAccept.Init(OP_BUTTON_ACCEPT_POSX, OP_BUTTON_ACCEPT_POSY, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
+                this.buttonYesNo[0].Init(OP_LANGUAGE_SELECTION_POSX, OP_LANGUAGE_SELECTION_POSY, "YesOp_EN", "YesOpSelected_EN", 2);
             }
             else if (cStaticVars.staLanguage == 1)
             {
@@ -153,34 +153,34 @@ namespace PlanetDelta
                 this.texDifficultyWindow[0] = cStaticVars.content.Load<Texture2D>("Texture/easyWindowProps_ES");
                 this.texDifficultyWindow[1] = cStaticVars.content.Load<Texture2D>("Texture/mediumWindowProps_ES");
                 this.texDifficultyWindow[2] = cStaticVars.content.Load<Texture2D>("Texture/hardWindowProps_ES");
-                this.buttonLevelDifficulty[0].Init(892f, 570f, "Easy_ES", "Easy_Selected_ES", 2);
-                this.buttonLevelDifficulty[1].Init(892f, 570f, "Medium_ES", "Medium_Selected_ES", 2);
-                this.buttonLevelDifficulty[2].Init(892f, 570f, "Hard_ES", "Hard_Selected_ES", 2);
-                this.buttonScores.Init(872f, 459f, "ScoresOp_ES", "ScoresOpSelected_ES", 2);
-                this.buttonAccept.Init(1003f, 397f, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
-                this.buttonYesNo[0].Init(895f, 497f, "YesOp_ES", "YesOpSelected_ES", 2);
+                this.buttonLevelDifficulty[0].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Easy_ES", "Easy_Selected_ES", 2);
+                this.buttonLevelDifficulty[1].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Medium_ES", "Medium_Selected_ES", 2);
+                this.buttonLevelDifficulty[2].Init(OP_DIFFICULTY_LEVEL_POSX, OP_DIFFICULTY_LEVEL_POSY, "Hard_ES", "Hard_Selected_ES", 2);
+                this.buttonScores.Init(OP_BUTTON_SCORES_POSX, OP_BUTTON_SCORES_POSY, "ScoresOp_ES", "ScoresOpSelected_ES", 2);
+                this.buttonAccept.Init(OP_BUTTON_ACCEPT_POSX, OP_BUTTON_ACCEPT_POSY, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
+                this.buttonYesNo[0].Init(OP_LANGUAGE_SELECTION_POSX, OP_LANGUAGE_SELECTION_POSY, "YesOp_ES", "YesOpSelected_ES", 2);
             }
-            this.buttonYesNo[1].Init(895f, 497f, "NoOp", "NoOpSelected", 2);
-            this.buttonLeft01.Init(873f, 570f, "cursorLeft", "cursorLeftSelected", 2);
-            this.buttonRight01.Init(1095f, 570f, "cursorRight", "cursorRightSelected", 2);
-            this.buttonLeft02.Init(873f, 497f, "cursorLeft", "cursorLeftSelected", 2);
-            this.buttonRight02.Init(1095f, 497f, "cursorRight", "cursorRightSelected", 2);
-            this.buttonCloseWindow.Init(1136f, 722f, "CloseWindowOp", "CloseWindowOpSelected", 2);
+            this.buttonYesNo[1].Init(OP_LANGUAGE_SELECTION_POSX, OP_LANGUAGE_SELECTION_POSY, "NoOp", "NoOpSelected", 2);
+            this.buttonLeft01.Init(OP_LEFT_ARROW01_POSX, OP_LEFT_ARROW01_POSY, "cursorLeft", "cursorLeftSelected", 2);
+            this.buttonRight01.Init(OP_RIGHT_ARROW01_POSX, OP_RIGHT_ARROW01_POSY, "cursorRight", "cursorRightSelected", 2);
+            this.buttonLeft02.Init(OP_LEFT_ARROW02_POSX, OP_LEFT_ARROW02_POSY, "cursorLeft", "cursorLeftSelected", 2);
+            this.buttonRight02.Init(OP_RIGHT_ARROW02_POSX, OP_RIGHT_ARROW02_POSY, "cursorRight", "cursorRightSelected", 2);
+            this.buttonCloseWindow.Init(OP_BUTTON_CLOSE_WINDOW_POSX, OP_BUTTON_CLOSE_WINDOW_POSY, "CloseWindowOp", "CloseWindowOpSelected", 2);
             // UseSelected is called before Init on the mute buttons, so the selected-state setting
             // is in place when Init runs; the other buttons set useSelected afterwards.
             this.muteMusicButton.UseSelected();
-            this.muteMusicButton.Init(1019f, 681f, "Mute_OFF", "Mute_ON", 2);
+            this.muteMusicButton.Init(OP_MUTE_OFF_POSX, OP_MUTE_OFF_MUSIC_POSY, "Mute_OFF", "Mute_ON", 2);
             this.muteFxButton.UseSelected();
-            this.muteFxButton.Init(1019f, 643f, "Mute_OFF", "Mute_ON", 2);
+            this.muteFxButton.Init(OP_MUTE_OFF_POSX, OP_MUTE_OFF_FX_POSY, "Mute_OFF", "Mute_ON", 2);
             if (cStaticVars.staLanguage == 0)
             {
-                this.buttonMusic.Init(872f, 681f, "MusicOp_EN", "MusicOp_Selected_EN", 2);
+                this.buttonMusic.Init(OP_BUTTON_MUSIC_POSX, OP_BUTTON_MUSIC_POSY, "MusicOp_EN", "MusicOp_Selected_EN", 2);
             }
             else
             {
-                this.buttonMusic.Init(872f, 681f, "MusicOp_ES", "MusicOp_Selected_ES", 2);
+                this.buttonMusic.Init(OP_BUTTON_MUSIC_POSX, OP_BUTTON_MUSIC_POSY, "MusicOp_ES", "MusicOp_Selected_ES", 2);
             }
-            this.buttonFX.Init(872f, 643f, "FX", "FX_Selected", 2);
+            this.buttonFX.Init(OP_SCREEN_FX_POSX, OP_SCREEN_FX_POSY, "FX", "FX_Selected", 2);
             this.buttonMusic.Selected = true;
             this.buttonMusic.useSelected = true;
             this.buttonFX.useSelected = true;
@@ -232,11 +232,11 @@ namespace PlanetDelta
 
         private bool UpdateRumble(cControlPad controls)
         {
-            bool flag = false;
+            bool changeOption = false;
             // Only the visible yes/no button is updated, and it moves selection left or right
             // between the two. The loop then stores whichever one ended up selected as the rumble
             // setting, 0 or 1.
-            this.buttonYesNo[PlanetDelta.saveData.rumble].Update(controls, ref flag);
+            this.buttonYesNo[PlanetDelta.saveData.rumble].Update(controls, ref changeOption);
             for (int i = 0; i < this.buttonYesNo.Length; i++)
             {
                 if (this.buttonYesNo[i].Selected)
@@ -261,15 +261,15 @@ namespace PlanetDelta
                     }
                 }
             }
-            return flag;
+            return changeOption;
         }
 
         private bool UpdateDifficulty(cControlPad controls)
         {
-            bool flag = false;
+            bool changeOption = false;
             // Same pattern as rumble: only the shown difficulty button takes input, and the loop
             // copies the selected index 0..2 into the save data.
-            this.buttonLevelDifficulty[PlanetDelta.saveData.difficulty].Update(controls, ref flag);
+            this.buttonLevelDifficulty[PlanetDelta.saveData.difficulty].Update(controls, ref changeOption);
             for (int i = 0; i < this.buttonLevelDifficulty.Length; i++)
             {
                 if (this.buttonLevelDifficulty[i].Selected)
@@ -304,12 +304,12 @@ namespace PlanetDelta
             {
                 this.Score.buttonStory[PlanetDelta.saveData.difficulty].Selected = true;
             }
-            return flag;
+            return changeOption;
         }
 
         public bool Update(cControlPad controls)
         {
-            // The static flag is checked before any other work so that the navigation graph and
+            // The static changeOption is checked before any other work so that the navigation graph and
             // slider positions are rebuilt from the saved data on the first frame after it is set;
             // clearing it here keeps that rebuild to a single frame.
             if (firstUpdate)
@@ -329,22 +329,20 @@ namespace PlanetDelta
                     this.timer = 0;
                 }
             }
-            int num;
-            bool flag2;
+            int buttonRes;
             // While the score tables are open they take all input and this method returns early,
             // so none of the options controls update or save in that state.
             if (this.Score.GetDisplayScore())
             {
-                num = this.Score.Update(controls);
-                flag2 = num > 0;
-                if (flag2)
+                buttonRes = this.Score.Update(controls);
+                if (buttonRes > 0)
                 {
                     this.displayOptionsContent = true;
                 }
-                // A button Update result of 2 is what this class treats as activation, here, for
-                // accept and for scores alike.
-                num = this.buttonCloseWindow.Update(controls);
-                if (num == 2)
+                // A button Update result of STATE_BUTTON_SELECTED is what this class treats as
+                // activation, here, for accept and for scores alike.
+                buttonRes = this.buttonCloseWindow.Update(controls);
+                if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     // Closing from the score view hides the whole options window without saving;
                     // only accept and B call saveGame.
@@ -361,15 +359,14 @@ namespace PlanetDelta
                 }
                 return true;
             }
-            // Each control group receives the shared flag and later groups run only while it is
+            // Each control group receives the shared changeOption and later groups run only while it is
             // still false, so at most one group consumes input in a frame. Difficulty is tried
             // first, then rumble, accept, scores, effects and music; reordering changes which
             // control wins when input could reach more than one.
-            bool flag = false;
-            flag = this.UpdateDifficulty(controls);
-            if (!flag)
+            bool changeOption = this.UpdateDifficulty(controls);
+            if (!changeOption)
             {
-                flag = this.UpdateRumble(controls);
+                changeOption = this.UpdateRumble(controls);
             }
             // Only the currently chosen difficulty and rumble buttons are drawn and updated, so
             // the vertical links are re-pointed every frame to the chosen entries; without this,
@@ -381,10 +378,10 @@ namespace PlanetDelta
             // it through the language index instead, and this line overrides that on every frame
             // that reaches it.
             this.buttonScores.up = this.buttonYesNo[PlanetDelta.saveData.rumble];
-            if (!flag)
+            if (!changeOption)
             {
-                num = this.buttonAccept.Update(controls, ref flag);
-                if (num == 2)
+                buttonRes = this.buttonAccept.Update(controls, ref changeOption);
+                if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     cSaveGameManager.saveGame();
                     cMusicManager.playSound("acceptWindows");
@@ -415,10 +412,10 @@ namespace PlanetDelta
                 }
                 return this.displayWindow;
             }
-            if (!flag)
+            if (!changeOption)
             {
-                num = this.buttonScores.Update(controls, ref flag);
-                if (num == 2)
+                buttonRes = this.buttonScores.Update(controls, ref changeOption);
+                if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     cMusicManager.playSound("acceptWindows");
                     this.displayOptionsContent = false;
@@ -448,10 +445,10 @@ namespace PlanetDelta
             {
                 this.buttonMusic.mute.Selected = true;
             }
-            if (!flag)
+            if (!changeOption)
             {
-                num = this.buttonFX.Update(controls, ref flag);
-                if (flag)
+                buttonRes = this.buttonFX.Update(controls, ref changeOption);
+                if (changeOption)
                 {
                     int newVolume = 0;
                     if (this.buttonFX.mute.Selected)
@@ -477,15 +474,15 @@ namespace PlanetDelta
                     cMusicManager.updateVolumes();
                 }
             }
-            if (!flag)
+            if (!changeOption)
             {
-                num = this.buttonMusic.Update(controls, ref flag);
-                if (flag)
+                buttonRes = this.buttonMusic.Update(controls, ref changeOption);
+                if (changeOption)
                 {
-                    int num3 = 0;
+                    int newVolume = 0;
                     if (this.buttonMusic.mute.Selected)
                     {
-                        num3 = 0;
+                        newVolume = 0;
                         PlanetDelta.saveData.musicLevel = 0;
                     }
                     else
@@ -494,12 +491,12 @@ namespace PlanetDelta
                         {
                             if (this.buttonMusic.slide.buttonStatusVolume[j].Selected)
                             {
-                                num3 = j;
+                                newVolume = j;
                             }
                         }
                         // Same encoding as the effects level: 0 is mute, otherwise slider index
                         // plus one, so the fifth notch saves musicLevel 5.
-                        PlanetDelta.saveData.musicLevel = num3 + 1;
+                        PlanetDelta.saveData.musicLevel = newVolume + 1;
                     }
                     cMusicManager.updateVolumes();
                 }
@@ -570,8 +567,8 @@ namespace PlanetDelta
             // Every position and scale is authored for a 1280 by 1024 layout and scaled by the
             // back-buffer size. At 640 by 480 the scale is 0.5 by about 0.469, so x 853 is drawn
             // at 426.5.
-            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / 1280f;
-            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / 1024f;
+            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH;
+            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT;
             this.buttonYesNo[PlanetDelta.saveData.rumble].Render();
         }
 
@@ -586,52 +583,50 @@ namespace PlanetDelta
 
         private void RenderWindowDifficulty()
         {
-            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / 1280f;
-            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / 1024f;
-            this.vTranslate.X = 768f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-            this.vTranslate.Y = 638f * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f);
+            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH;
+            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT;
+            this.vTranslate.X = OP_DIFFICULTY_WINDOW_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+            this.vTranslate.Y = 638f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
             cStaticVars.spriteBatch.Draw(this.texDifficultyWindow[PlanetDelta.saveData.difficulty], this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
         }
 
         public void Render()
         {
-            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / 1280f;
-            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / 1024f;
-            this.vTranslate.X = 853f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-            // The hex constants are Y positions in the same 1024-high layout, scaled just like the
-            // decimal ones.
-            this.vTranslate.Y = (float)(0x84 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+            this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH;
+            this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT;
+            this.vTranslate.X = OP_WINDOW_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+            this.vTranslate.Y = 132f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
             cStaticVars.spriteBatch.Draw(this.texLayout, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
             // Options content is hidden while the score tables are up; the layout frame and close
             // button are drawn in both states.
             if (this.displayOptionsContent && !this.Score.GetDisplayScore())
             {
-                this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / 1280f;
-                this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / 1024f;
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x15d * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH;
+                this.vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT;
+                this.vTranslate.X = OP_SCREEN_MUSIC_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 349f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texScreenMusic, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x137 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = OP_SCREEN_FX_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 311f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 this.muteFxButton.Render();
                 cStaticVars.spriteBatch.Draw(this.texScreenMusic, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(530 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 530f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 this.muteMusicButton.Render();
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x1f1 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = OP_SCREEN_LANGUAGE_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 497f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texScreenLanguage, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 875f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x115 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = OP_BUTTON_SOUND_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 277f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texSoundTitle, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x137 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = OP_BUTTON_MUSIC_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 311f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texMusicTitle, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = (float)(0x182 * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f));
+                this.vTranslate.X = OP_BUTTON_DIFFICULTY_POSX * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 386f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texDifficultyTitle, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
-                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / 1280f);
-                this.vTranslate.Y = 459f * (cStaticVars.graphics.PreferredBackBufferHeight / 1024f);
+                this.vTranslate.X = 872f * (cStaticVars.graphics.PreferredBackBufferWidth / CO_SCREEN_WIDTH);
+                this.vTranslate.Y = 459f * (cStaticVars.graphics.PreferredBackBufferHeight / CO_SCREEN_HEIGHT);
                 cStaticVars.spriteBatch.Draw(this.texRumbleTitle, this.vTranslate, null, Color.White, 0f, Vector2.Zero, this.vScale, SpriteEffects.None, 0f);
                 this.buttonScreenDifficulty.Render();
                 this.buttonLeft01.Render();
