@@ -361,12 +361,12 @@ namespace PlanetDelta
             this.UpdateActiveColors();
             // initBall1 is the ball ready to fire and slides down to 0.355. initBall2 is the next
             // ball and enters from above the screen to 0.092.
-            this.initBall1.Init(this.NextBall(false), 0.32265624f, 0.091796875f);
-            this.initBall1.SetEndPosY(0.35546875f);
+            this.initBall1.Init(this.NextBall(false), cHelp.POSX_BALL_INIT, cHelp.POSY_BALL2_INIT);
+            this.initBall1.SetEndPosY(cHelp.POSY_BALL1_INIT);
             // Passing true keeps the next ball from repeating the current one's color when more
             // than one color remains.
-            this.initBall2.Init(this.NextBall(true), 0.32265624f, -0.20820314f);
-            this.initBall2.SetEndPosY(0.091796875f);
+            this.initBall2.Init(this.NextBall(true), cHelp.POSX_BALL_INIT, -0.20820314f);
+            this.initBall2.SetEndPosY(cHelp.POSY_BALL2_INIT);
             return true;
         }
 
@@ -449,11 +449,11 @@ namespace PlanetDelta
                             {
                                 this.VerifyEndLevel(scene);
                                 this.NeedBall = false;
-                                this.initBall1.Init(this.initBall2.GetColor(), 0.32265624f, 0.091796875f);
-                                this.initBall1.SetEndPosY(0.35546875f);
+                                this.initBall1.Init(this.initBall2.GetColor(), cHelp.POSX_BALL_INIT, cHelp.POSY_BALL2_INIT);
+                                this.initBall1.SetEndPosY(cHelp.POSY_BALL1_INIT);
                                 this.UpdateActiveColors();
-                                this.initBall2.Init(this.NextBall(true), 0.32265624f, -0.20820314f);
-                                this.initBall2.SetEndPosY(0.091796875f);
+                                this.initBall2.Init(this.NextBall(true), cHelp.POSX_BALL_INIT, -0.20820314f);
+                                this.initBall2.SetEndPosY(cHelp.POSY_BALL2_INIT);
                                 this.mState = STATE_UPDATING_BALLS;
                                 return;
                             }
@@ -490,28 +490,28 @@ namespace PlanetDelta
                                 this.tiembla();
                             }
 
-                            // Launcher state 2 fires the charged shot and state 1 is charging. Any
-                            // other state lets the buttons swap or buy.
-                            if (launcher.State() == 2)
+                            // The launcher's release fires the charged shot and its pulse is charging.
+                            // Any other state lets the buttons swap or buy.
+                            if (launcher.State() == cLauncher.LAUNCHER_STATE_RELEASE)
                             {
                                 this.mThrowedBomb = false;
                                 this.mSoundsLauncher = true;
 
                                 // Snaps the shake back to its resting x so the shot lands on the
                                 // true grid columns.
-                                if (cHelp.GetPosXBall() != 0.377f)
+                                if (cHelp.GetPosXBall() != cHelp.POSX_BALL_FOSO)
                                 {
-                                    cHelp.SetPosXBall(0.377f);
+                                    cHelp.SetPosXBall(cHelp.POSX_BALL_FOSO);
                                     this.mFoso.PosX = 0;
                                     this.tiembla();
                                 }
 
                                 this.initBall1.Launched((int)(launcher.GetPower()));
 
-                                // 45 is the bomb color set by the purchase below. Counting the
+                                // EXP_BOMB is the bomb color set by the purchase below. Counting the
                                 // shot as an elimination returns the launch to Temblor, so a bomb
                                 // never brings the pit closer.
-                                if (this.initBall1.GetColor() == 45)
+                                if (this.initBall1.GetColor() == cBall.EXP_BOMB)
                                 {
                                     this.mThrowedBomb = true;
                                     this.Eliminated = true;
@@ -543,7 +543,7 @@ namespace PlanetDelta
                             }
                             else
                             {
-                                if (launcher.State() == 1)
+                                if (launcher.State() == cLauncher.LAUNCHER_STATE_PULSE)
                                 {
                                     // Preview is shown for a positive count or for the unlimited
                                     // negative value, and hidden at zero.
@@ -601,15 +601,15 @@ namespace PlanetDelta
                                         // downward nudge, except row 0.
                                         if (cellY == 0)
                                         {
-                                            y = cHelp.GetPosYBall() + (cellY * 0.054f);
+                                            y = cHelp.GetPosYBall() + (cellY * cHelp.DESPY_BALL);
                                         }
                                         else if (cellY % 2 != val % 2)
                                         {
-                                            y = cHelp.GetPosYBall() + (cellY * 0.054f) + 0.01f;
+                                            y = cHelp.GetPosYBall() + (cellY * cHelp.DESPY_BALL) + 0.01f;
                                         }
                                         else
                                         {
-                                            y = cHelp.GetPosYBall() + (cellY * 0.054f);
+                                            y = cHelp.GetPosYBall() + (cellY * cHelp.DESPY_BALL);
                                         }
 
                                         // The preview fades as uses run out. For example, 3 helps
@@ -646,16 +646,16 @@ namespace PlanetDelta
                                 }
                                 else if (controls.X_firstPressed() &&
                                     (this.mBoughtRainbow == false) &&
-                                     (this.mAlien.getPuntuacion() >= 10000) &&
-                                     (this.initBall2.GetColor() != 45))
+                                     (this.mAlien.getPuntuacion() >= cBall.PRIZERAINBOW) &&
+                                     (this.initBall2.GetColor() != cBall.EXP_BOMB))
                                 {
                                     this.mBuyRainbow.SetAlpha(0.2f);
                                     this.mBoughtRainbow = true;
-                                    this.mAlien.decrPuntuacion(10000);
-                                    this.initBall2.SetColor(41);
+                                    this.mAlien.decrPuntuacion(cBall.PRIZERAINBOW);
+                                    this.initBall2.SetColor(cBall.RAINBOW);
                                     // After paying, the bomb icon is dimmed if the remaining
-                                    // points no longer cover its 25000 price.
-                                    if (this.mAlien.getPuntuacion() < 25000)
+                                    // points no longer cover its PRIZEBOMB price.
+                                    if (this.mAlien.getPuntuacion() < cBall.PRIZEBOMB)
                                     {
                                         this.mBuyBomb.SetAlpha(0.2f);
                                     }
@@ -664,14 +664,14 @@ namespace PlanetDelta
                                 }
                                 else if (controls.Y_firstPressed() &&
                                     (this.mBoughtBomb == false) &&
-                                     (this.mAlien.getPuntuacion() >= 25000) &&
-                                     (this.initBall2.GetColor() != 41))
+                                     (this.mAlien.getPuntuacion() >= cBall.PRIZEBOMB) &&
+                                     (this.initBall2.GetColor() != cBall.RAINBOW))
                                 {
                                     this.mBuyBomb.SetAlpha(0.2f);
                                     this.mBoughtBomb = true;
-                                    this.mAlien.decrPuntuacion(25000);
-                                    this.initBall2.SetColor(45);
-                                    if (this.mAlien.getPuntuacion() < 10000)
+                                    this.mAlien.decrPuntuacion(cBall.PRIZEBOMB);
+                                    this.initBall2.SetColor(cBall.EXP_BOMB);
+                                    if (this.mAlien.getPuntuacion() < cBall.PRIZERAINBOW)
                                     {
                                         this.mBuyRainbow.SetAlpha(0.2f);
                                     }
@@ -679,12 +679,12 @@ namespace PlanetDelta
                                     controls.rumble(100, 0.4f, 0.4f);
                                 }
 
-                                if ((!this.mBoughtBomb) && (this.mAlien.getPuntuacion() >= 25000))
+                                if ((!this.mBoughtBomb) && (this.mAlien.getPuntuacion() >= cBall.PRIZEBOMB))
                                 {
                                     this.mBuyBomb.SetAlpha(1.0f);
                                 }
 
-                                if ((this.mBoughtRainbow == false) && (this.mAlien.getPuntuacion() >= 10000))
+                                if ((this.mBoughtRainbow == false) && (this.mAlien.getPuntuacion() >= cBall.PRIZERAINBOW))
                                 {
                                     this.mBuyRainbow.SetAlpha(1.0f);
                                 }
@@ -770,7 +770,7 @@ namespace PlanetDelta
                             newX = 0;
                         }
 
-                        newX += cHelp.GetPosXBall() + (this.matrix[j][i].GetCellX() * 0.049f);
+                        newX += cHelp.GetPosXBall() + (this.matrix[j][i].GetCellX() * cHelp.DESPX_BALL);
 
                         float newY = this.matrix[j][i].GetY();
 
@@ -825,13 +825,13 @@ namespace PlanetDelta
                         this.matrix[j][i].SetCellX(j);
                         this.matrix[j][i].SetCellY(i);
 
-                        float posX = cHelp.GetPosXBall() + (j * 0.049f);
+                        float posX = cHelp.GetPosXBall() + (j * cHelp.DESPX_BALL);
                         if (i % 2 != 0)
                         {
                             posX += 0.024999999f;
                         }
 
-                        float posY = cHelp.GetPosYBall() + (i * 0.054f);
+                        float posY = cHelp.GetPosYBall() + (i * cHelp.DESPY_BALL);
 
                         this.matrix[j][i].SetPos(posX, posY);
                     }
@@ -879,7 +879,7 @@ namespace PlanetDelta
                             float posX = this.matrix[j][i].GetX();
                             // Only y is recomputed, so a shake offset already applied to x is
                             // kept.
-                            float posY = cHelp.GetPosYBall() + (this.matrix[j][i].GetCellY() * 0.054f);
+                            float posY = cHelp.GetPosYBall() + (this.matrix[j][i].GetCellY() * cHelp.DESPY_BALL);
 
                             this.matrix[j][i].SetPos(posX, posY);
                         }
@@ -900,7 +900,7 @@ namespace PlanetDelta
             {
                 for (int j = 0; j < 6; j++)
                 {
-                    if ((!this.EmptyBall(j, i)) && (this.matrix[j][i].GetColor() == 45))
+                    if ((!this.EmptyBall(j, i)) && (this.matrix[j][i].GetColor() == cBall.EXP_BOMB))
                     {
                         this.mFXManager.addFX(this.matrix, j, i, null, true, this.mAlien);
                     }
@@ -940,14 +940,14 @@ namespace PlanetDelta
                                 }
                                 else
                                 {
-                                    // Types 7 and 6 play the block impact sound. Color 44 is
+                                    // Rocks play the block impact sound. A gas ball is
                                     // silent and every other ball plays the ball impact sound.
-                                    if (this.CompareBallsType(7, initBall1.GetCellX(), initBall1.GetCellY() - 1) || this.CompareBallsType(6, initBall1.GetCellX(), initBall1.GetCellY() - 1))
+                                    if (this.CompareBallsType(cBall.ROMP, initBall1.GetCellX(), initBall1.GetCellY() - 1) || this.CompareBallsType(cBall.ROCK, initBall1.GetCellX(), initBall1.GetCellY() - 1))
                                     {
                                         cMusicManager.playSound("Choque_Bloque");
                                         PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
                                     }
-                                    else if (!this.CompareBallsColor(44, initBall1.GetCellX(), initBall1.GetCellY() - 1))
+                                    else if (!this.CompareBallsColor(cBall.GAS, initBall1.GetCellX(), initBall1.GetCellY() - 1))
                                     {
                                         cMusicManager.playSound("Choque_Bola");
                                         PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
@@ -957,12 +957,12 @@ namespace PlanetDelta
                                     {
                                         if (j - 1 > 0)
                                         {
-                                            if (this.CompareBallsType(7, j - 1, i - 1) || this.CompareBallsType(6, j - 1, i - 1) || this.EmptyBall(j - 1, i - 1))
+                                            if (this.CompareBallsType(cBall.ROMP, j - 1, i - 1) || this.CompareBallsType(cBall.ROCK, j - 1, i - 1) || this.EmptyBall(j - 1, i - 1))
                                             {
                                                 cMusicManager.playSound("Choque_Bloque");
                                                 PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
                                             }
-                                            else if (!this.CompareBallsColor(44, j - 1, i - 1))
+                                            else if (!this.CompareBallsColor(cBall.GAS, j - 1, i - 1))
                                             {
                                                 cMusicManager.playSound("Choque_Bola");
                                                 PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
@@ -973,12 +973,12 @@ namespace PlanetDelta
                                     {
                                         if (j + 1 < 5)
                                         {
-                                            if (this.CompareBallsType(7, j + 1, i - 1) || this.CompareBallsType(6, j + 1, i - 1) || this.EmptyBall(j + 1, i - 1))
+                                            if (this.CompareBallsType(cBall.ROMP, j + 1, i - 1) || this.CompareBallsType(cBall.ROCK, j + 1, i - 1) || this.EmptyBall(j + 1, i - 1))
                                             {
                                                 cMusicManager.playSound("Choque_Bloque");
                                                 PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
                                             }
-                                            else if (!this.CompareBallsColor(44, j + 1, i - 1))
+                                            else if (!this.CompareBallsColor(cBall.GAS, j + 1, i - 1))
                                             {
                                                 cMusicManager.playSound("Choque_Bola");
                                                 PlanetDelta.buttonStates1.rumble(100, 0.3f, 0.1f);
@@ -1006,9 +1006,9 @@ namespace PlanetDelta
                 move = true;
             }
 
-            // Launched-ball state 4 means it reached its cell. It must become a grid ball before
+            // Launched-ball STATE_STOP means it reached its cell. It must become a grid ball before
             // the settle check can move the state machine on.
-            if (this.initBall1.GetState() == 4)
+            if (this.initBall1.GetState() == cBall.STATE_STOP)
             {
                 this.UpdateFallingNewBall();
             }
@@ -1044,7 +1044,7 @@ namespace PlanetDelta
                 move = true;
             }
 
-            if (this.initBall1.GetState() == 4)
+            if (this.initBall1.GetState() == cBall.STATE_STOP)
             {
                 this.UpdateFallingNewBall();
             }
@@ -1058,8 +1058,8 @@ namespace PlanetDelta
                     this.initBall1.SetColor(this.initBall2.GetColor());
                     this.initBall2.SetColor(temp);
 
-                    this.initBall1.SetEndPosY(0.35546875f);
-                    this.initBall2.SetEndPosY(0.091796875f);
+                    this.initBall1.SetEndPosY(cHelp.POSY_BALL1_INIT);
+                    this.initBall2.SetEndPosY(cHelp.POSY_BALL2_INIT);
 
                     this.mState = STATE_UPDATING_BALLS;
                     this.UpdateBalls();
@@ -1077,28 +1077,28 @@ namespace PlanetDelta
             // Turns the landed shot into a grid ball at its cell. It then checks the cell above,
             // and the upper diagonal on the hex side for the cell's row parity, to trigger contact
             // effects and pick the impact sound.
-            if (this.initBall1.GetState() == 4)
+            if (this.initBall1.GetState() == cBall.STATE_STOP)
             {
                 // Bola q cae (esta recien lanzada o bien es una extra)
                 this.NewBall(this.initBall1.GetColor(), this.initBall1.GetX(), this.initBall1.GetY(), this.initBall1.GetCellX(), this.initBall1.GetCellY());
                 this.NeedBall = true;
-                this.initBall1.SetState(0);
+                this.initBall1.SetState(cBall.STATE_IDLE);
                 this.mState = STATE_UPDATING_BALLS;
 
                 // A row parity that differs from the shot's power parity means the ball came in
                 // offset, so only the cell straight above is its contact.
                 if (this.initBall1.GetPower() % 2 != this.initBall1.GetCellY() % 2)
                 {
-                    if (this.CompareBallsType(7, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1, this.initBall1, false, this.mAlien);
                     }
-                    else if (this.CompareBallsColor(42, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    else if (this.CompareBallsColor(cBall.BOMB, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1, this.initBall1, true, this.mAlien);
                         this.Eliminated = true;
                     }
-                    else if (this.CompareBallsColor(43, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    else if (this.CompareBallsColor(cBall.COLOURLESS, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1, this.initBall1, false, this.mAlien);
                     }
@@ -1112,13 +1112,13 @@ namespace PlanetDelta
                     }
                     else
                     {
-                        if (this.CompareBallsType(7, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1) || this.CompareBallsType(6, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                        if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1) || this.CompareBallsType(cBall.ROCK, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                         {
                             cMusicManager.playSound("Choque_Bloque");
                             PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
                             return;
                         }
-                        else if (!this.CompareBallsColor(44, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                        else if (!this.CompareBallsColor(cBall.GAS, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                         {
                             cMusicManager.playSound("Choque_Bola");
                             PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
@@ -1129,7 +1129,7 @@ namespace PlanetDelta
                 else
                 {
                     this.matrix[this.initBall1.GetCellX()][this.initBall1.GetCellY()].GetPlayedSound();
-                    if (this.CompareBallsType(7, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1, this.initBall1, false, this.mAlien);
                     }
@@ -1139,12 +1139,12 @@ namespace PlanetDelta
                         cMusicManager.playSound("Choque_Bloque");
                         PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
                     }
-                    else if (this.CompareBallsType(7, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1) || this.CompareBallsType(6, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    else if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1) || this.CompareBallsType(cBall.ROCK, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         cMusicManager.playSound("Choque_Bloque");
                         PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
                     }
-                    else if (!this.CompareBallsColor(44, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
+                    else if (!this.CompareBallsColor(cBall.GAS, this.initBall1.GetCellX(), this.initBall1.GetCellY() - 1))
                     {
                         cMusicManager.playSound("Choque_Bola");
                         PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
@@ -1155,7 +1155,7 @@ namespace PlanetDelta
                     if (this.initBall1.GetCellY() % 2 == 0)
                     {
                         // Comprueba choque en la diagonal izquierda superior
-                        if (this.CompareBallsType(7, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
+                        if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
                         {
                             this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1, this.initBall1, false, this.mAlien);
                         }
@@ -1170,13 +1170,13 @@ namespace PlanetDelta
                         // Choque en la diagonal izquierda superior
                         if (this.initBall1.GetCellX() - 1 > 0)
                         {
-                            if (this.CompareBallsType(7, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1) || this.CompareBallsType(6, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
+                            if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1) || this.CompareBallsType(cBall.ROCK, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
                             {
                                 cMusicManager.playSound("Choque_Bloque");
                                 PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
                                 return;
                             }
-                            else if (!this.CompareBallsColor(44, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
+                            else if (!this.CompareBallsColor(cBall.GAS, this.initBall1.GetCellX() - 1, this.initBall1.GetCellY() - 1))
                             {
                                 cMusicManager.playSound("Choque_Bola");
                                 PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
@@ -1187,7 +1187,7 @@ namespace PlanetDelta
                     else
                     {
                         // Comprueba choque en la diagonal derecha superior
-                        if (this.CompareBallsType(7, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
+                        if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
                         {
                             this.mFXManager.addFX(this.matrix, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1, this.initBall1, false, this.mAlien);
                         }
@@ -1202,13 +1202,13 @@ namespace PlanetDelta
                         // Choque derecha superior
                         if (this.initBall1.GetCellX() + 1 < 5)
                         {
-                            if (this.CompareBallsType(7, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1) || this.CompareBallsType(6, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1) || this.EmptyBall(this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
+                            if (this.CompareBallsType(cBall.ROMP, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1) || this.CompareBallsType(cBall.ROCK, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1) || this.EmptyBall(this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
                             {
                                 cMusicManager.playSound("Choque_Bloque");
                                 PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
                                 return;
                             }
-                            else if (!this.CompareBallsColor(44, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
+                            else if (!this.CompareBallsColor(cBall.GAS, this.initBall1.GetCellX() + 1, this.initBall1.GetCellY() - 1))
                             {
                                 cMusicManager.playSound("Choque_Bola");
                                 PlanetDelta.buttonStates1.rumble(150, 0.3f, 0.1f);
@@ -1274,11 +1274,11 @@ namespace PlanetDelta
             {
                 for (int j = 0; j < 6; j++)
                 {
-                    // Color 44 balls never fall; UpdateRising moves them the opposite way. Only
-                    // balls in state 0 move, so balls marked for clearing stay put.
+                    // Gas balls never fall; UpdateRising moves them the opposite way. Only idle
+                    // balls move, so balls marked for clearing stay put.
                     if ((!this.EmptyBall(j, i)) &&
-                        !this.CompareBallsColor(44, j, i) &&
-                        (this.matrix[j][i].GetState() == 0))
+                        !this.CompareBallsColor(cBall.GAS, j, i) &&
+                        (this.matrix[j][i].GetState() == cBall.STATE_IDLE))
                     {
                         ok2 = false;
                         if (this.EmptyBall(j, i - 1))
@@ -1373,7 +1373,7 @@ namespace PlanetDelta
             bool ok = false;
             bool ok2 = false;
 
-            // Color 44 balls move toward row 14. Rows descend so that each ball moves at most once
+            // Gas balls move toward row 14. Rows descend so that each ball moves at most once
             // per pass.
             for (int i = 14; i >= 0; i--)
             {
@@ -1387,7 +1387,7 @@ namespace PlanetDelta
                             this.DeleteBall(j, i);
                         }
                     }
-                    else if (this.CompareBallsColor(44, j, i) && (this.matrix[j][i].GetState() == 0))
+                    else if (this.CompareBallsColor(cBall.GAS, j, i) && (this.matrix[j][i].GetState() == cBall.STATE_IDLE))
                     {
                         ok2 = false;
                         ok = false;
@@ -1474,7 +1474,7 @@ namespace PlanetDelta
                             bool okRain = true;
                             for (int k = 0; k < 6; k++)
                             {
-                                if ((!this.EmptyBall(k, ballTemp.GetCellY(), false)) && (!this.CompareBallsColor(44, k, ballTemp.GetCellY())))
+                                if ((!this.EmptyBall(k, ballTemp.GetCellY(), false)) && (!this.CompareBallsColor(cBall.GAS, k, ballTemp.GetCellY())))
                                 {
                                     okRain = false;
                                 }
@@ -1496,7 +1496,7 @@ namespace PlanetDelta
         /// </summary>
         private void UpdateEliminate()
         {
-            // Marks every matchable ball with state 6. The state moves to ELIMINATING if anything
+            // Marks every matchable ball with STATE_DELETE. The state moves to ELIMINATING if anything
             // was marked, otherwise to VERIFY_END_LEVEL.
             bool move = false;
 
@@ -1507,7 +1507,7 @@ namespace PlanetDelta
                     if (!this.EmptyBall(j, i))
                     {
                         int color = this.matrix[j][i].GetBaseColor();
-                        // Base color 0 or below is not matched here; the rainbow (41) is handled
+                        // Base color 0 or below is not matched here; the rainbow is handled
                         // below.
                         if (color > 0)
                         {
@@ -1569,55 +1569,55 @@ namespace PlanetDelta
                             // example, in three in a row, the middle ball marks all three.
                             if (aux >= 2)
                             {
-                                this.matrix[j][i].SetState(6);
+                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
 
                                 if (this.CompareBaseBallsColor(color, j - 1, i, true))
                                 {
-                                    this.matrix[j - 1][i].SetState(6);
+                                    this.matrix[j - 1][i].SetState(cBall.STATE_DELETE);
                                 }
 
                                 if (this.CompareBaseBallsColor(color, j + 1, i, true))
                                 {
-                                    this.matrix[j + 1][i].SetState(6);
+                                    this.matrix[j + 1][i].SetState(cBall.STATE_DELETE);
                                 }
 
                                 if (this.CompareBaseBallsColor(color, j, i - 1, true))
                                 {
-                                    this.matrix[j][i - 1].SetState(6);
+                                    this.matrix[j][i - 1].SetState(cBall.STATE_DELETE);
                                 }
 
                                 if (i % 2 == 0)
                                 {
                                     if (this.CompareBaseBallsColor(color, j - 1, i - 1, true))
                                     {
-                                        this.matrix[j - 1][i - 1].SetState(6);
+                                        this.matrix[j - 1][i - 1].SetState(cBall.STATE_DELETE);
                                     }
                                 }
                                 else
                                 {
                                     if (this.CompareBaseBallsColor(color, j + 1, i - 1, true))
                                     {
-                                        this.matrix[j + 1][i - 1].SetState(6);
+                                        this.matrix[j + 1][i - 1].SetState(cBall.STATE_DELETE);
                                     }
                                 }
 
                                 if (this.CompareBaseBallsColor(color, j, i + 1, true))
                                 {
-                                    this.matrix[j][i + 1].SetState(6);
+                                    this.matrix[j][i + 1].SetState(cBall.STATE_DELETE);
                                 }
 
                                 if (i % 2 == 0)
                                 {
                                     if (this.CompareBaseBallsColor(color, j - 1, i + 1, true))
                                     {
-                                        this.matrix[j - 1][i + 1].SetState(6);
+                                        this.matrix[j - 1][i + 1].SetState(cBall.STATE_DELETE);
                                     }
                                 }
                                 else
                                 {
                                     if (this.CompareBaseBallsColor(color, j + 1, i + 1, true))
                                     {
-                                        this.matrix[j + 1][i + 1].SetState(6);
+                                        this.matrix[j + 1][i + 1].SetState(cBall.STATE_DELETE);
                                     }
                                 }
                                 move = true;
@@ -1625,7 +1625,7 @@ namespace PlanetDelta
                         }
                         else
                         {
-                            if (this.matrix[j][i].GetColor() == 41)
+                            if (this.matrix[j][i].GetColor() == cBall.RAINBOW)
                             {
                                 // Tallies neighbour base colors (indices 1..8 stored at 0..7) and
                                 // notes whether a rainbow or a colored ball is adjacent.
@@ -1648,7 +1648,7 @@ namespace PlanetDelta
                                         colors[temp - 1]++;
                                         colorRainbowBlock = true;
                                     }
-                                    else if (this.matrix[j - 1][i].GetColor() == 41)
+                                    else if (this.matrix[j - 1][i].GetColor() == cBall.RAINBOW)
                                     {
                                         colorRainbowExtraLife = true;
                                     }
@@ -1663,7 +1663,7 @@ namespace PlanetDelta
                                         colors[temp - 1]++;
                                         colorRainbowBlock = true;
                                     }
-                                    else if (this.matrix[j + 1][i].GetColor() == 41)
+                                    else if (this.matrix[j + 1][i].GetColor() == cBall.RAINBOW)
                                     {
                                         colorRainbowExtraLife = true;
                                     }
@@ -1678,7 +1678,7 @@ namespace PlanetDelta
                                         colors[temp - 1]++;
                                         colorRainbowBlock = true;
                                     }
-                                    else if (this.matrix[j][i - 1].GetColor() == 41)
+                                    else if (this.matrix[j][i - 1].GetColor() == cBall.RAINBOW)
                                     {
                                         colorRainbowExtraLife = true;
                                     }
@@ -1693,7 +1693,7 @@ namespace PlanetDelta
                                         colors[temp - 1]++;
                                         colorRainbowBlock = true;
                                     }
-                                    else if (this.matrix[j][i + 1].GetColor() == 41)
+                                    else if (this.matrix[j][i + 1].GetColor() == cBall.RAINBOW)
                                     {
                                         colorRainbowExtraLife = true;
                                     }
@@ -1710,7 +1710,7 @@ namespace PlanetDelta
                                             colors[temp - 1]++;
                                             colorRainbowBlock = true;
                                         }
-                                        else if (this.matrix[j - 1][i - 1].GetColor() == 41)
+                                        else if (this.matrix[j - 1][i - 1].GetColor() == cBall.RAINBOW)
                                         {
                                             colorRainbowExtraLife = true;
                                         }
@@ -1724,7 +1724,7 @@ namespace PlanetDelta
                                             colors[temp - 1]++;
                                             colorRainbowBlock = true;
                                         }
-                                        else if (this.matrix[j - 1][i + 1].GetColor() == 41)
+                                        else if (this.matrix[j - 1][i + 1].GetColor() == cBall.RAINBOW)
                                         {
                                             colorRainbowExtraLife = true;
                                         }
@@ -1740,7 +1740,7 @@ namespace PlanetDelta
                                             colors[temp - 1]++;
                                             colorRainbowBlock = true;
                                         }
-                                        else if (this.matrix[j + 1][i - 1].GetColor() == 41)
+                                        else if (this.matrix[j + 1][i - 1].GetColor() == cBall.RAINBOW)
                                         {
                                             colorRainbowExtraLife = true;
                                         }
@@ -1754,7 +1754,7 @@ namespace PlanetDelta
                                             colors[temp - 1]++;
                                             colorRainbowBlock = true;
                                         }
-                                        else if (this.matrix[j + 1][i + 1].GetColor() == 41)
+                                        else if (this.matrix[j + 1][i + 1].GetColor() == cBall.RAINBOW)
                                         {
                                             colorRainbowExtraLife = true;
                                         }
@@ -1770,17 +1770,17 @@ namespace PlanetDelta
                                     {
                                         if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j - 1][i].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j - 1][i].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
-                                    else if (this.matrix[j - 1][i].GetColor() == 41)
+                                    else if (this.matrix[j - 1][i].GetColor() == cBall.RAINBOW)
                                     {
                                         if (colorRainbowBlock)
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j - 1][i].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j - 1][i].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
@@ -1793,17 +1793,17 @@ namespace PlanetDelta
                                     {
                                         if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j + 1][i].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j + 1][i].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
-                                    else if (this.matrix[j + 1][i].GetColor() == 41)
+                                    else if (this.matrix[j + 1][i].GetColor() == cBall.RAINBOW)
                                     {
                                         if (colorRainbowBlock)
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j + 1][i].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j + 1][i].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
@@ -1816,17 +1816,17 @@ namespace PlanetDelta
                                     {
                                         if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j][i - 1].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j][i - 1].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
-                                    else if (this.matrix[j][i - 1].GetColor() == 41)
+                                    else if (this.matrix[j][i - 1].GetColor() == cBall.RAINBOW)
                                     {
                                         if (colorRainbowBlock)
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j][i - 1].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j][i - 1].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
@@ -1839,17 +1839,17 @@ namespace PlanetDelta
                                     {
                                         if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j][i + 1].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j][i + 1].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
-                                    else if (this.matrix[j][i + 1].GetColor() == 41)
+                                    else if (this.matrix[j][i + 1].GetColor() == cBall.RAINBOW)
                                     {
                                         if (colorRainbowBlock)
                                         {
-                                            this.matrix[j][i].SetState(6);
-                                            this.matrix[j][i + 1].SetState(6);
+                                            this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                            this.matrix[j][i + 1].SetState(cBall.STATE_DELETE);
                                             move = true;
                                         }
                                     }
@@ -1864,17 +1864,17 @@ namespace PlanetDelta
                                         {
                                             if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j - 1][i - 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j - 1][i - 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
-                                        else if (this.matrix[j - 1][i - 1].GetColor() == 41)
+                                        else if (this.matrix[j - 1][i - 1].GetColor() == cBall.RAINBOW)
                                         {
                                             if (colorRainbowBlock)
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j - 1][i - 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j - 1][i - 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
@@ -1887,17 +1887,17 @@ namespace PlanetDelta
                                         {
                                             if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j - 1][i + 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j - 1][i + 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
-                                        else if (this.matrix[j - 1][i + 1].GetColor() == 41)
+                                        else if (this.matrix[j - 1][i + 1].GetColor() == cBall.RAINBOW)
                                         {
                                             if (colorRainbowBlock)
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j - 1][i + 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j - 1][i + 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
@@ -1912,17 +1912,17 @@ namespace PlanetDelta
                                         {
                                             if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j + 1][i - 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j + 1][i - 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
-                                        else if (this.matrix[j + 1][i - 1].GetColor() == 41)
+                                        else if (this.matrix[j + 1][i - 1].GetColor() == cBall.RAINBOW)
                                         {
                                             if (colorRainbowBlock)
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j + 1][i - 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j + 1][i - 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
@@ -1935,17 +1935,17 @@ namespace PlanetDelta
                                         {
                                             if ((colors[temp - 1] >= 2) || (colorRainbowExtraLife))
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j + 1][i + 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j + 1][i + 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
-                                        else if (this.matrix[j + 1][i + 1].GetColor() == 41)
+                                        else if (this.matrix[j + 1][i + 1].GetColor() == cBall.RAINBOW)
                                         {
                                             if (colorRainbowBlock)
                                             {
-                                                this.matrix[j][i].SetState(6);
-                                                this.matrix[j + 1][i + 1].SetState(6);
+                                                this.matrix[j][i].SetState(cBall.STATE_DELETE);
+                                                this.matrix[j + 1][i + 1].SetState(cBall.STATE_DELETE);
                                                 move = true;
                                             }
                                         }
@@ -1987,7 +1987,7 @@ namespace PlanetDelta
                 return true;
             }
 
-            if (Rainbow && (this.matrix[CellX][CellY].GetColor() == 41))
+            if (Rainbow && (this.matrix[CellX][CellY].GetColor() == cBall.RAINBOW))
             {
                 return true;
             }
@@ -2044,12 +2044,12 @@ namespace PlanetDelta
             {
                 for (int j = 0; j < 6; j++)
                 {
-                    // Only balls marked in state 6 by UpdateEliminate are cleared.
-                    if ((!this.EmptyBall(j, i)) && (this.matrix[j][i].GetState() == 6))
+                    // Only balls marked STATE_DELETE by UpdateEliminate are cleared.
+                    if ((!this.EmptyBall(j, i)) && (this.matrix[j][i].GetState() == cBall.STATE_DELETE))
                     {
-                        // Type 3 raises the pit one step. Type 4 lowers it only if the pit agrees
+                        // An UP ball raises the pit one step. A DOWN ball lowers it only if the pit agrees
                         // (Down returns true), and the grid never goes below y 0.1.
-                        if (this.CompareBallsType(3, j, i))
+                        if (this.CompareBallsType(cBall.UP, j, i))
                         {
                             cMusicManager.playSound("Foso");
                             PlanetDelta.buttonStates1.rumble(500, 0.4f, 0.4f);
@@ -2057,7 +2057,7 @@ namespace PlanetDelta
                             this.posFinalY += 0.05f;
                             this.altura++;
                         }
-                        else if (this.CompareBallsType(4, j, i) && this.mFoso.Down())
+                        else if (this.CompareBallsType(cBall.DOWN, j, i) && this.mFoso.Down())
                         {
                             cMusicManager.playSound("Foso");
                             PlanetDelta.buttonStates1.rumble(500, 0.4f, 0.4f);
@@ -2076,7 +2076,7 @@ namespace PlanetDelta
                         }
 
                         // Actualizamos el alien en consecuencia
-                        if (this.matrix[j][i].GetColor() == 41)
+                        if (this.matrix[j][i].GetColor() == cBall.RAINBOW)
                         {
                             this.mActualComboRainbow++;
                         }
@@ -2086,48 +2086,48 @@ namespace PlanetDelta
                         }
 
                         this.mFXManager.addFX(this.matrix, j, i, null, false, this.mAlien);
-                        // Type 2 balls next to a cleared ball get an effect too, using the same
+                        // Chained (BLOQ) balls next to a cleared ball get an effect too, using the same
                         // parity-dependent diagonals as matching.
-                        if (this.CompareBallsType(2, j - 1, i))
+                        if (this.CompareBallsType(cBall.BLOQ, j - 1, i))
                         {
                             this.mFXManager.addFX(this.matrix, j - 1, i, null, false, this.mAlien);
                         }
 
-                        if (this.CompareBallsType(2, j + 1, i))
+                        if (this.CompareBallsType(cBall.BLOQ, j + 1, i))
                         {
                             this.mFXManager.addFX(this.matrix, j + 1, i, null, false, this.mAlien);
                         }
 
-                        if (this.CompareBallsType(2, j, i - 1))
+                        if (this.CompareBallsType(cBall.BLOQ, j, i - 1))
                         {
                             this.mFXManager.addFX(this.matrix, j, i - 1, null, false, this.mAlien);
                         }
 
-                        if (this.CompareBallsType(2, j, i + 1))
+                        if (this.CompareBallsType(cBall.BLOQ, j, i + 1))
                         {
                             this.mFXManager.addFX(this.matrix, j, i + 1, null, false, this.mAlien);
                         }
 
                         if (i % 2 == 0)
                         {
-                            if (this.CompareBallsType(2, j - 1, i - 1))
+                            if (this.CompareBallsType(cBall.BLOQ, j - 1, i - 1))
                             {
                                 this.mFXManager.addFX(this.matrix, j - 1, i - 1, null, false, this.mAlien);
                             }
 
-                            if (this.CompareBallsType(2, j - 1, i + 1))
+                            if (this.CompareBallsType(cBall.BLOQ, j - 1, i + 1))
                             {
                                 this.mFXManager.addFX(this.matrix, j - 1, i + 1, null, false, this.mAlien);
                             }
                         }
                         else
                         {
-                            if (this.CompareBallsType(2, j + 1, i - 1))
+                            if (this.CompareBallsType(cBall.BLOQ, j + 1, i - 1))
                             {
                                 this.mFXManager.addFX(this.matrix, j + 1, i - 1, null, false, this.mAlien);
                             }
 
-                            if (this.CompareBallsType(2, j + 1, i + 1))
+                            if (this.CompareBallsType(cBall.BLOQ, j + 1, i + 1))
                             {
                                 this.mFXManager.addFX(this.matrix, j + 1, i + 1, null, false, this.mAlien);
                             }
@@ -2170,7 +2170,7 @@ namespace PlanetDelta
         /// </remarks>
         public void RenderBuyable()
         {
-            if ((this.mBoughtRainbow == false) && (this.mAlien.getPuntuacion() >= 10000) && (this.initBall2.GetColor() != 45))
+            if ((this.mBoughtRainbow == false) && (this.mAlien.getPuntuacion() >= cBall.PRIZERAINBOW) && (this.initBall2.GetColor() != cBall.EXP_BOMB))
             {
                 this.mBuyRainbow.SetAlpha(1.0f);
             }
@@ -2179,7 +2179,7 @@ namespace PlanetDelta
                 this.mBuyRainbow.SetAlpha(0.2f);
             }
 
-            if ((this.mBoughtBomb == false) && (this.mAlien.getPuntuacion() >= 25000) && (this.initBall2.GetColor() != 41))
+            if ((this.mBoughtBomb == false) && (this.mAlien.getPuntuacion() >= cBall.PRIZEBOMB) && (this.initBall2.GetColor() != cBall.RAINBOW))
             {
                 this.mBuyBomb.SetAlpha(1.0f);
             }
@@ -2249,8 +2249,8 @@ namespace PlanetDelta
 
             // Slot position: x = origin + column * 0.049, plus 0.025 on odd rows, and y = origin +
             // row * 0.054. For example, column 2 on row 3 is at origin + (0.123, 0.162).
-            float finaly = cHelp.GetPosYBall() + (cellY * 0.054f);
-            float finalx = cHelp.GetPosXBall() + (cellX * 0.049f) + newX;
+            float finaly = cHelp.GetPosYBall() + (cellY * cHelp.DESPY_BALL);
+            float finalx = cHelp.GetPosXBall() + (cellX * cHelp.DESPX_BALL) + newX;
 
             newBall.Init(type, posX, posY, finalx, finaly);
             newBall.SetCellX(cellX);
@@ -2278,8 +2278,8 @@ namespace PlanetDelta
                 newX = 0;
             }
 
-            float finaly = cHelp.GetPosYBall() + (posY * 0.054f);
-            float finalx = cHelp.GetPosXBall() + (posX * 0.049f) + newX;
+            float finaly = cHelp.GetPosYBall() + (posY * cHelp.DESPY_BALL);
+            float finalx = cHelp.GetPosXBall() + (posX * cHelp.DESPX_BALL) + newX;
 
             newBall.Init(type, finalx, finaly);
             newBall.SetCellX(posX);
@@ -2428,7 +2428,7 @@ namespace PlanetDelta
             }
 
             // Same slot formula as NewBall, applied as a target so the ball animates there.
-            Ball.SetEndPos(cHelp.GetPosXBall() + (CellX * 0.049f) + newX, cHelp.GetPosYBall() + (CellY * 0.054f));
+            Ball.SetEndPos(cHelp.GetPosXBall() + (CellX * cHelp.DESPX_BALL) + newX, cHelp.GetPosYBall() + (CellY * cHelp.DESPY_BALL));
         }
 
         /// <summary>
@@ -2437,13 +2437,13 @@ namespace PlanetDelta
         /// </summary>
         private void VerifyEndLevel(int scene)
         {
-            // Any ball other than color 44 on the losing row ends the game. That row is 14 at
+            // Any ball but a gas ball on the losing row ends the game. That row is 14 at
             // altura 0 and moves toward row 0 as the pit rises; for example, altura 2 checks row
             // 12.
             bool allEmpty = true;
             for (int i = 0; i < 6; i++)
             {
-                if (!this.EmptyBall(i, 15 - this.altura - 1) && !this.CompareBallsColor(44, i, 15 - this.altura - 1))
+                if (!this.EmptyBall(i, 15 - this.altura - 1) && !this.CompareBallsColor(cBall.GAS, i, 15 - this.altura - 1))
                 {
                     this.mState = STATE_GAME_OVER;
                     return;

@@ -412,8 +412,8 @@ namespace PlanetDelta {
         }//end Update
 
         /// <summary>
-        /// BManager state 6 means the level is won and 7 means the alien died; any other state is
-        /// normal play, pause or help.
+        /// BManager's STATE_LEVEL_COMPLETED means the level is won and STATE_GAME_OVER means the
+        /// alien died; any other state is normal play, pause or help.
         /// </summary>
         private int InGameUpdate(cControlPad controls) {
             cProgress lProgress = new cProgress();
@@ -457,7 +457,7 @@ namespace PlanetDelta {
 
             int progress = 0;
             switch (BManager.GetState()) {
-                case 6:
+                case cBallsManager.STATE_LEVEL_COMPLETED:
                     played = true;
                     SummaryMark.SetDisplayWindow(true);
                     passedLevel = true;
@@ -591,7 +591,7 @@ namespace PlanetDelta {
                     }
 
                     break;
-                case 7:
+                case cBallsManager.STATE_GAME_OVER:
 
                     BManager.Update(controls, Launcher, Scene);
                     mAlien.Update();
@@ -636,7 +636,7 @@ namespace PlanetDelta {
 
                     break;
                 default:
-                    if (BManager.GetState() != 6) {
+                    if (BManager.GetState() != cBallsManager.STATE_LEVEL_COMPLETED) {
                         if (cEscapeMenu.GetActiveEsc()) {
                             if (2 == EscapeMenu.Update(controls,  1f)) {
                                 return 3;
@@ -756,10 +756,10 @@ namespace PlanetDelta {
             // DRAW SUMMARY MARK
             HelpGamePlay.Render(Scene, Level);
 
-            if (BManager.GetState() == 6) {
+            if (BManager.GetState() == cBallsManager.STATE_LEVEL_COMPLETED) {
                 SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, 0, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
             }
-            if (BManager.GetState() == 7) {
+            if (BManager.GetState() == cBallsManager.STATE_GAME_OVER) {
                 SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, 1, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
             }
             switch (Scene) {

@@ -147,7 +147,7 @@ namespace PlanetDelta
         /// </summary>
         public bool OnQuite(cBallsManager BManager)
         {
-            if (Power <= 0 && BManager.GetState() == 0)
+            if (Power <= 0 && BManager.GetState() == cBallsManager.STATE_IDLE)
                 return true;
 
             return false;
@@ -168,7 +168,7 @@ namespace PlanetDelta
                 launching = false;
             }
 
-            if (launching && Power <= 0 && BManager.GetState() == 0)
+            if (launching && Power <= 0 && BManager.GetState() == cBallsManager.STATE_IDLE)
             {
                 mState = LAUNCHER_STATE_PULSE_ANIM;
                 if (Alien.Press())
@@ -207,7 +207,7 @@ namespace PlanetDelta
                 else
                     retrasoDecr--;
             }
-            else if (BManager.GetState() == 0)
+            else if (BManager.GetState() == cBallsManager.STATE_IDLE)
             {
                 // The auto counter only runs on difficulty 1 and above, firing when its animation
                 // finishes.
@@ -261,8 +261,8 @@ namespace PlanetDelta
                     }
                 }
             }
-            else if (BManager.GetState() == 6 ||
-                BManager.GetState() == 7)
+            else if (BManager.GetState() == cBallsManager.STATE_LEVEL_COMPLETED ||
+                BManager.GetState() == cBallsManager.STATE_GAME_OVER)
             {
                 mAutoCounter.DecAlpha();
                 mBigAutoCounter.DecAlpha();
