@@ -164,41 +164,41 @@ namespace PlanetDelta {
             // The file name comes from scene and level, e.g. scene 2, level 5 gives
             // "Levels/scn2_5.lvl".
             string fileName = "Levels/scn" + Scene.ToString() + "_" + Level.ToString() + ".lvl";
-            int i;
+            int numHelps;
             switch (PlanetDelta.saveData.difficulty) {
                 case (int)cSaveGameManager.EDifficulty.eFacil:
-                    i = -1;
-                    BManager.loadLevel(fileName, Scene, i, play);
+                    numHelps = GP_HELP_INFINITE;
+                    BManager.loadLevel(fileName, Scene, numHelps, play);
                 break;
                 case (int)cSaveGameManager.EDifficulty.eMedio:
-                    i = 0;
+                    numHelps = GP_HELP_NONE;
                     if (Scene == 0) {
                         if (Level >= 0 && Level < 3) {
-                            i = -1;
+                            numHelps = GP_HELP_INFINITE;
                         }
                         if (Level >= 3 && Level < 6) {
-                            i = GP_HELP_LIMITED02;
+                            numHelps = GP_HELP_LIMITED02;
                         }
                         if (Level >= 6 && Level < 9) {
-                            i = GP_HELP_LIMITED;
+                            numHelps = GP_HELP_LIMITED;
                         }
                     }
                     else {
-                        i = 0;
+                        numHelps = GP_HELP_NONE;
                         if (!played) {
-                            i = GP_HELP_LIMITED;
+                            numHelps = GP_HELP_LIMITED;
                         }
                         // Gives the same result as the check just above it, since !played already
                         // covers this case.
                         if (isDead && !played) {
-                            i = GP_HELP_LIMITED;
+                            numHelps = GP_HELP_LIMITED;
                         }
                     }
-                    BManager.loadLevel(fileName, Scene, i, play);
+                    BManager.loadLevel(fileName, Scene, numHelps, play);
                     break;
                 case (int)cSaveGameManager.EDifficulty.eDificil:
-                    i = 0;
-                    BManager.loadLevel(fileName, Scene, i, play);
+                    numHelps = GP_HELP_NONE;
+                    BManager.loadLevel(fileName, Scene, numHelps, play);
                     break;
             }
             SetVolume();
@@ -226,8 +226,7 @@ namespace PlanetDelta {
             // INICIALIZACION DE VARIABLES GenéRICAS DEL OBJETO GAMEPLAY
             if (newGame) {
                 // Starting lives for a new game depend on difficulty: easy 7, medium 5, hard 3.
-                int i = PlanetDelta.saveData.difficulty;
-                switch (i) {
+                switch (PlanetDelta.saveData.difficulty) {
                     case (int)cSaveGameManager.EDifficulty.eFacil:
                         mAlien.setLifes(7);
                         break;
@@ -280,7 +279,7 @@ namespace PlanetDelta {
                     break;
                 case (int)cSaveGameManager.EMode.eNormal:
                     if (Scene == 3) {
-                        if (Level == 9 || Level == GP_HELP_LIMITED02 || Level == 11) {
+                        if (Level == 9 || Level == 10 || Level == 11) {
                             SetCheckRecord(true);
                         }
                         else {
