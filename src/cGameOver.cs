@@ -73,11 +73,11 @@ namespace PlanetDelta
             timer++;
             // update buttons
             int option;
-            // Option 2 from the menu button leaves at once, and resets progress as the timeout or
-            // A/Start path does.
+            // STATE_BUTTON_SELECTED from the menu button leaves at once, and resets progress as the
+            // timeout or A/Start path does.
             option = buttonMenu.Update(controls);
 
-            if (option == 2)
+            if (option == cButton.STATE_BUTTON_SELECTED)
             {
                 cProgress.ResetProgress(gameMode);
                 return CGO_STATE_MENU;

@@ -673,11 +673,11 @@ namespace PlanetDelta
                 }
             }
 
-            // Update returns 2 when the button is activated. changeOption is set when this frame
-            // already moved or used the selection, and the later buttons skip their updates so one
-            // input cannot act twice.
+            // Update returns STATE_BUTTON_SELECTED when the button is activated. changeOption is
+            // set when this frame already moved or used the selection, and the later buttons skip
+            // their updates so one input cannot act twice.
             int buttonRes = buttonNormal.Update(controls, ref changeOption);
-            if (buttonRes == 2)
+            if (buttonRes == cButton.STATE_BUTTON_SELECTED)
             {
                 //Mode= Normal
                 SetActiveWindow(0, false);
@@ -705,7 +705,7 @@ namespace PlanetDelta
                 {
                     //ARCADE Practice
                     buttonRes = buttonContinuous.Update(controls, ref changeOption);
-                    if (buttonRes == 2)
+                    if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                     {
                         //Mode = Continuous
                         SetActiveWindow(0, false);
@@ -740,7 +740,7 @@ namespace PlanetDelta
                     {
                         //Practice
                         buttonRes = buttonSurvival.Update(controls, ref changeOption);
-                        if (buttonRes == 2)
+                        if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                         {
                             //Mode = Survival press Continuous or press survival
                             SetActiveWindow(0, false);
@@ -769,7 +769,7 @@ namespace PlanetDelta
         private int UpdateLostProgressMsg(cControlPad controls, ref bool changeOption)
         {
             int buttonRes = buttonYes.Update(controls, ref changeOption);
-            if (buttonRes == 2)
+            if (buttonRes == cButton.STATE_BUTTON_SELECTED)
             {
                 cMusicManager.playSound("acceptWindows");
                 displayLost = false;
@@ -779,7 +779,7 @@ namespace PlanetDelta
             else if (!changeOption)
             {
                 buttonRes = buttonNo.Update(controls, ref changeOption);
-                if (buttonRes == 2)
+                if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     cMusicManager.playSound("backWindows");
                     displayLost = false;
@@ -796,7 +796,7 @@ namespace PlanetDelta
         {
             bool optionClicked = false;
             int buttonRes = buttonYes.Update(controls, ref optionClicked);
-            if (buttonRes == 2)
+            if (buttonRes == cButton.STATE_BUTTON_SELECTED)
             {
                 cMusicManager.playSound("acceptWindows");
                 displayExitWindow = false;
@@ -805,7 +805,7 @@ namespace PlanetDelta
             else if (!optionClicked)
             {
                 buttonRes = buttonNo.Update(controls);
-                if (buttonRes == 2 || (controls.B_firstPressed()))
+                if (buttonRes == cButton.STATE_BUTTON_SELECTED || (controls.B_firstPressed()))
                 {
                     cMusicManager.playSound("backWindows");
                     displayExitWindow = false;
@@ -867,7 +867,7 @@ namespace PlanetDelta
                 if (!changeOption)
                 {
                     buttonRes = buttonNew.Update(controls, ref changeOption);
-                    if (buttonRes == 2)
+                    if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                     {
                         // The exit window moves the same Yes and No buttons.
                         buttonYes.posX = CMM_LOST_YES_POSX;
@@ -899,7 +899,7 @@ namespace PlanetDelta
                 if (!changeOption && gameMode > 0 && continueGame[gameMode - 1])
                 {
                     buttonRes = buttonContinue.Update(controls, ref changeOption);
-                    if (buttonRes == 2)
+                    if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                     {
                         //Mode Continue
                         SetActiveWindow(0, false);
@@ -916,7 +916,7 @@ namespace PlanetDelta
                 if (!changeOption)
                 {
                     buttonRes = buttonBack.Update(controls, ref changeOption);
-                    if (buttonRes == 2)
+                    if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                     {
                         //Back Mode
                         SetActiveWindow(0, false);
@@ -1022,7 +1022,7 @@ namespace PlanetDelta
                 {
                     //Credits
                     buttonRes = buttonCredits.Update(controls, ref changeOption);
-                    if (buttonRes == 2)
+                    if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                     {
                         cCredits.cont = -1;
                         return CMM_STATE_CREDITS;
@@ -1031,7 +1031,7 @@ namespace PlanetDelta
                     if (!changeOption)
                     {
                         buttonRes = buttonOptions.Update(controls, ref changeOption);
-                        if (buttonRes == 2)
+                        if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                         {
                             SetActiveWindow(1, true);
                             cOptions.firstUpdate = true;
@@ -1043,7 +1043,7 @@ namespace PlanetDelta
                     if (!changeOption)
                     {
                         buttonRes = buttonExit.Update(controls, ref changeOption);
-                        if (buttonRes == 2)
+                        if (buttonRes == cButton.STATE_BUTTON_SELECTED)
                         {
                             // Trial players skip the confirmation and go to the end-demo state.
                             if (Guide.IsTrialMode)

@@ -761,7 +761,7 @@ namespace PlanetDelta{
 		}
 		
 		/// <summary>
-		/// B overrides the result of this frame's update and always returns to screen 0, even after
+		/// B overrides the result of this frame's update and always returns to the main menu, even after
 		/// A was handled.
 		/// </summary>
 		public int Update(cControlPad controls, float scale){
@@ -775,19 +775,19 @@ namespace PlanetDelta{
 
 			if(controls.B_firstPressed()) {
 				cMusicManager.playSound("backWindows");
-				return 0;
+				return cMenu.STATE_MAIN_MENU;
 			}
 			return res;
 		}
 		
 		/// <summary>
-		/// Screen codes: 11 moves on and 10 stays on this map.
+		/// Screen codes: STATE_SELECT_LEVEL moves on and STATE_SELECT_SCENERY stays on this map.
 		/// </summary>
 		private int UpdateNoSelected(cControlPad controls, float scale){
 			if(controls.A_firstPressed()) {
-				return 11;
+				return cMenu.STATE_SELECT_LEVEL;
 			}
-			return 10;
+			return cMenu.STATE_SELECT_SCENERY;
 		}
 		
 		/// <summary>
@@ -855,25 +855,25 @@ namespace PlanetDelta{
 					if(gameMode == CSM_MODE_PRACTICE){
 						if(IsSelectable(i) && i!=0){
 							res = buttonScenery[i].Update(controls, ref stopUpdate);
-							if(res == 1) {
+							if(res == cButton.STATE_BUTTON_OVER) {
 								option = i;
 								scenery = i;
 							}
-							else if(res == 2) {
+							else if(res == cButton.STATE_BUTTON_SELECTED) {
 								cMusicManager.playSound("acceptWindows");
-								return 11;
+								return cMenu.STATE_SELECT_LEVEL;
 							}
 						}
 					}else{
 						if(IsSelectable(i))	{
 							res = buttonScenery[i].Update(controls, ref stopUpdate);
-							if(res == 1) {
+							if(res == cButton.STATE_BUTTON_OVER) {
 								option = i;
 								scenery = i;
 							}
-							else if(res == 2) {
+							else if(res == cButton.STATE_BUTTON_SELECTED) {
 								cMusicManager.playSound("acceptWindows");
-								return 11;
+								return cMenu.STATE_SELECT_LEVEL;
 							}
 						}
 					}
@@ -893,15 +893,15 @@ namespace PlanetDelta{
 			
 			
 			res = buttonBack.Update(controls);
-			if(res == 1) {
+			if(res == cButton.STATE_BUTTON_OVER) {
 				option = 4;
 			}
-			else if(res == 2) {
+			else if(res == cButton.STATE_BUTTON_SELECTED) {
 				cMusicManager.playSound("backWindows");
-				return 0;
+				return cMenu.STATE_MAIN_MENU;
 			}
 			
-			return 10;
+			return cMenu.STATE_SELECT_SCENERY;
 		}
 		
 		 private void RenderPassedScn(int scn){

@@ -33,9 +33,9 @@ namespace PlanetDelta
         public const float CSM_TIME_BONUS_RESUME_POSY = CSM_WINDOW_SUMMARY_POSY + 261.0f;
         public const float CSM_TIME02_BONUS_RESUME_POSX = 761.0f;
         public const float CSM_TIME02_BONUS_RESUME_POSY = CSM_WINDOW_SUMMARY_POSY + 261.0f;
-        public const int CSM_CHAIN_BONUS_RESUME_POSX = (int)761.0f;
+        public const int CSM_CHAIN_BONUS_RESUME_POSX = 761;
         public const int CSM_CHAIN_BONUS_RESUME_POSY = (int)CSM_WINDOW_SUMMARY_POSY + 226;
-        public const int CSM_TOTAL_POSX = (int)761.0f;
+        public const int CSM_TOTAL_POSX = 761;
         public const int CSM_TOTAL_POSY = (int)CSM_WINDOW_SUMMARY_POSY + 155;
         // Ball Type
         public const int CSM_RAINBOW_TYPE = 0;
@@ -64,8 +64,8 @@ namespace PlanetDelta
         int gameMode;
         // Choices
         public const int CSC_NUM_OPTIONS = 3;
-        public const int CSC_MARK_POSX = (int)360.0f;
-        public const int CSC_MARK_POSY = (int)674.0f;
+        public const int CSC_MARK_POSX = 360;
+        public const int CSC_MARK_POSY = 674;
         public const int CSC_MARK_SPACE = 100;
         // Scores
         int scoreMark;
@@ -73,10 +73,10 @@ namespace PlanetDelta
         int chainBonusMark;
         int totalMark;
         int scoreMarkIni;
-        public const int CSM_LIFE_POSX = (int)550.0f;
-        public const int CSM_LIFE_POSY = (int)270.0f;                          
-        public const int CSM_MARK_POSX = (int)550.0f;
-        public const int CSM_MARK_POSY = (int)250.0f; 
+        public const int CSM_LIFE_POSX = 550;
+        public const int CSM_LIFE_POSY = 270;                          
+        public const int CSM_MARK_POSX = 550;
+        public const int CSM_MARK_POSY = 250; 
         /// <summary>
         /// Level times up to this value earn a time bonus, and longer times earn none. The same
         /// factor also multiplies the chain count.
@@ -98,9 +98,9 @@ namespace PlanetDelta
         public const float CSM_BUTTON_RENTRY_ES_POSY = 465.0f;
         public const float CSM_BUTTON_MENU_POSX = 509.0f;
         public const float CSM_BUTTON_MENU_POSY = 465.0f;
-        public const int CSM_SCORE_FAILED_POSX = (int)761.0f;
+        public const int CSM_SCORE_FAILED_POSX = 761;
         public const int CSM_SCORE_FAILED_POSY = (int)CSM_WINDOW_FAILED_POSY + 158;
-        public const int CSM_LIFE_FAILED_POSX = (int)761.0f;
+        public const int CSM_LIFE_FAILED_POSX = 761;
         public const int CSM_LIFE_FAILED_POSY = (int)CSM_WINDOW_FAILED_POSY + 109;
         // Internal Methods
 
@@ -282,9 +282,9 @@ namespace PlanetDelta
         /// </summary>
         public bool Update(cControlPad controls)
         {
-            int n_nOption = buttonAccept.Update(controls);
-            // Option 2 from a button update is treated as a press everywhere in this class.
-            if(n_nOption == 2)
+            int buttonRes = buttonAccept.Update(controls);
+            // STATE_BUTTON_SELECTED from a button update is treated as a press everywhere in this class.
+            if(buttonRes == cButton.STATE_BUTTON_SELECTED)
             {
                 displaySummary = false;
                 cMusicManager.playSound("acceptWindows");
@@ -304,7 +304,7 @@ namespace PlanetDelta
         /// </summary>
         public int UpdateFailedWindow(cControlPad controls, int nLifes)
         {
-            int n_nOption;
+            int buttonRes;
             // check lifes to active acceptButton
             if((nLifes <= 0) && (gameMode != 0))
             {
@@ -314,8 +314,8 @@ namespace PlanetDelta
                     cMusicManager.playSound("acceptWindows");
                     return(3);
                 }
-                n_nOption = buttonAcceptFailed.Update(controls);
-                if(n_nOption == 2)
+                buttonRes = buttonAcceptFailed.Update(controls);
+                if(buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     displaySummary = false;
                     cMusicManager.playSound("acceptWindows");
@@ -326,15 +326,15 @@ namespace PlanetDelta
             {
                 // Retry is checked before menu, so if both report a press in the same frame, retry
                 // wins.
-                n_nOption = buttonRentry.Update(controls);
-                if(n_nOption == 2)
+                buttonRes = buttonRentry.Update(controls);
+                if(buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     displaySummary = false;
                     cMusicManager.playSound("acceptWindows");
                     return(1);
                 }
-                n_nOption = buttonMenu.Update(controls);
-                if(n_nOption == 2)
+                buttonRes = buttonMenu.Update(controls);
+                if(buttonRes == cButton.STATE_BUTTON_SELECTED)
                 {
                     displaySummary = false;
                     cMusicManager.playSound("acceptWindows");
