@@ -255,10 +255,10 @@ namespace PlanetDelta {
                     vScale.X = cStaticVars.graphics.PreferredBackBufferWidth / CS_SCREEN_WIDTH;
                     vScale.Y = cStaticVars.graphics.PreferredBackBufferHeight / CS_SCREEN_HEIGHT;
 
-                    vTranslate.X = (float)statusPosx * (cStaticVars.graphics.PreferredBackBufferWidth / CS_SCREEN_WIDTH);
+                    vTranslate.X = statusPosx * (cStaticVars.graphics.PreferredBackBufferWidth / CS_SCREEN_WIDTH);
                     // Flips Y from bottom-up to top-down and moves 32 units up for the sprite's
                     // height, e.g. Y 685 gives 1024-685-32 = 307 before scaling.
-                    vTranslate.Y = (CS_SCREEN_HEIGHT - (float)statusPosy - 32)* (cStaticVars.graphics.PreferredBackBufferHeight / CS_SCREEN_HEIGHT);
+                    vTranslate.Y = (CS_SCREEN_HEIGHT - statusPosy - 32)* (cStaticVars.graphics.PreferredBackBufferHeight / CS_SCREEN_HEIGHT);
                     cStaticVars.spriteBatch.Draw(texSlide[i], vTranslate, null, Color.White,
                     0f, Vector2.Zero, vScale, SpriteEffects.None, 0f);
                 }
