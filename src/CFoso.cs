@@ -87,7 +87,7 @@ namespace PlanetDelta
         {
             if (AlturaFoso < PosFinal)
             {
-                AlturaFoso += 0.005f;
+                AlturaFoso += cHelp.FOSO_VELOCITY_Y;
                 if (AlturaFoso > PosFinal)
                 {
                     AlturaFoso = PosFinal;
@@ -96,7 +96,7 @@ namespace PlanetDelta
             }
             else if (AlturaFoso > PosFinal)
             {
-                AlturaFoso -= 0.005f;
+                AlturaFoso -= cHelp.FOSO_VELOCITY_Y;
                 if (AlturaFoso < PosFinal)
                 {
                     AlturaFoso = PosFinal;
@@ -125,7 +125,7 @@ namespace PlanetDelta
         public void Up()
         {
             // Up has no upper limit on the target.
-            PosFinal += 0.05f;
+            PosFinal += cHelp.INCR_FOSO;
         }
         /// <summary>
         /// Returns false when already at the floor or when the step was clamped to -0.8195, so a
@@ -135,7 +135,7 @@ namespace PlanetDelta
         {
             if(PosFinal > -0.8195f)
             {
-                PosFinal -= 0.05f;
+                PosFinal -= cHelp.INCR_FOSO;
                 if(PosFinal < -0.8195f)
                 {
                     PosFinal = -0.8195f;

@@ -466,8 +466,8 @@ namespace PlanetDelta
                                 {
                                     if (cHelp.GetPosXBall() <= 0.3775f)
                                     {
-                                        cHelp.SetPosXBall(cHelp.GetPosXBall() + 0.0005f);
-                                        this.mFoso.PosX += 0.0005f;
+                                        cHelp.SetPosXBall(cHelp.GetPosXBall() + cHelp.FOSO_VELOCITY_X);
+                                        this.mFoso.PosX += cHelp.FOSO_VELOCITY_X;
                                     }
                                     else
                                     {
@@ -478,8 +478,8 @@ namespace PlanetDelta
                                 {
                                     if (cHelp.GetPosXBall() >= 0.3765f)
                                     {
-                                        cHelp.SetPosXBall(cHelp.GetPosXBall() - 0.0005f);
-                                        this.mFoso.PosX -= 0.0005f;
+                                        cHelp.SetPosXBall(cHelp.GetPosXBall() - cHelp.FOSO_VELOCITY_X);
+                                        this.mFoso.PosX -= cHelp.FOSO_VELOCITY_X;
                                     }
                                     else
                                     {
@@ -792,7 +792,7 @@ namespace PlanetDelta
                 cMusicManager.playSound("Foso");
                 PlanetDelta.buttonStates1.rumble(500, 0.4f, 0.4f);
                 this.mFoso.Up();
-                this.posFinalY += 0.05f;
+                this.posFinalY += cHelp.INCR_FOSO;
 
                 this.Temblor = 0;
                 this.altura++;
@@ -851,7 +851,7 @@ namespace PlanetDelta
             // 0.1 toward 0.15 this takes 10 frames.
             if (cHelp.GetPosYBall() < this.posFinalY)
             {
-                cHelp.SetPosYBall(cHelp.GetPosYBall() + 0.005f);
+                cHelp.SetPosYBall(cHelp.GetPosYBall() + cHelp.FOSO_VELOCITY_Y);
                 if (cHelp.GetPosYBall() > this.posFinalY)
                 {
                     cHelp.SetPosYBall(this.posFinalY);
@@ -860,7 +860,7 @@ namespace PlanetDelta
             }
             else if (cHelp.GetPosYBall() > this.posFinalY)
             {
-                cHelp.SetPosYBall(cHelp.GetPosYBall() - 0.005f);
+                cHelp.SetPosYBall(cHelp.GetPosYBall() - cHelp.FOSO_VELOCITY_Y);
                 if (cHelp.GetPosYBall() < this.posFinalY)
                 {
                     cHelp.SetPosYBall(this.posFinalY);
@@ -1266,7 +1266,7 @@ namespace PlanetDelta
         private bool UpdateFalling()
         {
             bool updated = false;
-            bool ok2 = false;
+            bool dropAgain = false;
             // Drops balls one step toward row 0 into an empty cell below, or into the hex diagonal
             // below. Rows ascend, so a ball moved this pass is not visited again except by the
             // explicit second step.
@@ -1280,11 +1280,11 @@ namespace PlanetDelta
                         !this.CompareBallsColor(cBall.GAS, j, i) &&
                         (this.matrix[j][i].GetState() == cBall.STATE_IDLE))
                     {
-                        ok2 = false;
+                        dropAgain = false;
                         if (this.EmptyBall(j, i - 1))
                         {
                             updated = true;
-                            ok2 = true;
+                            dropAgain = true;
                             this.SetBallEndPos(this.matrix[j][i], j, i - 1);
                             this.matrix[j][i - 1] = this.matrix[j][i];
                             this.matrix[j][i].SetCellX(j);
@@ -1327,27 +1327,27 @@ namespace PlanetDelta
 
                         // A ball that dropped straight down may drop a second row in the same
                         // pass, but only when the diagonal it would pass is also open.
-                        if (ok2 && (i > 1))
+                        if (dropAgain && (i > 1))
                         {
-                            ok2 = false;
+                            dropAgain = false;
                             if (i % 2 != 0)
                             {
                                 if ((j < 6) && (this.EmptyBall(j + 1, i - 1)))
                                 {
-                                    ok2 = true;
+                                    dropAgain = true;
                                 }
                             }
                             else
                             {
                                 if ((j > 0) && (this.EmptyBall(j - 1, i - 1)))
                                 {
-                                    ok2 = true;
+                                    dropAgain = true;
                                 }
                             }
 
                             if (this.EmptyBall(j, i - 2))
                             {
-                                if (ok2)
+                                if (dropAgain)
                                 {
                                     updated = true;
                                     this.SetBallEndPos(this.matrix[j][i - 1], j, i - 2);
@@ -1370,8 +1370,8 @@ namespace PlanetDelta
         private bool UpdateRising()
         {
             bool move = false;
-            bool ok = false;
-            bool ok2 = false;
+            bool risen = false;
+            bool riseAgain = false;
 
             // Gas balls move toward row 14. Rows descend so that each ball moves at most once
             // per pass.
@@ -1389,15 +1389,15 @@ namespace PlanetDelta
                     }
                     else if (this.CompareBallsColor(cBall.GAS, j, i) && (this.matrix[j][i].GetState() == cBall.STATE_IDLE))
                     {
-                        ok2 = false;
-                        ok = false;
+                        riseAgain = false;
+                        risen = false;
                         cBall ballTemp = this.matrix[j][i];
                         // No bounds check is needed here because i is at most 13 on this branch.
                         if (this.EmptyBall(j, i + 1, false))
                         {
                             move = true;
-                            ok2 = true;
-                            ok = true;
+                            riseAgain = true;
+                            risen = true;
                             this.SetBallEndPos(this.matrix[j][i], j, i + 1);
                             ballTemp.SetCellX(j);
                             ballTemp.SetCellY(i + 1);
@@ -1411,7 +1411,7 @@ namespace PlanetDelta
                                 if ((j < 5) && (this.EmptyBall(j + 1, i + 1, false)))
                                 {
                                     move = true;
-                                    ok = true;
+                                    risen = true;
                                     this.SetBallEndPos(this.matrix[j][i], j + 1, i + 1);
                                     ballTemp.SetCellX(j + 1);
                                     ballTemp.SetCellY(i + 1);
@@ -1424,7 +1424,7 @@ namespace PlanetDelta
                                 if ((j > 0) && (this.EmptyBall(j - 1, i + 1, false)))
                                 {
                                     move = true;
-                                    ok = true;
+                                    risen = true;
                                     this.SetBallEndPos(this.matrix[j][i], j - 1, i + 1);
                                     ballTemp.SetCellX(j - 1);
                                     ballTemp.SetCellY(i + 1);
@@ -1434,27 +1434,27 @@ namespace PlanetDelta
                             }
                         }
 
-                        if (ok2 && (i < 15))
+                        if (riseAgain && (i < 15))
                         {
-                            ok2 = false;
+                            riseAgain = false;
                             if (i % 2 != 0)
                             {
                                 if ((j < 6) && (this.EmptyBall(j + 1, i + 1, true)))
                                 {
-                                    ok2 = true;
+                                    riseAgain = true;
                                 }
                             }
                             else
                             {
                                 if ((j > 0) && (this.EmptyBall(j - 1, i + 1, false)))
                                 {
-                                    ok2 = true;
+                                    riseAgain = true;
                                 }
                             }
 
                             if ((i < 13) && (this.EmptyBall(j, i + 2, false)))
                             {
-                                if (ok2)
+                                if (riseAgain)
                                 {
                                     move = true;
                                     this.SetBallEndPos(this.matrix[j][i + 1], j, i + 2);
@@ -1469,18 +1469,18 @@ namespace PlanetDelta
                         // Aqui se destruyen las bolas que se han caido de otras filas.
                         // Solo actua para bolas extras q son indestruibles.
 
-                        if (ok)
+                        if (risen)
                         {
-                            bool okRain = true;
+                            bool onlyGasInRow = true;
                             for (int k = 0; k < 6; k++)
                             {
                                 if ((!this.EmptyBall(k, ballTemp.GetCellY(), false)) && (!this.CompareBallsColor(cBall.GAS, k, ballTemp.GetCellY())))
                                 {
-                                    okRain = false;
+                                    onlyGasInRow = false;
                                 }
                             }
 
-                            if (okRain)
+                            if (onlyGasInRow)
                             {
                                 this.mFXManager.addFX(this.matrix, ballTemp.GetCellX(), ballTemp.GetCellY(), null, false, this.mAlien);
                             }
@@ -2054,7 +2054,7 @@ namespace PlanetDelta
                             cMusicManager.playSound("Foso");
                             PlanetDelta.buttonStates1.rumble(500, 0.4f, 0.4f);
                             this.mFoso.Up();
-                            this.posFinalY += 0.05f;
+                            this.posFinalY += cHelp.INCR_FOSO;
                             this.altura++;
                         }
                         else if (this.CompareBallsType(cBall.DOWN, j, i) && this.mFoso.Down())
@@ -2063,7 +2063,7 @@ namespace PlanetDelta
                             PlanetDelta.buttonStates1.rumble(500, 0.4f, 0.4f);
                             if (this.posFinalY > 0.1f)
                             {
-                                this.posFinalY -= 0.05f;
+                                this.posFinalY -= cHelp.INCR_FOSO;
                                 this.altura--;
                                 // Undoes the height decrement when the clamp kept the grid at its
                                 // floor.
