@@ -145,9 +145,9 @@ namespace PlanetDelta
 
             cStaticVars.gameTime = gameTime;
             
-            // In menu state 14 all four pads are read, presumably to see which one presses;
-            // otherwise only the chosen player's pad drives buttonStates1.
-            if (cMenu.stateMenu == 14)
+            // On the menu's previous screen all four pads are read, presumably to see which one
+            // presses; otherwise only the chosen player's pad drives buttonStates1.
+            if (cMenu.stateMenu == cMenu.STATE_PREVIOUS_SCREEN)
             {
                 buttonStates1.update(GamePad.GetState(PlayerIndex.One));
                 buttonStates2.update(GamePad.GetState(PlayerIndex.Two));
@@ -156,7 +156,7 @@ namespace PlanetDelta
             }
             else
             {
-                // The save is loaded once, on the first update outside menu state 14, when
+                // The save is loaded once, on the first update outside that screen, when
                 // playerIndex is known.
                 if (firstUpdate)
                 {
@@ -214,7 +214,7 @@ namespace PlanetDelta
                         {
                             EndDemo.Init();
                         }
-                        else if (state == 4)
+                        else if (state == cGamePlay.GP_STATE_GAME_OVER)
                             state = CM_STATE_GAME_OVER;
                         break;
                     case STATE_MENU:
@@ -222,9 +222,9 @@ namespace PlanetDelta
                         // A fresh gameplay session is set up from the menu's scene, level, mode
                         // and new-or-continue choice.
                         if (state == STATE_GAMEPLAY)
-                            gamePlay.Init(0, Menu.GetScn(), Menu.GetLvl(), Menu.GetGameMode(), Menu.MainMenu.GetNewOrContinue());
+                            gamePlay.Init(cGamePlay.GP_STATE_GAMEPLAY, Menu.GetScn(), Menu.GetLvl(), Menu.GetGameMode(), Menu.MainMenu.GetNewOrContinue());
 
-                        if (state == -2)
+                        if (state == cMenu.STATE_EXIT)
                             this.Exit();
                         break;
                     case STATE_END_DEMO:
@@ -235,7 +235,7 @@ namespace PlanetDelta
                         else if (buttonStates1.B_firstPressed())
                         {
                             state = STATE_MENU;
-                            cMenu.stateMenu = 0;
+                            cMenu.stateMenu = cMenu.STATE_MAIN_MENU;
                             cMusicManager.playMusic("menu");
                         }
                         else if (buttonStates1.X_firstPressed())
@@ -243,7 +243,7 @@ namespace PlanetDelta
                             buyGame();
 
                             state = STATE_MENU;
-                            cMenu.stateMenu = 0;
+                            cMenu.stateMenu = cMenu.STATE_MAIN_MENU;
                             cMusicManager.playMusic("menu");
                         }
                         break;
@@ -252,17 +252,17 @@ namespace PlanetDelta
                         // option.
                         Bye.SetComeFromExit(Menu.MainMenu.Bye.GetComeFromExit());
                         state = Bye.Update(buttonStates1);
-                        if (state == 1)
+                        if (state == STATE_MENU)
                         {
                             cMusicManager.playMusic("menu");
-                            Menu.SetStateMenu(0);
+                            Menu.SetStateMenu(cMenu.STATE_MAIN_MENU);
                         }
                         break;
                     case CM_STATE_GAME_OVER:
                         state = GameOver.Update(buttonStates1, Menu.GetGameMode());
-                        if (state == 1)
+                        if (state == STATE_MENU)
                         {
-                            Menu.SetStateMenu(0);
+                            Menu.SetStateMenu(cMenu.STATE_MAIN_MENU);
                             cMusicManager.playMusic("menu");
                         }
                         break;
