@@ -659,7 +659,7 @@ namespace PlanetDelta
 
         /// <summary>
         /// Meteor selection. Option 9 stands for the back button, matching case 9 in
-        /// RenderMeteorPointer. Returns TP_BACK on back, -1 once a chosen level's marker has
+        /// RenderMeteorPointer. Returns TP_BACK on back, STATE_PLAY once a chosen level's marker has
         /// arrived, and otherwise TP_SELECT.
         /// </summary>
         int UpdateMeteorSelected(cControlPad controls, float scale)
@@ -702,7 +702,7 @@ namespace PlanetDelta
             // succeeds on the first Update after a Render that follows the choice.
             if (moving && ActPlayerPosX == playerPosX && ActPlayerPosY == playerPosY)
             {
-                return -1;
+                return cMenu.STATE_PLAY;
             }
 
             return (int)ETypeLevel.TP_SELECT;
@@ -717,15 +717,15 @@ namespace PlanetDelta
         {
 
             // Arrival is tested in a window strictly inside ±4 px, after truncation to int. With
-            // no queued target this ends the move and returns -1; otherwise the queued target
-            // becomes the current one and the move continues.
+            // no queued target this ends the move and returns STATE_PLAY; otherwise the queued
+            // target becomes the current one and the move continues.
             if (moving && (int)ActPlayerPosX > (int)(playerPosX - 4) && (int)ActPlayerPosX < (int)(playerPosX + 4) &&
                 (int)ActPlayerPosY > (int)(playerPosY - 4) && (int)ActPlayerPosY < (int)(playerPosY + 4))
             {
                 if (finalPlayerPosX == -1 && finalPlayerPosY == -1)
                 {
                     moving = false;
-                    return -1;
+                    return cMenu.STATE_PLAY;
                 }
                 else
                 {
@@ -810,7 +810,7 @@ namespace PlanetDelta
                             if (gameMode == (int)ECampaign.CAMP_HISTORIC_MODE)
                             {
                                 selectedLevel = i;
-                                return -1;
+                                return cMenu.STATE_PLAY;
                             }
                             else
                             {
@@ -878,7 +878,7 @@ namespace PlanetDelta
 
         /// <summary>
         /// Continue/back mode. A or the continue button picks the lowest displayable level and
-        /// returns -1; back returns TP_BACK. Option 0 is back and 1 is continue, matching
+        /// returns STATE_PLAY; back returns TP_BACK. Option 0 is back and 1 is continue, matching
         /// RenderNoLvlPointer.
         /// </summary>
         int UpdateNoSelected(cControlPad controls, float scale)
@@ -902,7 +902,7 @@ namespace PlanetDelta
                 }
 
                 option = 1;
-                return -1;
+                return cMenu.STATE_PLAY;
             }
 
 
@@ -929,7 +929,7 @@ namespace PlanetDelta
                 }
 
                 option = 1;
-                return -1;
+                return cMenu.STATE_PLAY;
             }
 
             result = buttonBack.Update(controls);
@@ -1016,7 +1016,7 @@ namespace PlanetDelta
             }
 
             // Arcade mode overrides every result: it auto-picks the lowest displayable level and
-            // returns -1 every frame.
+            // returns STATE_PLAY every frame.
             if (gameMode == (int)ECampaign.CAMP_ARCADE_MODE)
             {
                 option = 1;
@@ -1033,7 +1033,7 @@ namespace PlanetDelta
                     ++selectedLevel;
                 }
 
-                return -1;
+                return cMenu.STATE_PLAY;
             }
 
             return change;

@@ -1001,7 +1001,8 @@ namespace PlanetDelta
         }
 
         /// <summary>
-        /// Returns a CMM_STATE_* for transitions, -2 when exit is confirmed, and 0 to stay here.
+        /// Returns a CMM_STATE_* for transitions, STATE_EXIT when exit is confirmed, and
+        /// CMM_STATE_MAIN_MENU to stay here.
         /// Menu buttons run only when Options is closed and the menu has control.
         /// </summary>
         public int Update(cControlPad controls)
@@ -1036,7 +1037,7 @@ namespace PlanetDelta
                             SetActiveWindow(1, true);
                             cOptions.firstUpdate = true;
 
-                            return 0;
+                            return CMM_STATE_MAIN_MENU;
                         }
                     }
                     //Exit
@@ -1096,12 +1097,12 @@ namespace PlanetDelta
                 if (buttonRes == 1)
                 {
                     displayExitWindow = false;
-                    return -2;
+                    return cMenu.STATE_EXIT;
                 }
                 else if (buttonRes == 0)
                 {
                     displayExitWindow = false;
-                    return 0;
+                    return CMM_STATE_MAIN_MENU;
                 }
             }
             // The main buttons stay frozen while either modal prompt is up.

@@ -384,9 +384,9 @@ namespace PlanetDelta
                         {
                           return STATE_EXIT;
                         }
-                        else if(stateMenu == 2)
+                        else if(stateMenu == CM_STATE_END_DEMO)
                         {
-                            return 2;       // 2 es el estado del DELTA demo
+                            return CM_STATE_END_DEMO;
                         }
                         else if(stateMenu == CM_STATE_GOODBYE)
                         {
