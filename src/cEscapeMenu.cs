@@ -254,9 +254,9 @@ namespace PlanetDelta
             Boolean buttonPressed = false;
 
             action = buttonExit.Update(controls, ref buttonPressed);
-            // Action 2 means activated. Choosing exit only opens the confirmation, with "no"
-            // preselected so a repeated press does not leave the game.
-            if (action == 2)
+            // STATE_BUTTON_SELECTED means activated. Choosing exit only opens the confirmation,
+            // with "no" preselected so a repeated press does not leave the game.
+            if (action == cButton.STATE_BUTTON_SELECTED)
             {
                 cMusicManager.playSound("backWindows");
                 SaveConfig();
@@ -279,7 +279,7 @@ namespace PlanetDelta
             if (buttonPressed == false)
             {
                 action = buttonBack.Update(controls, ref buttonPressed);
-                if (action == 2)
+                if (action == cButton.STATE_BUTTON_SELECTED)
                 {
                     cMusicManager.playSound("backWindows");
                     SaveConfig();
@@ -378,7 +378,7 @@ namespace PlanetDelta
             int action;
 
             action = buttonYes.Update(controls);
-            if (action == 2)
+            if (action == cButton.STATE_BUTTON_SELECTED)
             {
                 cMusicManager.playSound("acceptWindows");
                 stateEsc = EM_STATE_ESC;
@@ -386,7 +386,7 @@ namespace PlanetDelta
                 return 2; // close menu
             }
             action = buttonNo.Update(controls);
-            if (action == 2)
+            if (action == cButton.STATE_BUTTON_SELECTED)
             {
                 cMusicManager.playSound("backWindows");
                  activeEsc = true;

@@ -685,9 +685,8 @@ namespace PlanetDelta
 
                 buttonNo.Selected = true;
                 buttonYes.Selected = false;
-                // Story mode is 2, set before SetContinue so that its lives check uses story
-                // lives.
-                gameMode = 2;
+                // Story mode is set before SetContinue so that its lives check uses story lives.
+                gameMode = CMM_MODE_NORMAL;
                 SetContinue();
                 buttonNew.Selected = true;
                 buttonContinue.Selected = false;
@@ -710,9 +709,9 @@ namespace PlanetDelta
                         //Mode = Continuous
                         SetActiveWindow(0, false);
                         arrowContent = 1;
-                        // Arcade mode is 1, set before SetContinue so that its lives check uses
+                        // Arcade mode is set before SetContinue so that its lives check uses
                         // arcade lives.
-                        gameMode = 1;
+                        gameMode = CMM_MODE_CONTINUOUS;
                         SetContinue();
                         buttonNo.Selected = true;
                         buttonYes.Selected = false;
@@ -751,7 +750,7 @@ namespace PlanetDelta
                             newgame = true;
 
                             arrowContent = 0;
-                            gameMode = 0;
+                            gameMode = CMM_MODE_PRACTICE;
                             SetContinue();
                             buttonSurvival.Selected = true;
                             buttonContinue.Selected = false;
