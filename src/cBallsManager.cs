@@ -62,7 +62,8 @@ namespace PlanetDelta
         private int PreviousBall;
         private bool right = true;
         /// <summary>
-        /// 0, 1 and 2 select Normal, Espera and Prisa on the alien and the matching in-game music.
+        /// S2_NORMAL, S2_ESPERA and S2_PRISA select Normal, Espera and Prisa on the alien and the
+        /// matching in-game music.
         /// </summary>
         private int AlienState;
         private bool mThrowedBomb;
@@ -92,7 +93,7 @@ namespace PlanetDelta
             this.mHelpBall.SetLastFrame(14, 4);
             this.mHelpBall.SetVisible(false);
 
-            this.AlienState = 0; // Normal
+            this.AlienState = cAlien.S2_NORMAL;
 
             this.mBuyBomb = new ADImage();
             this.mBuyBomb.AddImage("Texture/Compra_Bomba", false, false);
@@ -293,7 +294,7 @@ namespace PlanetDelta
 
             // Actualizamos estado del alien
 
-            this.AlienState = 0;
+            this.AlienState = cAlien.S2_NORMAL;
 
             for (int i = 0; i < 15; i++)
             {
@@ -309,11 +310,11 @@ namespace PlanetDelta
 
                         if (i + this.altura > 6 && i + this.altura <= 10)
                         {
-                            this.AlienState = 1;
+                            this.AlienState = cAlien.S2_ESPERA;
                         }
                         else if (i + this.altura > 10)
                         {
-                            this.AlienState = 2;
+                            this.AlienState = cAlien.S2_PRISA;
                         }
                     }
                 }
@@ -321,13 +322,13 @@ namespace PlanetDelta
 
             switch (this.AlienState)
             {
-                case 1:
+                case cAlien.S2_ESPERA:
                     this.mAlien.Espera();
                     break;
-                case 0:
+                case cAlien.S2_NORMAL:
                     this.mAlien.Normal();
                     break;
-                case 2:
+                case cAlien.S2_PRISA:
                     this.mAlien.Prisa();
                     break;
             }
@@ -2450,11 +2451,11 @@ namespace PlanetDelta
                 }
             }
 
-            this.AlienState = 0;
+            this.AlienState = cAlien.S2_NORMAL;
 
             if (this.mFosoMov == true)
             {
-                this.AlienState = 1;
+                this.AlienState = cAlien.S2_ESPERA;
             }
 
             for (int i = 0; i < 15; i++)
@@ -2472,11 +2473,11 @@ namespace PlanetDelta
 
                         if (i + this.altura > 6 && i + this.altura <= 10)
                         {
-                            this.AlienState = 1;
+                            this.AlienState = cAlien.S2_ESPERA;
                         }
                         else if (i + this.altura > 10)
                         {
-                            this.AlienState = 2;
+                            this.AlienState = cAlien.S2_PRISA;
                         }
                     }
                 }
@@ -2484,13 +2485,13 @@ namespace PlanetDelta
 
             switch (this.AlienState)
             {
-                case 1:
+                case cAlien.S2_ESPERA:
                     this.mAlien.Espera();
                     break;
-                case 0:
+                case cAlien.S2_NORMAL:
                     this.mAlien.Normal();
                     break;
-                case 2:
+                case cAlien.S2_PRISA:
                     this.mAlien.Prisa();
                     break;
             }
