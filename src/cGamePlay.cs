@@ -629,7 +629,7 @@ namespace PlanetDelta {
                                 // In tutorial mode we need to back to level screen without going through start or profile screen
                                 return 3;
                             case 3:
-                                return 4;
+                                return GP_STATE_GAME_OVER;
                         }
                     }
 
@@ -638,7 +638,7 @@ namespace PlanetDelta {
                     if (BManager.GetState() != cBallsManager.STATE_LEVEL_COMPLETED) {
                         if (cEscapeMenu.GetActiveEsc()) {
                             if (2 == EscapeMenu.Update(controls,  1f)) {
-                                return 3;
+                                return GP_OUT_ESC;
                             }
                             SetVolume();
                         } else if (HelpGamePlay.GetDisplayLevel()) {
@@ -756,10 +756,10 @@ namespace PlanetDelta {
             HelpGamePlay.Render(Scene, Level);
 
             if (BManager.GetState() == cBallsManager.STATE_LEVEL_COMPLETED) {
-                SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, 0, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
+                SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, cSummaryMark.CSM_STATE_LEVEL_CLEARED, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
             }
             if (BManager.GetState() == cBallsManager.STATE_GAME_OVER) {
-                SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, 1, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
+                SummaryMark.Render(gpScore, gpTimeLevel, gpChainBonus, cSummaryMark.CSM_STATE_LEVEL_FAILED, gpScoreIniLevel, gpLife, gpIsBomb, gpIsRainbow);
             }
             switch (Scene) {
                 case 0: // Tutorial
