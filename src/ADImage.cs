@@ -532,8 +532,7 @@ namespace PlanetDelta
 
         public int AddImage(string File, int index, int ext, bool useAlpha, bool useCompressionDxt)
         {
-            int a = -1;
-            return a;
+            return -1;
         }
 
         public void SetVisible(bool Visible)

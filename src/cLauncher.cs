@@ -371,8 +371,7 @@ namespace PlanetDelta
                 return 11.0f;
             if (Power < 0)
                 return 0.0f;
-            float retorno = Power;
-            return retorno;
+            return Power;
         }
     }
 }

@@ -1300,8 +1300,8 @@ namespace PlanetDelta
             {
                 buoyAngle -= 6.28319f;
             }
-            incrementMoveX = (float)Math.Cos((double)buoyAngle);
-            incrementMoveY = (float)Math.Sin((double)buoyAngle);
+            incrementMoveX = (float)Math.Cos(buoyAngle);
+            incrementMoveY = (float)Math.Sin(buoyAngle);
             // Subtracting cos and sin each frame moves the offset in a circle of radius 1/0.05 =
             // 20 units around its start, (13, 5) from Init. This offset is shared by the buoy and
             // the menu buttons, so the motion advances in Render, not Update.
