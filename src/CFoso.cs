@@ -57,7 +57,7 @@ namespace PlanetDelta
         {
             Back.AddImage("Texture/Impulsor_SegundoPlano", false, false);
             InitImpulsor(scn);
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 Front.AddImage("Texture/Impulsor_PrimerPlano_EN", false, false);
             }

@@ -91,11 +91,11 @@ namespace PlanetDelta
         /// </summary>
         protected void initializeAfterLoading()
         {
-            // Both branches set language 0, so the resource value currently changes nothing.
+            // Both branches set English, so the resource value currently changes nothing.
             if (global::PlanetDelta.Properties.Resources.language == "spanish")
-                cStaticVars.staLanguage = 0;
+                cStaticVars.staLanguage = cStaticVars.ST_LANG_EN;
             else
-                cStaticVars.staLanguage = 0;
+                cStaticVars.staLanguage = cStaticVars.ST_LANG_EN;
 
             gamePlay = new cGamePlay();
             gamePlay.Init(0, 0, 0, 0, true);

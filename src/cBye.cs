@@ -48,7 +48,7 @@ namespace PlanetDelta
         public bool Init()
         {
             timer = 0;
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texBackground = cStaticVars.content.Load<Texture2D>("Texture/ThanksForPlaying_EN");
             }

@@ -51,9 +51,9 @@ namespace PlanetDelta
 
             // Only language values 0 and 1 load a credits image. Any other value leaves texCredits
             // unset.
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
                 texCredits = cStaticVars.content.Load<Texture2D>("Texture/Creditos_EN");
-            else if (cStaticVars.staLanguage == 1)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
                 texCredits = cStaticVars.content.Load<Texture2D>("Texture/Creditos_ES");
 
             textNames.Init("Texture/chars");

@@ -27,7 +27,7 @@ namespace PlanetDelta
         public bool Init()
         {
 
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texBackground = cStaticVars.content.Load<Texture2D>("Texture/Final_Demo_EN");
             }

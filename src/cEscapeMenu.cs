@@ -162,7 +162,7 @@ namespace PlanetDelta
             muteFxButton.UseSelected();
             muteFxButton.Init(EM_MUTE_OFF_POSX, EM_MUTE_OFF_FX_POSY, "Mute_OFF_MenuEsc", "Mute_ON", 2);
 
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texSoundTitle = cStaticVars.content.Load<Texture2D>("Texture/SoundOp_EN");
                 texSmsConfirm = cStaticVars.content.Load<Texture2D>("Texture/EscSure_EN");
@@ -173,7 +173,7 @@ namespace PlanetDelta
                 texSmsConfirm = cStaticVars.content.Load<Texture2D>("Texture/EscSure_ES");
             }
 
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonBack.Init(EM_BUTTON_BACK_POSX, EM_BUTTON_BACK_POSY, "BackOp_EN", "BackOpSelected_EN", 2);
                 buttonYes.Init(EM_BUTTON_YES_POSX, EM_BUTTON_YES_POSY, "YesOp_EN", "YesOpSelected_EN", 2);
@@ -207,7 +207,7 @@ namespace PlanetDelta
             buttonMusic.mute = muteMusicButton;
             buttonFX.mute = muteFxButton;
     
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonMusic.Init(EM_TITLE_MUSIC_POSX, EM_TITLE_MUSIC_POSY, "MusicOp_EN", "MusicOp_Selected_EN", 2);
             }

@@ -49,7 +49,7 @@ namespace PlanetDelta
             texBackground = cStaticVars.content.Load<Texture2D>("Texture/MenuBackground");
             texFrame = cStaticVars.content.Load<Texture2D>("Texture/Marco");
 
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texText = cStaticVars.content.Load<Texture2D>("Texture/GameOver_EN");
                 texWindow = cStaticVars.content.Load<Texture2D>("Texture/FinalScore_EN");

@@ -350,7 +350,7 @@ namespace PlanetDelta {
         }//end iniciar
 
         private void InitIntros() {
-            if(cStaticVars.staLanguage == 0){
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN){
                 texIntro01 = cStaticVars.content.Load<Texture2D>("Texture/Comic_Intro_EN");
                 texIntro02 = cStaticVars.content.Load<Texture2D>("Texture/Comic_Medio_EN");
                 texEnding = cStaticVars.content.Load<Texture2D>("Texture/Comic_Fin_EN");

@@ -259,7 +259,7 @@ namespace PlanetDelta
        
         private bool LoadGameModes()
         {
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 //Practice
                 buttonSurvival.Init(498, CMM_EXIT_WINDOW_POSX, "PracticeOP_EN", "PracticeOPSelected_EN", 2);
@@ -267,7 +267,7 @@ namespace PlanetDelta
                 buttonNormal.Init(498, 699, "Story_EN", "Story_Selected_EN", 2);
             }
 
-            if (cStaticVars.staLanguage == 1)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 //Practice
                 buttonSurvival.Init(498, CMM_EXIT_WINDOW_POSX, "PracticeOP_ES", "PracticeOPSelected_ES", 2);
@@ -283,16 +283,16 @@ namespace PlanetDelta
         private bool LoadNewOrContinue()
         {
             //Textures
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texLostProgress = cStaticVars.content.Load<Texture2D>("Texture/LostProgress_EN");
             }
-            else if (cStaticVars.staLanguage == 1)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 texLostProgress = cStaticVars.content.Load<Texture2D>("Texture/LostProgress_ES");
             }
 
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 //LoadNewOrContinue_EN_Start
                 if (!buttonNew.Init(498, 699, "NewGameOp_EN", "NewGameOpSelected_EN", 2))
@@ -310,7 +310,7 @@ namespace PlanetDelta
                 buttonContinueDes.Init(513, 599, "ContinueGameOpDesact_EN");
                 buttonYes.Init(CMM_LOST_YES_POSX, CMM_LOST_YES_POSY, "YesOp_EN", "YesOpSelected_EN", 2);
             }
-            else if (cStaticVars.staLanguage == 1)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 //LoadNewOrContinue_ES_Start
                 if (!buttonNew.Init(498, 699, "NewGameOp_ES", "NewGameOpSelected_ES", 2))
@@ -487,7 +487,7 @@ namespace PlanetDelta
             }
 
             //Load Graphics
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonOptions.Init(973, 749, "OptionsOp_EN", "OptionsOpSelected_EN", 2);
                 buttonExit.Init(969, 0, "ExitOp_EN", "ExitOpSelected_EN", 2);
@@ -499,7 +499,7 @@ namespace PlanetDelta
                 buttonTrial.Init(408, 20 + 15, "Buy_Game_EN");
                 buttonTrialMode.Init(385, CMM_BUOY_POSY + 80 /*120*/, "NotAvailableTrial_EN");
             }
-            else if (cStaticVars.staLanguage == 1)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 buttonOptions.Init(973, 749, "OptionsOp_ES", "OptionsOpSelected_ES", 2);
                 buttonExit.Init(969, 0, "ExitOp_ES", "ExitOpSelected_ES", 2);

@@ -173,8 +173,8 @@ namespace PlanetDelta
         //    Inicialización
         public bool Init()
         {
-            // staLanguage 0 picks the English assets. Any other value picks Spanish.
-            if(cStaticVars.staLanguage == 0 )
+            // ST_LANG_EN picks the English assets. Any other value picks Spanish.
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN )
             {
                 pressStart.Init(400,100, "PressA_EN"); 
             }
@@ -199,7 +199,7 @@ namespace PlanetDelta
             Options.Init();
             play.Init("Texture/chars");
             buttonAccept = new cButton();
-            if(cStaticVars.staLanguage == 0)
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonAccept.Init(CM_BUTTON_OK_POSX, CM_BUTTON_OK_POSY,"AcceptOp_EN","AcceptOpSelected_EN", 2);
             }
@@ -237,7 +237,7 @@ namespace PlanetDelta
             float CM_VALUE_X = 0;
            
             // The Spanish layout moves the ball row 22 layout pixels to the right.
-            if(cStaticVars.staLanguage != 0)
+            if(cStaticVars.staLanguage != cStaticVars.ST_LANG_EN)
             {
                 CM_VALUE_X = 22;
             }
@@ -494,7 +494,7 @@ namespace PlanetDelta
                                 case 3 :
                                     // Only the current language's texts are loaded. The Spanish
                                     // branch also loads the two MenuOp_EN images.
-                                    if(cStaticVars.staLanguage == 0)
+                                    if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
                                     {
                                         //Texturas EN
                                         CargandoColores.AddImage("Texture/Impulsor_PrimerPlano_EN"  , false, false);
@@ -868,7 +868,7 @@ namespace PlanetDelta
                pressStart.Render();
             else
             {
-                if(cStaticVars.staLanguage == 0)
+                if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
                 {
                     play.Draw("Loading...\0", CM_LOADING_POSX,CM_LOADING_POSY);
                 }

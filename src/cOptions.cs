@@ -128,7 +128,7 @@ namespace PlanetDelta
             // Only language values 0 and 1 load texts. Any other value leaves the titles,
             // difficulty windows and several buttons uninitialised, and the later link to
             // buttonYesNo[staLanguage] would index out of range.
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 this.texSoundTitle = cStaticVars.content.Load<Texture2D>("Texture/SoundOp_EN");
                 this.texMusicTitle = cStaticVars.content.Load<Texture2D>("Texture/MusicOp_EN");
@@ -144,7 +144,7 @@ namespace PlanetDelta
                 this.buttonAccept.Init(OP_BUTTON_ACCEPT_POSX, OP_BUTTON_ACCEPT_POSY, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
                 this.buttonYesNo[0].Init(OP_LANGUAGE_SELECTION_POSX, OP_LANGUAGE_SELECTION_POSY, "YesOp_EN", "YesOpSelected_EN", 2);
             }
-            else if (cStaticVars.staLanguage == 1)
+            else if (cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
             {
                 this.texSoundTitle = cStaticVars.content.Load<Texture2D>("Texture/SoundOp_ES");
                 this.texMusicTitle = cStaticVars.content.Load<Texture2D>("Texture/MusicOp_ES");
@@ -172,7 +172,7 @@ namespace PlanetDelta
             this.muteMusicButton.Init(OP_MUTE_OFF_POSX, OP_MUTE_OFF_MUSIC_POSY, "Mute_OFF", "Mute_ON", 2);
             this.muteFxButton.UseSelected();
             this.muteFxButton.Init(OP_MUTE_OFF_POSX, OP_MUTE_OFF_FX_POSY, "Mute_OFF", "Mute_ON", 2);
-            if (cStaticVars.staLanguage == 0)
+            if (cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 this.buttonMusic.Init(OP_BUTTON_MUSIC_POSX, OP_BUTTON_MUSIC_POSY, "MusicOp_EN", "MusicOp_Selected_EN", 2);
             }

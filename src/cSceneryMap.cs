@@ -361,13 +361,13 @@ namespace PlanetDelta{
 				}
 				
 				//If this button inits correctly, then init the second button, otherwise return false
-				if(cStaticVars.staLanguage == 0) {
+				if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN) {
 					if(!buttonContinue.Init(940f, 56f, 
 						"PlayMG_EN", "PlayMG_EN_Selected", 2)) return false;
 					if(!buttonBack.Init(67f, 52f, 
 						"BackMG_EN", "BackMG_EN_Selected", 2)) return false;
 				}
-				else if(cStaticVars.staLanguage == 1){
+				else if(cStaticVars.staLanguage == cStaticVars.ST_LANG_ES){
 					if(!buttonContinue.Init(940f, 56f, 
 						"PlayMG_ES", "PlayMG_ES_Selected", 2)) return false;
 					if(!buttonBack.Init(67f, 52f, 

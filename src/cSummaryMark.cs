@@ -171,7 +171,7 @@ namespace PlanetDelta
             texBombBall = cStaticVars.content.Load <Texture2D>("Texture/PekeBomba");
             texGrey = cStaticVars.content.Load<Texture2D>("Texture/Black");
             texFrame = cStaticVars.content.Load<Texture2D>("Texture/Marco");
-            if(cStaticVars.staLanguage == 0)
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 texSummaryWindow = cStaticVars.content.Load<Texture2D>("Texture/WindowScores_EN");
                 texLevelCleared = cStaticVars.content.Load<Texture2D>("Texture/LevelCleared_EN");
@@ -179,14 +179,14 @@ namespace PlanetDelta
                 texFailedWindow = cStaticVars.content.Load<Texture2D>("Texture/WindowFailed_EN");
             }
             else
-                if(cStaticVars.staLanguage == 1)
+                if(cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
                 {
                     texSummaryWindow = cStaticVars.content.Load<Texture2D>("Texture/WindowScores_ES");
                     texLevelCleared = cStaticVars.content.Load<Texture2D>("Texture/LevelCleared_ES");
                     texLevelFailed = cStaticVars.content.Load<Texture2D>("Texture/LevelFailed_ES");
                     texFailedWindow = cStaticVars.content.Load<Texture2D>("Texture/WindowFailed_ES");
                 }
-            if(cStaticVars.staLanguage == 0)
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
             {
                 buttonAccept.Init(CSM_ACCEPT_BUTTON_POSX, CSM_ACCEPT_BUTTON_POSY, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
                 buttonRentry.Init(CSM_BUTTON_RENTRY_POSX, CSM_BUTTON_RENTRY_POSY, "RentryOp_EN", "RentryOpSelected_EN", 2);
@@ -195,7 +195,7 @@ namespace PlanetDelta
                 buttonAcceptFailed.Init(CSM_BUTTON_RENTRY_POSX - 16.0f, CSM_BUTTON_RENTRY_POSY - 1.0f, "AcceptOp_EN", "AcceptOpSelected_EN", 2);
             }
             else
-                if(cStaticVars.staLanguage == 1)
+                if(cStaticVars.staLanguage == cStaticVars.ST_LANG_ES)
                 {
                     buttonAccept.Init(CSM_ACCEPT_BUTTON_POSX, CSM_ACCEPT_BUTTON_POSY, "AcceptOp_ES", "AcceptOpSelected_ES", 2);
                     buttonRentry.Init(CSM_BUTTON_RENTRY_ES_POSX, CSM_BUTTON_RENTRY_ES_POSY, "RentryOp_ES", "RentryOpSelected_ES", 2);
@@ -235,7 +235,7 @@ namespace PlanetDelta
             string strMark;
             string strMarkIn = "";
             string strMarkAdd;
-            if(cStaticVars.staLanguage == 0)
+            if(cStaticVars.staLanguage == cStaticVars.ST_LANG_EN)
                 strMarkAdd = " seconds";
             else
                 strMarkAdd = " segundos";
