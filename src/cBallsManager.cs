@@ -344,13 +344,13 @@ namespace PlanetDelta
             // and a launch that clears something gives one back.
             switch (PlanetDelta.saveData.difficulty)
             {
-                case 0:
+                case (int)cSaveGameManager.EDifficulty.eFacil:
                     this.Temblor = 15;
                     break;
-                case 1:
+                case (int)cSaveGameManager.EDifficulty.eMedio:
                     this.Temblor = 10;
                     break;
-                case 2:
+                case (int)cSaveGameManager.EDifficulty.eDificil:
                     this.Temblor = 10;
                     break;
             }

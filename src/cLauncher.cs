@@ -95,16 +95,16 @@ namespace PlanetDelta
             mAutoCounter.SetDelay(DELAYAUTOSHOOT);
             mAutoCounter.SetFirstFrame(4, 1);
 
-            // Difficulties 0 and 1 count a longer range and wait 5 cycles before the large
-            // warning; difficulty 2 counts a shorter range and warns at once.
+            // Easy and medium count a longer range and wait 5 cycles before the large warning;
+            // hard counts a shorter range and warns at once.
             switch (PlanetDelta.saveData.difficulty)
             {
-                case 0:
-                case 1:
+                case (int)cSaveGameManager.EDifficulty.eFacil:
+                case (int)cSaveGameManager.EDifficulty.eMedio:
                     mAutoCounter.SetLastFrame(1, 4);
                     mBigShow = 5;
                     break;
-                case 2:
+                case (int)cSaveGameManager.EDifficulty.eDificil:
                     mAutoCounter.SetLastFrame(4, 2);
                     mBigShow = 0;
                     break;
@@ -186,7 +186,7 @@ namespace PlanetDelta
                 Alien.Release();
 
                 mBigAutoCounter.SetVisible(false);
-                if (PlanetDelta.saveData.difficulty == 1)
+                if (PlanetDelta.saveData.difficulty == (int)cSaveGameManager.EDifficulty.eMedio)
                     mBigShow = 5;
                 retrasoBig = DELAYAUTOSHOOT;
                 PlanetDelta.buttonStates1.resetRumbling();
@@ -224,7 +224,7 @@ namespace PlanetDelta
                             Power = cCalc.randomScalar(0, 10.9f);
                         }
 
-                        if (PlanetDelta.saveData.difficulty == 1)
+                        if (PlanetDelta.saveData.difficulty == (int)cSaveGameManager.EDifficulty.eMedio)
                             mBigShow = 5;
                         retrasoBig = DELAYAUTOSHOOT;
                         PlanetDelta.buttonStates1.rumble(300, 0.35f, 0.55f);
