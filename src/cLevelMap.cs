@@ -224,9 +224,9 @@ namespace PlanetDelta
 
             displayWindow = true;
 
-            // Mode 2 on a loaded game, and historic mode always, start in level-choice mode. Every
-            // other case starts in the continue/back mode.
-            if (gMode == 2 && !newgame)
+            // Story mode on a loaded game, and historic mode always, start in level-choice mode.
+            // Every other case starts in the continue/back mode.
+            if (gMode == (int)ECampaign.CAMP_PLAY_MODE && !newgame)
             {
                 selectedOption = true;
             }
@@ -292,15 +292,15 @@ namespace PlanetDelta
                 vPracticePath = new int[12];
             }
 
-            // In mode 0, progressVector becomes the caller's array itself (arrays are references),
-            // so later writes go to the caller's data.
-            if (gameMode == 0)
+            // In historic mode, progressVector becomes the caller's array itself (arrays are
+            // references), so later writes go to the caller's data.
+            if (gameMode == (int)ECampaign.CAMP_HISTORIC_MODE)
             {
                 progressVector = progressVec;
                 vPracticePath = SceneryMap.GetPracticePath(scn);
             }
 
-            // A loaded game always takes the caller's progress. A new game outside mode 0 keeps
+            // A loaded game always takes the caller's progress. A new game outside historic mode keeps
             // the fresh array, clears it, and makes only level 0 playable.
             if (!newgame)
             {
@@ -308,7 +308,7 @@ namespace PlanetDelta
             }
             else
             {
-                if (gameMode != 0)
+                if (gameMode != (int)ECampaign.CAMP_HISTORIC_MODE)
                 {
                     for (int i = 0; i < nScreen; ++i)
                     {

@@ -245,10 +245,10 @@ namespace PlanetDelta
             // record can still be saved below.
             if (isPassed)
             {
-                // gameMode 1 writes arcade progress. Every other value writes story progress, but
-                // records are saved only for modes 1 and 2. The historico arrays are set in both
-                // modes, so they keep every level ever passed.
-                if (gameMode == 1)
+                // Arcade writes arcade progress. Every other mode writes story progress, but records
+                // are saved only for arcade and story. The historico arrays are set in both modes,
+                // so they keep every level ever passed.
+                if (gameMode == (int)cSaveGameManager.EMode.eArcade)
                 {
                     switch (scn)
                     {
@@ -300,7 +300,7 @@ namespace PlanetDelta
                     PlanetDelta.saveData.score = score;
                 }
             }
-            else if (gameMode == 1)
+            else if (gameMode == (int)cSaveGameManager.EMode.eArcade)
             {
                 // A lost life is kept too: Retry reloads the lives from here.
                 PlanetDelta.saveData.lifesArcade = lifes;
@@ -313,14 +313,14 @@ namespace PlanetDelta
             #region Guardar récord
             if (checkRecord)
             {
-                if (gameMode == 1)
+                if (gameMode == (int)cSaveGameManager.EMode.eArcade)
                 {
                     // The tables are indexed by the current difficulty, so each difficulty keeps
                     // its own top five.
                     saveScore(PlanetDelta.scoreData.arcadeScores[PlanetDelta.saveData.difficulty], score, cProfile.profileName);
                 }
 
-                if (gameMode == 2)
+                if (gameMode == (int)cSaveGameManager.EMode.eNormal)
                 {
                     saveScore(PlanetDelta.scoreData.storyScores[PlanetDelta.saveData.difficulty], score, cProfile.profileName);
                 }
@@ -396,7 +396,7 @@ namespace PlanetDelta
         public static void ResetProgress(int gameMode)
         {
             //Resetear historico
-            if (gameMode == 0)
+            if (gameMode == (int)cSaveGameManager.EMode.eTutorial)
             {
                 // Planet 0 has 9 levels and the others have 12. These lengths must match the saved
                 // arrays.
@@ -410,7 +410,7 @@ namespace PlanetDelta
                     PlanetDelta.saveData.scn3historico[i] = false;
                 }
             }
-            else if (gameMode == 1) //Modo Arcade
+            else if (gameMode == (int)cSaveGameManager.EMode.eArcade) //Modo Arcade
             {
                 for (int i = 0; i < 9; i++)
                     PlanetDelta.saveData.scn0arcade[i] = false;
@@ -426,7 +426,7 @@ namespace PlanetDelta
                 PlanetDelta.saveData.lifesArcade = 0;
                 PlanetDelta.saveData.scoreArcade = 0;
             }
-            else if (gameMode == 2) //Modo Story
+            else if (gameMode == (int)cSaveGameManager.EMode.eNormal) //Modo Story
             {
                 for (int i = 0; i < 9; i++)
                     PlanetDelta.saveData.scn0story[i] = false;

@@ -306,7 +306,7 @@ namespace PlanetDelta
         {
             int buttonRes;
             // check lifes to active acceptButton
-            if((nLifes <= 0) && (gameMode != 0))
+            if((nLifes <= 0) && (gameMode != (int)cSaveGameManager.EMode.eTutorial))
             {
                 if(controls.A_firstPressed() == true)
                 {
@@ -416,7 +416,7 @@ namespace PlanetDelta
             RenderLevelMessage(CSM_STATE_LEVEL_FAILED);
             // This branch choice must stay in line with the one in UpdateFailedWindow, or the
             // buttons drawn will differ from the ones that react to input.
-            if(gameMode != 0)
+            if(gameMode != (int)cSaveGameManager.EMode.eTutorial)
             {
                 if(gLife > 0)
                 {
