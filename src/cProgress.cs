@@ -234,9 +234,9 @@ namespace PlanetDelta
         /// <param name="lvl">El nivel que se ha conseguido</param>
         /// <param name="scn">El planeta</param>
         /// <param name="isPassed">Guardar el progreso</param>
-        /// <param name="gameMode">Que tipo de modo de juego estÃ¡ jugando el jugador</param>
-        /// <param name="score">La puntuaciÃ³n obtenida</param>
-        /// <param name="lifes">El nÃºmero de vidas que le quedan al jugador</param>
+        /// <param name="gameMode">Que tipo de modo de juego está jugando el jugador</param>
+        /// <param name="score">La puntuación obtenida</param>
+        /// <param name="lifes">El número de vidas que le quedan al jugador</param>
         /// <param name="checkRecord">Si se ha comprobado el record antes de guardar el resto</param>
         public void SaveProgress(int lvl, int scn, bool isPassed, int gameMode, int score, int lifes, bool checkRecord)
         {
