@@ -153,8 +153,8 @@ namespace PlanetDelta
             // reaches the rock or chain cases, even if it has that type.
             switch (Matrix[cellX][cellY].GetColor())
             {
-                case 42:
-                case 45: //esfera rara
+                case cBall.BOMB:
+                case cBall.EXP_BOMB: //esfera rara
                     mFX.AddImage("Texture/Ani_Bomba", false, false);
                     mFX.SetScale(scaleX, scaleY);
                     // Ball positions are screen fractions, so pixel offsets are divided by the
